@@ -1,0 +1,722 @@
+using System;
+using System.Collections.Generic;
+using System.Drawing;
+using System.Runtime.InteropServices;
+using System.Windows.Forms;
+
+namespace tran_ctrls
+{
+    using Bitmap = System.Drawing.Bitmap;
+    using Brush = System.Drawing.Brush;
+    using Font = System.Drawing.Font;
+    using Graphics = System.Drawing.Graphics;
+    using Point = System.Drawing.Point;
+    using Rectangle = System.Drawing.Rectangle;
+    using RectangleF = System.Drawing.RectangleF;
+    using Size = System.Drawing.Size;
+    using SizeF = System.Drawing.SizeF;
+    using SolidBrush = System.Drawing.SolidBrush;
+    using StringAlignment = System.Drawing.StringAlignment;
+    using StringFormat = System.Drawing.StringFormat;
+    using CheckBox = System.Windows.Forms.CheckBox;
+    using EventArgs = System.EventArgs;
+    using Keys = System.Windows.Forms.Keys;
+    using Label = System.Windows.Forms.Label;
+    using MouseEventArgs = System.Windows.Forms.MouseEventArgs;
+    using PictureBox = System.Windows.Forms.PictureBox;
+
+	public partial class canbus_chan_v2_ctrl : UserControl
+	{
+		private bool enhanced_id_on;
+		private List<canbus_freq> lookupfreq;
+		private uint ch;
+
+		private RectangleF[] rectbyte;
+		private bool[] selecteditem;
+
+		private unsafe candat_ch_tmp_v2 * can_ch;
+
+		public event EventHandler update_selection;
+
+		protected void raise_update_selection (object value0, System.EventArgs value1)
+		{
+			EventHandler tempEventHandler1 = update_selection;
+			if (tempEventHandler1 != null) {
+				tempEventHandler1(value0, value1);
+			}
+		}
+
+		/// <summary>
+		/// Entries are added to lookupfreq and freq_cb together so that a combo index is also a
+		/// lookupfreq index; errorstate is never listed.
+		/// </summary>
+		private void add_freq (canbus_freq fval)
+		{
+			if (fval != canbus_freq.errorstate)
+			{
+				lookupfreq.Add(fval);
+				if (fval != canbus_freq.RTR)
+				{
+					if ((int)fval != 0)
+					{
+						uint val2 = (uint)fval;
+						freq_cb.Items.Add(val2.ToString());
+					}
+					else
+					{
+						string str1 = "Trigger from internal capture";
+						freq_cb.Items.Add(str1);
+					}
+				}
+				else
+				{
+					string str4 = "Remote Frame Request";
+					freq_cb.Items.Add(str4);
+				}
+			}
+		}
+
+		public uint channel_num
+		{
+			get
+			{
+				return ch;
+			}
+
+			set
+			{
+				ch = value;
+				uint val1 = value;
+				string str2 = "CH";
+				ch_lab.Text = str2 + val1.ToString();
+				uint num3 = ch;
+				uint num1;
+				if (num3 != 0U)
+				{
+					// Wraps to the unsigned form of -ch; the int cast below turns it back into
+					// -ch.
+					num1 = (uint)-(int)num3;
+				}
+				else
+				{
+					num1 = 0U;
+				}
+
+				uint num2 = ch;
+				// Each channel sits one pixel higher per step so neighbouring borders overlap,
+				// e.g. Height 90, ch 2 gives Y = 180 - 2 = 178.
+				Point point1 = new Point(0, Height * (int)num2 + (int)num1);
+				Location = point1;
+			}
+		}
+
+		public bool enhanced_id
+		{
+			[return: MarshalAs(UnmanagedType.U1)]
+			get
+			{
+				return enhanced_id_on;
+			}
+
+			[param: MarshalAs(UnmanagedType.U1)]
+			set
+			{
+				enhanced_id_on = value;
+			}
+		}
+
+		/// <summary>
+		/// Splits the bar into eight equal byte cells inside a one-pixel margin, e.g. a 642 x 32
+		/// box gives cells 80 wide and 30 high. Must run before draw_bar or what_message_selected.
+		/// </summary>
+		private void generate_bar_artifacts ()
+		{
+			float val2 = pkt_pb.Height - 2;
+			float val1 = (float)((pkt_pb.Width - 2) * 0.125);
+			rectbyte = new RectangleF[unchecked ((int)8)];
+			int num1 = 0;
+			do
+			{
+				RectangleF rectf1 = new RectangleF(num1 * val1 + 1, 1, val1, val2);
+				RectangleF[] rectf2 = rectbyte;
+				rectf2[num1] = rectf1;
+
+				unchecked
+				{
+					++num1;
+				}
+			} while ((uint)num1 < unchecked ((uint)8));
+
+			selecteditem = new bool[unchecked ((int)2)];
+			int num3 = 0;
+			do
+			{
+				selecteditem[num3] = false;
+
+				unchecked 
+				{
+					++num3;
+				}
+			} while ((uint)num3 < unchecked ((uint)2));
+		}
+
+		public static Color get_item_color (uint datatype)
+		{
+			if ((datatype & 1U) != 0U)
+				return Color.LightBlue;
+			if ((datatype & 2U) != 0U)
+				return Color.LightSalmon;
+			if ((datatype & 4U) != 0U)
+				return Color.LightGreen;
+			if ((datatype & 8U) != 0U)
+				return Color.LightYellow;
+			return Color.Black;
+		}
+
+		/// <summary>
+		/// Same flag precedence as get_item_color. A type with none of the first three bits gives 4
+		/// only when bit 8 is set (8 &gt;&gt; 1 &amp; 4 = 4), otherwise 0.
+		/// </summary>
+		private uint get_item_bytes (uint datatype)
+		{
+			if ((datatype & 1U) != 0U)
+				return 4U;
+			if ((datatype & 2U) != 0U)
+				return 4U;
+			if ((datatype & 4U) != 0U)
+				return 8U;
+			return (datatype >> 1) & 4U;
+		}
+
+		/// <summary>
+		/// Two 16-byte slots; the ushort at offset 12 of each holds the data type flags.
+		/// </summary>
+		private unsafe uint get_bytes_used ()
+		{
+			int num2 = 0;
+			uint num1 = 0U;
+			do
+			{
+				num1 = get_item_bytes(*(ushort*)(num2 + (byte*)can_ch + 12)) + num1;
+				num2 = checked (num2 + 16);
+			} while ((uint)num2 < unchecked ((uint)32));
+
+			return num1;
+		}
+
+		private unsafe uint items_added ()
+		{
+			uint num2;
+			candat_ch_tmp_v2 * ptr3 = (candat_ch_tmp_v2 *)((byte *)can_ch + 8);
+			uint num1 = 0U;
+			num2 = 2;
+			do
+			{
+				// A zero int at offset 8 marks an empty slot.
+				if (*(int*)ptr3 != 0)
+				{
+					num1 = unchecked (num1 + 1);
+				}
+
+				ptr3 = (candat_ch_tmp_v2 *)((byte *)ptr3 + 16);
+				unchecked 
+				{
+					--num2;
+				}
+			} while (num2 > unchecked ((uint)0));
+
+			return num1;
+		}
+
+		private void clear_selections ()
+		{
+			uint num1 = 0U;
+			bool[] selecteditem1;
+			do
+			{
+				selecteditem1 = selecteditem;
+				selecteditem1[num1] = false;
+				unchecked
+				{
+					++num1;
+				}
+			} while ((uint)num1 < unchecked ((uint)2));
+		}
+
+		private string gettext (uint dat)
+		{
+			return ANSCombo_CTRL.get_text(dat);
+		}
+
+		private unsafe void draw_bar ([MarshalAs(UnmanagedType.U1)] bool clear)
+		{
+			Bitmap bmp1 = new Bitmap(pkt_pb.Width, pkt_pb.Height);
+			Graphics g2 = Graphics.FromImage(bmp1);
+			Pen pen1 = new Pen(Color.Black, 1f);
+			Pen pen2 = new Pen(Color.Black, 2f);
+			Brush brush1 = new SolidBrush(Color.DarkGray);
+			Font font1 = new Font("Arial", 8f, FontStyle.Bold);
+			Font font2 = new Font("Arial", 10f, FontStyle.Bold);
+			Brush brush2 = new SolidBrush(Color.Black);
+			StringFormat fmt3 = new StringFormat();
+			StringFormat fmt1 = new StringFormat();
+			StringFormat fmt4 = new StringFormat();			
+			SizeF size1 = new SizeF();
+
+			fmt3.LineAlignment = StringAlignment.Center;
+			fmt1.Alignment = StringAlignment.Near;
+			fmt1.LineAlignment = StringAlignment.Center;
+			fmt4.Alignment = StringAlignment.Far;
+			fmt4.LineAlignment = StringAlignment.Center;
+			fmt3.Alignment = StringAlignment.Center;
+			if (clear)
+				clear_selections();
+			g2.FillRectangles(brush1, rectbyte);
+			g2.DrawRectangles(pen1, rectbyte);
+			uint num1 = 0U;
+			uint num7 = 0U;
+			int num3 = 0;
+			do
+			{
+				candat_ch_tmp_v2 * ptr2 = (candat_ch_tmp_v2 *)(num3 + (byte *)can_ch);
+				// Stops at the first empty slot, so items are packed from byte 0 and a filled
+				// second slot after an empty first one is not drawn. The byte total must not
+				// exceed eight, the size of rectbyte.
+				if (*(int*)((byte*)ptr2 + 8) == 0)
+				{
+					break;
+				}
+
+				Brush brush3 = new SolidBrush(get_item_color(*(ushort*)((byte*)ptr2 + 12)));
+				uint num2 = get_item_bytes(*(ushort*)(num3 + (byte*)can_ch + 12));
+				uint num4 = num1;
+				while (num4 < num2 + num1)
+				{
+					g2.FillRectangle(brush3, rectbyte[(int)num4]);
+					Rectangle rect2 = Rectangle.Round(rectbyte[(int)num4]);
+					g2.DrawRectangle(pen1, rect2);
+					num4 = checked ((uint)unchecked ((int)num4 + 1));
+				}
+
+				size1 = g2.MeasureString("MSB--LSB--", font1);
+				float width1 = (float)unchecked (num2);
+				double num5 = rectbyte[0].Width * width1;
+				// Leaves room for the MSB and LSB markers so the name label does not cover them.
+				float num6 = (float)unchecked (num5 - size1.Width);
+				string str2 = gettext((uint)*(int*)(num3 + (byte*)can_ch + 8));
+				size1 = g2.MeasureString(str2, font2);
+				if (size1.Width > (double)num6)
+				{
+					size1.Width = unchecked (num6);
+				}
+
+				size1.Height = unchecked (size1.Height + 4);
+				double num8 = rectbyte[0].Height;
+				float top1 = (float)((num8 - size1.Height) * 0.5);
+				double num10 = rectbyte[0].Width * width1;
+				double num11 = (num10 - size1.Width) * 0.5;
+				float left1 = unchecked (rectbyte[(int)num1].X + (float)num11);
+				RectangleF rectf1 = new RectangleF(left1, top1, size1.Width, size1.Height);
+				g2.FillRectangle(brush3, rectf1);
+				g2.DrawString(str2, font2, brush2, rectf1, fmt3);
+				if (selecteditem[num7])
+				{
+					RectangleF[] rectf2 = rectbyte;
+					ref RectangleF ref2 = ref rectf2[0];
+					float width2 = unchecked ((float)(rectbyte[0].Width * width1));
+					rectf2 = rectbyte;
+					RectangleF[] rectf3 = rectbyte;
+					g2.DrawRectangle(pen2, rectf3[(int)num1].X, rectf2[0].Y, width2, ref2.Height);
+				}
+
+				if (num2 > 1)
+				{
+					// Flag 32 puts MSB in the first cell; otherwise LSB comes first.
+					if ((ushort)(*(ushort*)(num3 + (byte*)can_ch + 12) & 32) != 0)
+					{
+						g2.DrawString("MSB", font1, brush2, rectbyte[(int)num1], fmt1);
+						g2.DrawString("LSB", font1, brush2, rectbyte[(int)num1 + (int)num2 - 1], fmt4);
+					}
+					else
+					{
+						g2.DrawString("LSB", font1, brush2, rectbyte[(int)num1], fmt1);
+						g2.DrawString("MSB", font1, brush2, rectbyte[(int)num1 + (int)num2 - 1], fmt4);
+					}
+				}
+
+				num1 = checked (num1 + num2);
+				unchecked 
+				{
+					++num7;
+					num3 += 16;
+				}
+			} while ((uint)num3 < unchecked ((uint)32));
+
+			pkt_pb.Image = bmp1;
+			raise_update_selection(this, new EventArgs());
+		}
+
+		private void canbus_chan_v2_Load (object sender, EventArgs e)
+		{
+			draw_bar(true);
+		}
+
+		/// <summary>
+		/// Returns the slot index under x, or -1. Empty slots are skipped but still count toward
+		/// the index.
+		/// </summary>
+		private unsafe int what_message_selected (int x)
+		{
+			uint num1 = 0U;
+			uint num2 = 0U;
+			int num3 = 0;
+			while (true)
+			{
+				candat_ch_tmp_v2* ptr4 = (candat_ch_tmp_v2*) ((byte*) can_ch + num3);
+				if (*(int*)((byte*)ptr4 + 8) != 0)
+				{
+					uint num4 = get_item_bytes(*(ushort*)(num3 + (byte*)can_ch + 12));
+					double num5 = (double)rectbyte[0].Width * (double)num2;
+					float num6 = (float)num4;
+					if ((double)x >= num5 && (double)x < (double)rectbyte[0].Width * (double)num2 + (double)rectbyte[0].Width * (double)num6)
+					{
+						return (int)num1;
+					}
+
+					checked { num2 += num4; }
+				}
+
+				checked { ++num1; }
+				checked { num3 += 16; }
+				if ((uint)num3 >= 32U)
+				{
+					return -1;
+				}
+			}
+		}
+
+		private void pkt_pb_MouseClick (object sender, MouseEventArgs e)
+		{
+			int num1 = what_message_selected(e.X);
+			if (num1 >= 0)
+			{
+				// The old state is read before clearing, so clicking the only selected item
+				// deselects it; holding Ctrl keeps the other selections.
+				bool flag1 = selecteditem[num1];
+				if ((Control.ModifierKeys & Keys.Control) == 0)
+					clear_selections();
+				bool val1;
+				if (flag1)
+				{
+					val1 = false;
+				}
+				else
+				{
+					val1 = true;
+				}
+
+				selecteditem[num1] = val1;
+				draw_bar(false);
+			}
+		}
+
+		private unsafe void edit_ind (uint ind)
+		{
+			bool flag1;
+			uint num2 = ind * 16;
+			// Bytes this item could occupy once the others are counted: its own size plus the free
+			// space, e.g. 4 bytes of 8 used by this item alone gives 8. The flag is true when that
+			// is below eight.
+			uint num3 = get_item_bytes(*(ushort*)(num2 + (byte*)can_ch + 12)) - this.get_bytes_used() + 8;
+			if (num3 >= 8U)
+			{
+				flag1 = false;
+			}
+			else
+			{
+				flag1 = true;
+			}
+
+			canbus_data_v2_dlg dlg1 = new canbus_data_v2_dlg(flag1, (can_ch_dat_tmp_v2 *)(num2 + (byte*)can_ch + 8));
+			// The slot is written back only when the dialog returns OK.
+			if (dlg1.ShowDialog() == DialogResult.OK)
+				dlg1.get_txdatacfg((can_ch_dat_tmp_v2*)(num2 + (byte*)can_ch + 8));
+			// Redrawing with clear drops all selections.
+			draw_bar(true);
+		}
+
+		private void pkt_pb_MouseDoubleClick (object sender, MouseEventArgs e)
+		{
+			int num1 = what_message_selected(e.X);
+			if (num1 >= 0)
+				edit_ind((uint)num1);
+			else
+				add_but_Click(sender, e);
+		}
+
+		private uint selecteditems ()
+		{
+			uint num1 = 0U;
+			uint num2 = 0U;
+			bool[] selecteditem1 = selecteditem;
+			do
+			{
+				if (selecteditem1[num1])
+				{
+					num2 = unchecked (num2 + 1);
+				}
+
+				unchecked 
+				{
+					++num1;
+				}
+			} while ((uint)num1 < unchecked ((uint)2));
+
+			return num2;
+		}
+
+		private void edit_but_Click (object sender, EventArgs e)
+		{
+			uint num1 = 0U;
+			if (selecteditems() == 1U)
+			{
+				bool[] selecteditem1 = selecteditem;
+				while (num1 < 2U && !selecteditem1[num1])
+				{
+					unchecked 
+					{
+						++num1;
+					}
+				}
+
+				if (num1 < 2U)
+					edit_ind(num1);
+			}
+			else if (items_added() == 1U)
+			{
+				uint num2 = 0U;
+				edit_ind(num2);
+			}
+		}
+
+		public bool ctrl_selected
+		{
+			[return: MarshalAs(UnmanagedType.U1)]
+			get
+			{
+				return select_cb.Checked;
+			}
+
+			[param: MarshalAs(UnmanagedType.U1)]
+			set
+			{
+				select_cb.Checked = value;
+			}
+		}
+
+		public bool changed_data_flag
+		{
+			[return: MarshalAs(UnmanagedType.U1)]
+			get
+			{
+				return chngd_data_cb.Checked;
+			}
+
+			[param: MarshalAs(UnmanagedType.U1)]
+			set
+			{
+				chngd_data_cb.Checked = value;
+			}
+		}
+
+		public int mb_id
+		{
+			get
+			{
+				// Returns -1 for text that is not a number or an ID rejected for the current ID
+				// mode; validate checks for -1.
+				if (int.TryParse(id_tb.Text, out int num2) && canbus_id_check.validate_id((uint)num2, enhanced_id_on))
+					return num2;
+
+				return -1;
+			}
+
+			set
+			{
+				int val1 = value;
+				id_tb.Text = val1.ToString();
+			}
+		}
+
+		public canbus_freq freq
+		{
+			get
+			{
+				if (freq_cb.SelectedIndex >= 0)
+					return lookupfreq[freq_cb.SelectedIndex];
+				return canbus_freq.errorstate;
+			}
+
+			set
+			{
+				int num1 = 0;
+				if (0 < lookupfreq.Count)
+				{
+					while (lookupfreq[num1] != value)
+					{
+						unchecked 
+						{
+							++num1;
+						}
+
+						if (num1 >= lookupfreq.Count)
+						{
+							break;
+						}
+					}
+				}
+
+				// A value not in the list leaves the selection unchanged.
+				if (num1 < lookupfreq.Count)
+					freq_cb.SelectedIndex = num1;
+			}
+		}
+
+		private void freq_from_val (int freqval)
+		{
+			int num1 = 0;
+			if (freqval > 0)
+			{
+				// Takes the first entry in list order that lies between 1 and freqval; zero or
+				// negative input selects SampleRate.
+				while (num1 < lookupfreq.Count && ((int)lookupfreq[num1] < 1 || (int)lookupfreq[num1] > freqval))
+				{
+					unchecked 
+					{
+						++num1;
+					}
+				}
+
+				if (num1 < lookupfreq.Count)
+					freq = lookupfreq[num1];
+			}
+			else
+			{
+				freq = canbus_freq.SampleRate;
+			}
+		}
+
+		private unsafe uint get_frequency ()
+		{
+			int num3;
+			uint num1 = 0U;
+			// Positive values are records per second. Zero takes the highest sample rate among
+			// used slots. Negative values give 0.
+			if ((int)freq > 0)
+			{
+				return (uint)freq;
+			}
+			else if ((int)freq == 0)
+			{
+				num3 = 0;
+				do
+				{
+					uint num2 = (uint)*(int*)(num3 + (byte*)can_ch + 8);
+					if (num2 != 0U && tran_base.transducer_sample_rates.get_rate(num2) > num1)
+					{
+						num1 = tran_base.transducer_sample_rates.get_rate((uint)*(int*)(num3 + (byte*)can_ch + 8));
+					}
+
+					num3 = checked (num3 + 16);
+				} while (num3 < 32);
+
+				return num1;
+			}
+
+			return 0U;
+		}
+
+		public uint bitspersec ()
+		{
+			if (this.get_bytes_used() != 0U)
+			{
+				int num4;
+				if (enhanced_id)
+				{
+					// Frame overhead bits: 67 for extended IDs, 47 for standard ones.
+					num4 = 67;
+				}
+				else
+				{
+					num4 = 47;
+				}
+
+				int num1 = num4;
+				uint num2 = this.get_frequency();
+				int num5 = checked ((int)get_bytes_used() * 8 + num1);
+				// For example, a standard ID, 8 bytes at 100 per second gives 100 x (64 + 47) =
+				// 11100.
+				return num2 * (uint)num5;
+			}
+
+			return 0U;
+		}
+
+		private void freq_cb_SelectedIndexChanged (object sender, EventArgs e)
+		{
+			if (freq == canbus_freq.RTR)
+			{
+				// A remote frame request carries no data to compare, so the changed-data option is
+				// cleared and locked.
+				chngd_data_cb.Enabled = false;
+				chngd_data_cb.Checked = false;
+			}
+			else
+			{
+				chngd_data_cb.Enabled = true;
+			}
+
+			raise_update_selection(this, new EventArgs());
+		}
+
+		/// <summary>
+		/// Joins messages with new lines, each prefixed by the channel label such as "CH0: ".
+		/// </summary>
+		private string add_error (string str, string mess)
+		{
+			string str1 = ": ";
+			if (str != "")
+			{
+				str += Environment.NewLine;
+			}
+
+			return str + ch_lab.Text + str1 + mess;
+		}
+
+		[return: MarshalAs(UnmanagedType.U1)]
+		public bool validate (ref string errorstr)
+		{
+			// Every check runs so all errors for this channel are reported at once.
+			bool flag1 = true;
+			if (mb_id == -1)
+			{
+				errorstr = add_error(errorstr, "Invalid ID");
+				flag1 = false;
+			}
+
+			if (freq == canbus_freq.errorstate)
+			{
+				errorstr = add_error(errorstr, "Invalid frequency");
+				flag1 = false;
+			}
+
+			if (this.get_bytes_used() == 0U)
+			{
+				errorstr = add_error(errorstr, "No data selected");
+				flag1 = false;
+			}
+
+			return flag1;
+		}
+	}
+}

@@ -1,0 +1,414 @@
+using System;
+using System.ComponentModel;
+using System.Drawing;
+using System.Runtime.InteropServices;
+using System.Runtime.ExceptionServices;
+using System.Security;
+using System.Windows.Forms;
+using System.Xml.Serialization;
+
+namespace tran_ctrls
+{
+	public partial class canbus_data_v2_dlg : Form
+	{
+		/// <summary>
+		/// If loading the configuration throws, the half-built form is disposed before the
+		/// exception propagates.
+		/// </summary>
+		public unsafe canbus_data_v2_dlg([MarshalAs(UnmanagedType.U1)] bool hideascii, can_ch_dat_tmp_v2 *datptr)
+			: this(hideascii)
+		{
+			bool flag = false;
+			try
+			{
+				this.set_txdatacfg(datptr);
+				flag = true;
+			}
+			finally
+			{
+				if (!flag)
+				{
+					this.Dispose();
+				}
+			}
+		}
+
+		private void free_components()
+		{
+			if (this.components != null)
+			{
+				this.components.Dispose();
+			}
+			GC.KeepAlive(this);
+		}
+
+		[HandleProcessCorruptedStateExceptions]
+		protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
+		{
+			if (disposing)
+			{
+				try
+				{
+					this.free_components();
+				}
+				finally
+				{
+					base.Dispose(true);
+				}
+			}
+			else
+			{
+				base.Dispose(false);
+			}
+		}
+
+		private void InitializeComponent()
+		{
+			this.endianness_gb = new GroupBox();
+			this.bigend_rb = new RadioButton();
+			this.litend_rb = new RadioButton();
+			this.datafmt_gb = new GroupBox();
+			this.int_rb = new RadioButton();
+			this.ascii_rb = new RadioButton();
+			this.fixed_rb = new RadioButton();
+			this.float_rb = new RadioButton();
+			this.dataselect_lab = new Label();
+			this.ok_but = new Button();
+			this.dataselect_cb = new ANSCombo_CTRL();
+			this.endianness_gb.SuspendLayout();
+			this.datafmt_gb.SuspendLayout();
+			base.SuspendLayout();
+			GroupBox groupBox = this.endianness_gb;
+			RadioButton radioButton;
+			Size size;
+			SizeF sizeF;
+			Size size2;
+			Point point;
+			Size size3;
+			Point point2;
+			Size size4;
+			Point point3;
+			Size size5;
+			Point point4;
+			Size size6;
+			Point point5;
+			Size size7;
+			Point point6;
+			Size size8;
+			Point point7;
+			Size size9;
+			Point point8;
+			RadioButton radioButton2;
+			RadioButton radioButton3;
+			RadioButton radioButton4;
+			RadioButton radioButton5;
+			Size size10;
+			Point point9;
+			Size size11;
+			Point point10;
+			Size size12;
+			Point point11;
+			RadioButton radioButton6;
+			radioButton = this.bigend_rb;
+			groupBox.Controls.Add(radioButton);
+			radioButton2 = this.litend_rb;
+			groupBox.Controls.Add(radioButton2);
+			point = new Point(161, 63);
+			this.endianness_gb.Location = point;
+			this.endianness_gb.Name = "endianness_gb";
+			size = new Size(143, 86);
+			this.endianness_gb.Size = size;
+			this.endianness_gb.TabIndex = 0;
+			this.endianness_gb.TabStop = false;
+			this.endianness_gb.Text = "Endianness";
+			this.bigend_rb.AutoSize = true;
+			point2 = new Point(30, 49);
+			this.bigend_rb.Location = point2;
+			this.bigend_rb.Name = "bigend_rb";
+			size2 = new Size(76, 17);
+			this.bigend_rb.Size = size2;
+			this.bigend_rb.TabIndex = 1;
+			this.bigend_rb.Text = "Big Endian";
+			this.bigend_rb.UseVisualStyleBackColor = true;
+			this.litend_rb.AutoSize = true;
+			this.litend_rb.Checked = true;
+			point3 = new Point(30, 26);
+			this.litend_rb.Location = point3;
+			this.litend_rb.Name = "litend_rb";
+			size3 = new Size(83, 17);
+			this.litend_rb.Size = size3;
+			this.litend_rb.TabIndex = 0;
+			this.litend_rb.TabStop = true;
+			this.litend_rb.Text = "Little Endian";
+			this.litend_rb.UseVisualStyleBackColor = true;
+			GroupBox groupBox2 = this.datafmt_gb;
+			radioButton3 = this.int_rb;
+			groupBox2.Controls.Add(radioButton3);
+			radioButton4 = this.ascii_rb;
+			groupBox2.Controls.Add(radioButton4);
+			radioButton5 = this.fixed_rb;
+			groupBox2.Controls.Add(radioButton5);
+			radioButton6 = this.float_rb;
+			groupBox2.Controls.Add(radioButton6);
+			point4 = new Point(12, 63);
+			this.datafmt_gb.Location = point4;
+			this.datafmt_gb.Name = "datafmt_gb";
+			size4 = new Size(143, 130);
+			this.datafmt_gb.Size = size4;
+			this.datafmt_gb.TabIndex = 2;
+			this.datafmt_gb.TabStop = false;
+			this.datafmt_gb.Text = "Data Format";
+			this.int_rb.AutoSize = true;
+			point5 = new Point(30, 95);
+			this.int_rb.Location = point5;
+			this.int_rb.Name = "int_rb";
+			size5 = new Size(58, 17);
+			this.int_rb.Size = size5;
+			this.int_rb.TabIndex = 3;
+			this.int_rb.Text = "Integer";
+			this.int_rb.UseVisualStyleBackColor = true;
+			this.ascii_rb.AutoSize = true;
+			point6 = new Point(30, 72);
+			this.ascii_rb.Location = point6;
+			this.ascii_rb.Name = "ascii_rb";
+			size6 = new Size(52, 17);
+			this.ascii_rb.Size = size6;
+			this.ascii_rb.TabIndex = 2;
+			this.ascii_rb.Text = "ASCII";
+			this.ascii_rb.UseVisualStyleBackColor = true;
+			this.ascii_rb.CheckedChanged += new EventHandler(this.ascii_rb_CheckedChanged);
+			this.fixed_rb.AutoSize = true;
+			point7 = new Point(30, 49);
+			this.fixed_rb.Location = point7;
+			this.fixed_rb.Name = "fixed_rb";
+			size7 = new Size(77, 17);
+			this.fixed_rb.Size = size7;
+			this.fixed_rb.TabIndex = 1;
+			this.fixed_rb.Text = "Fixed Point";
+			this.fixed_rb.UseVisualStyleBackColor = true;
+			this.float_rb.AutoSize = true;
+			this.float_rb.Checked = true;
+			point8 = new Point(30, 26);
+			this.float_rb.Location = point8;
+			this.float_rb.Name = "float_rb";
+			size8 = new Size(89, 17);
+			this.float_rb.Size = size8;
+			this.float_rb.TabIndex = 0;
+			this.float_rb.TabStop = true;
+			this.float_rb.Text = "Floating Point";
+			this.float_rb.UseVisualStyleBackColor = true;
+			this.dataselect_lab.AutoSize = true;
+			point9 = new Point(12, 9);
+			this.dataselect_lab.Location = point9;
+			this.dataselect_lab.Name = "dataselect_lab";
+			size9 = new Size(63, 13);
+			this.dataselect_lab.Size = size9;
+			this.dataselect_lab.TabIndex = 4;
+			this.dataselect_lab.Text = "Data Select";
+			point10 = new Point(161, 155);
+			this.ok_but.Location = point10;
+			this.ok_but.Name = "ok_but";
+			size10 = new Size(143, 38);
+			this.ok_but.Size = size10;
+			this.ok_but.TabIndex = 5;
+			this.ok_but.Text = "OK";
+			this.ok_but.UseVisualStyleBackColor = true;
+			this.ok_but.Click += new EventHandler(this.ok_but_Click);
+			this.dataselect_cb.ANALOGCH = 0u;
+			this.dataselect_cb.ANALOGOPTION = 0u;
+			this.dataselect_cb.FormattingEnabled = true;
+			point11 = new Point(15, 29);
+			this.dataselect_cb.Location = point11;
+			this.dataselect_cb.Name = "dataselect_cb";
+			size11 = new Size(289, 21);
+			this.dataselect_cb.Size = size11;
+			this.dataselect_cb.TabIndex = 6;
+			sizeF = new SizeF(6f, 13f);
+			this.AutoScaleDimensions = sizeF;
+			this.AutoScaleMode = AutoScaleMode.Font;
+			size12 = new Size(316, 203);
+			base.ClientSize = size12;
+			ANSCombo_CTRL aNSCombo_CTRL2 = this.dataselect_cb;
+			base.Controls.Add(aNSCombo_CTRL2);
+			Button button2 = this.ok_but;
+			base.Controls.Add(button2);
+			Label label2 = this.dataselect_lab;
+			base.Controls.Add(label2);
+			GroupBox groupBox3 = this.datafmt_gb;
+			base.Controls.Add(groupBox3);
+			GroupBox groupBox4 = this.endianness_gb;
+			base.Controls.Add(groupBox4);
+			base.FormBorderStyle = FormBorderStyle.FixedDialog;
+			base.MaximizeBox = false;
+			base.MinimizeBox = false;
+			base.Name = "canbus_data_v2_dlg";
+			base.StartPosition = FormStartPosition.CenterParent;
+			this.Text = "CAN Bus Data Configuration";
+			this.endianness_gb.ResumeLayout(false);
+			this.endianness_gb.PerformLayout();
+			this.datafmt_gb.ResumeLayout(false);
+			this.datafmt_gb.PerformLayout();
+			base.ResumeLayout(false);
+			base.PerformLayout();
+		}
+
+		public unsafe uint get_data()
+		{
+			uint aNALOGOPTION = this.dataselect_cb.ANALOGOPTION;
+			GC.KeepAlive(this);
+			return aNALOGOPTION;
+		}
+
+		public uint get_endy()
+		{
+			// Little endian is 16, big endian 32, neither 0.
+			if (this.litend_rb.Checked)
+			{
+				GC.KeepAlive(this);
+				return 16u;
+			}
+			if (this.bigend_rb.Checked)
+			{
+				GC.KeepAlive(this);
+				return 32u;
+			}
+			return 0u;
+		}
+
+		public uint get_format()
+		{
+			uint num;
+			if (this.float_rb.Checked)
+			{
+				num = 1u;
+			}
+			else
+			{
+				if (this.fixed_rb.Checked)
+				{
+					num = 2u;
+				}
+				else
+				{
+					if (this.ascii_rb.Checked)
+					{
+						num = 4u;
+					}
+					else
+					{
+						if (this.int_rb.Checked)
+						{
+							num = 8u;
+						}
+						else
+						{
+							return 0u;
+						}
+					}
+				}
+			}
+			// Format bit ORed with endianness bit, e.g. fixed point little endian gives 2 | 16 =
+			// 18; a missing choice gives 0.
+			uint num2 = this.get_endy();
+			if (num2 != 0)
+			{
+				num |= num2;
+			}
+			else
+			{
+				num = 0u;
+			}
+			return num;
+		}
+
+		private unsafe void set_txdatacfg(can_ch_dat_tmp_v2 *datptr)
+		{
+			// A uint data selection sits at offset 0 and a ushort of format and endianness flags
+			// at offset 4.
+			this.dataselect_cb.ANALOGOPTION = *(uint*)datptr;
+			ushort num = *(ushort*)((sbyte*)datptr + 4);
+			// ASCII is tested first so it wins over the float and fixed bits; no format bit means
+			// integer.
+			if ((num & 4) != 0)
+			{
+				this.ascii_rb.Checked = true;
+			}
+			else
+			{
+				if ((num & 1) != 0)
+				{
+					this.float_rb.Checked = true;
+				}
+				else
+				{
+					if ((num & 2) != 0)
+					{
+						this.fixed_rb.Checked = true;
+					}
+					else
+					{
+						this.int_rb.Checked = true;
+					}
+				}
+			}
+			// Set after the format, so the stored bit overrides the big endian forced by the ASCII
+			// handler.
+			if ((*(ushort*)((sbyte*)datptr + 4) & 16) != 0)
+			{
+				this.litend_rb.Checked = true;
+			}
+			else
+			{
+				this.bigend_rb.Checked = true;
+			}
+			GC.KeepAlive(this);
+		}
+
+		private void ascii_rb_CheckedChanged(object sender, EventArgs e)
+		{
+			// Selecting ASCII forces big endian.
+			if (this.ascii_rb.Checked)
+			{
+				this.bigend_rb.Checked = true;
+			}
+			GC.KeepAlive(this);
+		}
+
+		private unsafe void ok_but_Click(object sender, EventArgs e)
+		{
+			if (this.get_txdatacfg(null))
+			{
+				base.DialogResult = DialogResult.OK;
+			}
+			else
+			{
+				MessageBox.Show("Form error exists, please correct", this.Text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+			}
+			GC.KeepAlive(this);
+		}
+
+		private Container components;
+
+		private GroupBox endianness_gb;
+
+		private RadioButton bigend_rb;
+
+		private RadioButton litend_rb;
+
+		private GroupBox datafmt_gb;
+
+		private RadioButton fixed_rb;
+
+		private RadioButton float_rb;
+
+		private RadioButton ascii_rb;
+
+		private RadioButton int_rb;
+
+		private Label dataselect_lab;
+
+		private Button ok_but;
+
+		private ANSCombo_CTRL dataselect_cb;
+	}
+}

@@ -1,0 +1,39 @@
+namespace tran_ctrls
+{
+    public class modbustypeitem
+    {
+        private modbustypes mbtype;
+
+        public modbustypeitem(modbustypes modbustype)
+        {
+            mbtype = modbustype;
+        }
+
+        public modbustypes modbustype
+        {
+            get
+            {
+                return mbtype;
+            }
+        }
+
+        /// <summary>
+        /// The combo box displays each item by this text. Any value outside the three cases,
+        /// including Modbus_NoSelection, shows as ERROR.
+        /// </summary>
+        public override string ToString()
+        {
+            switch (mbtype)
+            {
+                case modbustypes.Modbus_Float:
+                    return "Float";
+                case modbustypes.Modbus_FixedPoint:
+                    return "Fixed Point";
+                case modbustypes.Modbus_Int:
+                    return "Integer";
+                default:
+                    return "ERROR";
+            }
+        }
+    }
+}
