@@ -25,6 +25,17 @@ namespace tran_ctrls
     using MouseEventArgs = System.Windows.Forms.MouseEventArgs;
     using PictureBox = System.Windows.Forms.PictureBox;
 
+	/// <summary>
+	/// CAN v2 channel rates: each rate is its records per second, SampleRate (0) triggers from
+	/// the internal capture, and the negative codes are never a rate.
+	/// </summary>
+	public enum canbus_freq
+	{
+		errorstate = -2, RTR = -1, SampleRate = 0,
+		RPS1000 = 1000, RPS500 = 500, RPS200 = 200, RPS100 = 100, RPS50 = 50,
+		RPS20 = 20, RPS10 = 10, RPS5 = 5, RPS2 = 2, RPS1 = 1
+	}
+
 	public partial class canbus_chan_v2_ctrl : UserControl
 	{
 		private bool enhanced_id_on;

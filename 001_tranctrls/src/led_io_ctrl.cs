@@ -2,6 +2,8 @@ using System.Windows.Forms;
 
 namespace tran_ctrls
 {
+	public delegate void led_io_ctrl_handler(ushort code);
+
 	public class led_io_ctrl : System.Windows.Forms.UserControl
 	{
 		public event led_io_ctrl_handler led_change_req;

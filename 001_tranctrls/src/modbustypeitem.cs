@@ -1,5 +1,13 @@
 namespace tran_ctrls
 {
+    /// <summary>
+    /// Modbus register formats, as the transducer stores them; -1 is no selection.
+    /// </summary>
+    public enum modbustypes
+    {
+        Modbus_NoSelection = -1, Modbus_Float, Modbus_FixedPoint, Modbus_Int
+    }
+
     public class modbustypeitem
     {
         private modbustypes mbtype;

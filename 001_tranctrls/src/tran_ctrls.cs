@@ -135,6 +135,11 @@ namespace tran_ctrls
         }
     }
 
+    public enum ANSComboMode
+    {
+        None, Build, User
+    }
+
     public class ANSCombo_CTRL : ComboBox
     {
         /// <summary>

@@ -652,12 +652,12 @@ namespace transducer_control
                 estimated_use = estimated_use + 32 + (extframe_cb.Checked == false ? 47u : 67u);
             }
 
-            if (baudrate_ctrl.baudrate_bps != 0)
+            if (baudrate_ctrl.get_baudrate_bps() != 0)
             {
                 // The result is a percentage of the bus rate. For example, 50000 bits/s at 250000
                 // bps gives 100 / 250000 * 50000 = 20%. A zero rate returns 0, which clears the
                 // bar instead of dividing by zero.
-                return (float)((100.0 / (float)baudrate_ctrl.baudrate_bps) * (float)estimated_use);
+                return (float)((100.0 / (float)baudrate_ctrl.get_baudrate_bps()) * (float)estimated_use);
             }
             else
             {                               

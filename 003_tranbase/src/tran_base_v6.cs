@@ -608,6 +608,23 @@ namespace tran_base
             return "UKN";
         }
 
+        /// <summary>
+        /// Unit text for the codes the driver's powercalc also takes.
+        /// </summary>
+        public static string GET_Torque_Unit(ushort unit)
+        {
+            switch (unit)
+            {
+                case 0: return "Nm";
+                case 1: return "Ncm";
+                case 2: return "kNm";
+                case 3: return "lbf.in";
+                case 4: return "lbf.ft";
+                case 5: return "ozf.in";
+                default: return "UKN";
+            }
+        }
+
         public static UInt32 SET_DAC(diag_dac_t* ddac)
         {
             UInt32 retcode;
@@ -794,6 +811,17 @@ namespace tran_base
             }
 
             return ret;
+        }
+
+        /// <summary>
+        /// Reads the firmware version of the open device into firmver; the block is kept for
+        /// the rest of the run.
+        /// </summary>
+        public static UInt32 Refresh_Device(bool reread)
+        {
+            if (firmver == null)
+                firmver = (st_version_str*)Module1.@new((uint)sizeof(st_version_str));
+            return Module1.ST_GET_Firmware_Version((UInt32)devid, firmver);
         }
 
         /// <summary>
