@@ -211,6 +211,20 @@ namespace tran_base
             return 6;
         }
 
+        public UInt32 SET_User()
+        {
+            UInt32 retcode;
+            byte* dat;
+            User_Template_V2* userdat;
+            dat = (byte*)this.V3INTERNALS;
+
+            userdat = (User_Template_V2*)(dat + USERDATA_OFFSET);
+            Module1.ST_checksum((byte*)userdat, USERDATA_SIZE, 1);
+            retcode = Module1.ST_SETINFO_User((UInt32)ST_TRANSDUCER.devid, userdat);
+            GC.KeepAlive(this);
+            return retcode;
+        }
+
         public UInt32 UserSave_Valid()
         {
             if (Module1.ST_checksum((byte*)this.V3INTERNALS + CALSAVE_OFFSET, CALSAVE_SIZE, 0) == 1)
