@@ -2,7 +2,7 @@ using System;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 using tran_base;
-using static transducer_control.Module1;
+using static Module1;
 
 namespace transducer_control
 {
