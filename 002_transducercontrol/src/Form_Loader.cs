@@ -193,6 +193,13 @@ namespace transducer_control
 
             MessageBox.Show("Modbus is not available with this firmware", "Modbus", MessageBoxButtons.OK, MessageBoxIcon.Hand);
         }
+        public static void rsgcfg_Load(Form MyParent)
+        {
+            if (frmopen(16777216u, 0u))
+            {
+                var rsgcfgFRM = new rsgcfg_frm(MyParent);
+            }
+        }
         protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
         {
         }

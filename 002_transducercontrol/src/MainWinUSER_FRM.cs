@@ -34,6 +34,7 @@ public class MainWinUSER_FRM : global::System.Windows.Forms.Form
 	private global::System.Windows.Forms.Timer check_conn_tmr;
 	private global::System.Windows.Forms.ToolStripMenuItem canbus_mnu;
 	private global::System.Windows.Forms.ToolStripMenuItem modbus_mnu;
+	private global::System.Windows.Forms.ToolStripMenuItem rsgcfg_mnu;
 	private global::System.ComponentModel.IContainer components;
 
 		// Form overrides dispose to clean up the component list
@@ -102,6 +103,7 @@ public class MainWinUSER_FRM : global::System.Windows.Forms.Form
 		this.modbus_mnu = new global::System.Windows.Forms.ToolStripMenuItem();
 		this.USERCFG_MNU = new global::System.Windows.Forms.ToolStripMenuItem();
 		this.zero_offset_mnu = new global::System.Windows.Forms.ToolStripMenuItem();
+		this.rsgcfg_mnu = new global::System.Windows.Forms.ToolStripMenuItem();
 		this.TRANTEST_MNU = new global::System.Windows.Forms.ToolStripMenuItem();
 		this.hscap_mnu = new global::System.Windows.Forms.ToolStripMenuItem();
 		this.OUTMON_MNU = new global::System.Windows.Forms.ToolStripMenuItem();
@@ -140,7 +142,8 @@ public class MainWinUSER_FRM : global::System.Windows.Forms.Form
 			this.ethernet_mnu,
 			this.modbus_mnu,
 			this.USERCFG_MNU,
-			this.zero_offset_mnu
+			this.zero_offset_mnu,
+			this.rsgcfg_mnu
 		});
 		this.TRANCFG_MNU.Name = "TRANCFG_MNU";
 		this.TRANCFG_MNU.Size = new global::System.Drawing.Size(154, 20);
@@ -165,6 +168,10 @@ public class MainWinUSER_FRM : global::System.Windows.Forms.Form
 		this.zero_offset_mnu.Size = new global::System.Drawing.Size(198, 22);
 		this.zero_offset_mnu.Text = "Zero Offset";
 		this.zero_offset_mnu.Click += new global::System.EventHandler(this.zero_offset_mnu_Click);
+		this.rsgcfg_mnu.Name = "rsgcfg_mnu";
+		this.rsgcfg_mnu.Size = new global::System.Drawing.Size(198, 22);
+		this.rsgcfg_mnu.Text = "RSG Configuration";
+		this.rsgcfg_mnu.Click += new global::System.EventHandler(this.rsgcfg_mnu_Click);
 		this.TRANTEST_MNU.DropDownItems.AddRange(new global::System.Windows.Forms.ToolStripItem[]
 		{
 			this.hscap_mnu,
@@ -265,6 +272,11 @@ public class MainWinUSER_FRM : global::System.Windows.Forms.Form
         private void zero_offset_mnu_Click(object sender, EventArgs e)
         {
         Form_Loader.ZeroOffset_Load(this);
+        }
+
+        private void rsgcfg_mnu_Click(object sender, EventArgs e)
+        {
+        Form_Loader.rsgcfg_Load(this);
         }
 
         private void hscap_mnu_Click(object sender, EventArgs e)

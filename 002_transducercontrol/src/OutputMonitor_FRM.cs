@@ -77,6 +77,32 @@ namespace transducer_control
         protected string sfmty = "";
         protected string pfmty = "";
         protected string pfmtyhp = "";
+        private tran_base.ST_TRANSDUCER STTMP;
+        private const float WATTS_PER_HP = 745.6999f;
+
+        /// <summary>
+        /// Makes itself an MDI child of MyParent and shows at once. The formats give each value
+        /// five figures at the transducer's full scale: 20 Nm shows as 20.000.
+        /// </summary>
+        public unsafe OutputMonitor_FRM(Form MyParent)
+        {
+            InitializeComponent();
+
+            STTMP = new tran_base.ST_TRANSDUCER();
+            Transducer_Main_V2_TMP* tmain = &STTMP.V3INTERNALS->main;
+            tfmty = fullscale_format(tmain->torque_range);
+            sfmty = fullscale_format(tmain->speed_range);
+            pfmty = fullscale_format(tran_base.ST_TRANSDUCER.CALCULATEPOWER(tmain->torque_range, tmain->speed_range, 0, tmain->torque_unit));
+            pfmtyhp = fullscale_format(tran_base.ST_TRANSDUCER.CALCULATEPOWER(tmain->torque_range, tmain->speed_range, 1, tmain->torque_unit));
+            MdiParent = MyParent;
+            Show();
+        }
+
+        private string fullscale_format(double fullscale)
+        {
+            int decimals = 4 - (int)Math.Floor(Math.Log10(Math.Max(fullscale, 1.0)));
+            return (decimals > 0) ? "0." + new string('0', decimals) : "0";
+        }
 
         /// <summary>
         /// Lets the finally below run even when Exit_Form raises a corrupted-state exception, so
@@ -940,6 +966,49 @@ namespace transducer_control
             angle_GB.ResumeLayout(false);
             angle_GB.PerformLayout();
             ResumeLayout(false);
+        }
+
+        private unsafe void Get_DAT_Tick(object sender, EventArgs e)
+        {
+            if (STTMP.GET_ST_DATA_BLOCK() == 0)
+            {
+                DB* db = STTMP.DAT_B;
+                uint tunit = STTMP.V3INTERNALS->main.torque_unit;
+
+                T_TB.Text = db->torque.ToString(tfmty);
+                TP_TB.Text = db->torque_peak.ToString(tfmty);
+                TPCW_TB.Text = db->torque_peakcw.ToString(tfmty);
+                TPCCW_TB.Text = db->torque_peakccw.ToString(tfmty);
+                TPAR_TB.Text = db->torque_autoreset.ToString(tfmty);
+                TMIN_TB.Text = db->torque_min.ToString(tfmty);
+                TMAX_TB.Text = db->torque_max.ToString(tfmty);
+
+                SFAST_TB.Text = db->speed_fast.ToString(sfmty);
+                SFASTP_TB.Text = db->speed_fastpeak.ToString(sfmty);
+                SSLOW_TB.Text = db->speed_slow.ToString(sfmty);
+                SSLOWP_TB.Text = db->speed_slowpeak.ToString(sfmty);
+
+                // The device keeps the power peaks in watts only.
+                PWCSF_TB.Text = tran_base.ST_TRANSDUCER.CALCULATEPOWER(db->torque, db->speed_fast, 0, tunit).ToString(pfmty);
+                PHPCSF_TB.Text = tran_base.ST_TRANSDUCER.CALCULATEPOWER(db->torque, db->speed_fast, 1, tunit).ToString(pfmtyhp);
+                PWCSS_TB.Text = tran_base.ST_TRANSDUCER.CALCULATEPOWER(db->torque, db->speed_slow, 0, tunit).ToString(pfmty);
+                PHPCSS_TB.Text = tran_base.ST_TRANSDUCER.CALCULATEPOWER(db->torque, db->speed_slow, 1, tunit).ToString(pfmtyhp);
+                PWPSF_TB.Text = db->power_fastpeak.ToString(pfmty);
+                PHPPSF_TB.Text = (db->power_fastpeak / WATTS_PER_HP).ToString(pfmtyhp);
+                PWPSS_TB.Text = db->power_slowpeak.ToString(pfmty);
+                PHPPSS_TB.Text = (db->power_slowpeak / WATTS_PER_HP).ToString(pfmtyhp);
+
+                Arotations_TB.Text = db->rotations.ToString();
+                if (Aabsdegrees_cb.Checked)
+                    Adegrees_TB.Text = db->degrees_abs.ToString("0.00");
+                else
+                    Adegrees_TB.Text = db->degrees.ToString("0.00");
+
+                TMPS_TB.Text = db->temp_shaft.ToString("0.0");
+                TMPA_TB.Text = db->temp_ambient.ToString("0.0");
+                TMPE_TB.Text = db->temp_internal.ToString("0.0");
+            }
+            GC.KeepAlive(this);
         }
 
         private void TZERO_BUT_Click(object sender, EventArgs e)

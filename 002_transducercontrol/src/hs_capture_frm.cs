@@ -8,11 +8,22 @@ using System.Runtime.InteropServices;
 
 namespace transducer_control
 {
+  /// <summary>
+  /// How the capture thread ended: IDLE while running or stopped, runerr when the transducer
+  /// did not answer, IO_err on a file error, baderr on anything else.
+  /// </summary>
+  public enum HS_TH_Status
+  {
+    IDLE, runerr, IO_err, baderr
+  }
+
   public partial class hs_capture_frm : Form
   {
     #region DATA
     bool cap_speed;
     bool started;
+    // Taken from file_tb on the UI thread, so the capture thread reads no control
+    String cap_file;
     HS_TH_Status thstatus;
     uint rec_cnt;
     tran_base.ST_TRANSDUCER stran;
@@ -301,6 +312,88 @@ namespace transducer_control
       this.PerformLayout();
     }
 
+    private unsafe void hs_capture_frm_Load(object sender, EventArgs e)
+    {
+      uint maxrate = stran.V3INTERNALS->main.max_rate;
+      if (stran.is_speed())
+        this.mode_tb.Text = "Torque and Speed";
+      else
+        this.mode_tb.Text = "Torque";
+      this.rps_tb.Text = maxrate.ToString();
+      this.cap_tbar.Maximum = (int)maxrate;
+      GC.KeepAlive(this);
+    }
+
+    /// <summary>
+    /// Writes a record at rate records a second until Stop sets runstop or an error ends it: the
+    /// device time in ms, the torque and, when the transducer has speed, the fast speed. The
+    /// start and end times come from dump_date.
+    /// </summary>
+    private unsafe void datacap_th(object rate)
+    {
+      uint reccnt = 0;
+      HS_TH_Status status = HS_TH_Status.IDLE;
+      int period_wait = 0;
+      System.IO.StreamWriter strwr = null;
+      try
+      {
+        strwr = new System.IO.StreamWriter(cap_file, false);
+        dump_date(ref strwr, "Start");
+        strwr.WriteLine("Time (ms),Torque (" + stran.GET_Torque_Unit() + ")" + (cap_speed ? ",Speed (rpm)" : ""));
+        System.Diagnostics.Stopwatch clock = System.Diagnostics.Stopwatch.StartNew();
+        while (!runstop.WaitOne(period_wait))
+        {
+          if (stran.GET_ST_DATA_BLOCK() != 0)
+          {
+            status = HS_TH_Status.runerr;
+            break;
+          }
+          DB* db = stran.DAT_B;
+          String rec = db->timestamp.ToString() + "," + db->torque.ToString(System.Globalization.CultureInfo.InvariantCulture);
+          if (cap_speed)
+            rec += "," + db->speed_fast.ToString();
+          strwr.WriteLine(rec);
+          reccnt++;
+          // Never waits for the mutex: Stop holds it while it joins this thread
+          th_status_report(reccnt, HS_TH_Status.IDLE, false);
+          // The next record is due reccnt periods after the start
+          period_wait = (int)Math.Max(0, (long)reccnt * 1000 / (int)rate - clock.ElapsedMilliseconds);
+        }
+        dump_date(ref strwr, "End");
+      }
+      catch (IOException)
+      {
+        status = HS_TH_Status.IO_err;
+      }
+      catch (Exception)
+      {
+        status = HS_TH_Status.baderr;
+      }
+      finally
+      {
+        try
+        {
+          if (strwr != null)
+            strwr.Close();
+        }
+        catch (IOException)
+        {
+          status = HS_TH_Status.IO_err;
+        }
+      }
+      // The last report takes the mutex unless Stop, which holds it while joining, is under way.
+      // Clearing started lets the timer report the status and a new capture start.
+      if (WaitHandle.WaitAny(new WaitHandle[] { runmut, runstop }) == 0)
+      {
+        rec_cnt = reccnt;
+        thstatus = status;
+        started = false;
+        runmut.ReleaseMutex();
+      }
+      else
+        started = false;
+    }
+
     private void stopthread()
     {
       if (started)
@@ -346,6 +439,7 @@ namespace transducer_control
                 thstatus = HS_TH_Status.IDLE;
                 cap_speed = stran.is_speed();
                 started = true;
+                cap_file = this.file_tb.Text;
                 runth = new Thread(new ParameterizedThreadStart(datacap_th));
                 // The thread gets the track bar value as a boxed int; the bar's minimum is 1.
                 runth.Start(this.cap_tbar.Value);

@@ -270,6 +270,64 @@ public partial class rsgcfg_frm : global::System.Windows.Forms.Form
         }
 
 
+        /// <summary>
+        /// Loads the MCU sensor's live ADC reading, so that temp_tb can take the true temperature
+        /// that goes with it.
+        /// </summary>
+        private unsafe void adcload_but_Click(object sender, EventArgs e)
+        {
+        if(STTMP.GET_DIAG()==0)
+        {
+            this.adcoff_tb.Text=STTMP.DIAGDAT->mcutemp_adc.ToString();
+        }
+        GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// Sets bits 1, 2 and 4 of RSGFLAGS from the form and keeps the others. The MCU values are
+        /// checked and stored only when the MCU sensor is selected.
+        /// </summary>
+        private unsafe void save_but_Click(object sender, EventArgs e)
+        {
+        string errstr = "";
+        short adcoffset = 0;
+        float temperature = 0;
+        ushort flags;
+
+        if(this.mcutemp_rb.Checked==true)
+        {
+            if(!short.TryParse(this.adcoff_tb.Text, out adcoffset))
+            {
+                errstr = errstr_add(errstr, "ADC Offset must be a whole number from -32768 to 32767");
+            }
+            if(!float.TryParse(this.temp_tb.Text, out temperature) || temperature < -327.68f || temperature > 327.67f)
+            {
+                errstr = errstr_add(errstr, "Temperature must be a number from -327.68 to 327.67");
+            }
+        }
+        if(errstr != "")
+        {
+            MessageBox.Show(errstr, "RSG Configuration", MessageBoxButtons.OK, MessageBoxIcon.Hand);
+        }
+        else
+        {
+            flags = (ushort)(STTMP.V3INTERNALS->Flags.RSGFLAGS & ~0x16);
+            if(this.invertuart_cb.Checked==true)
+                flags |= 0x02;
+            if(this.mcutemp_rb.Checked==true)
+            {
+                flags |= 0x04;
+                STTMP.V3INTERNALS->MCURSG.ADCOFFSET=adcoffset;
+                STTMP.V3INTERNALS->MCURSG.CALERROR=(short)Math.Round(temperature*100.0);
+            }
+            if(this.manc_bias_chb.Checked==true)
+                flags |= 0x10;
+            STTMP.V3INTERNALS->Flags.RSGFLAGS=flags;
+            ST_TRANSDUCER.st_status_cfgupload_message(STTMP.SET_rsgcfg(), 1, "RSG Configuration", "RSG Configuration");
+        }
+        GC.KeepAlive(this);
+        }
+
         private void mcutemp_rb_CheckedChanged(object sender, EventArgs e)
         {
         if(this.mcutemp_rb.Checked==true)

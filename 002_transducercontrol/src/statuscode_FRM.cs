@@ -46,6 +46,40 @@ namespace transducer_control
 
         private IContainer components;
 
+        /// <summary>
+        /// Makes itself an MDI child of MyParent and shows at once. The overload counts are read
+        /// once, the status at once and then every second.
+        /// </summary>
+        public unsafe statuscode_FRM(Form MyParent)
+        {
+            InitializeComponent();
+            STTMP = new ST_TRANSDUCER();
+            firm_tb.Text = "Firmware Version " + ST_TRANSDUCER.firmware_rev_string() + " Build " + ST_TRANSDUCER.firmware_build().ToString();
+            if (STTMP.Overlog_Valid() == 0)
+            {
+                Overlog_TMP* overlog = &STTMP.V3INTERNALS->overlog;
+                extrqcnt_tb.Text = overlog->torque_count.ToString();
+                extrqmax_tb.Text = overlog->torque_max.ToString("0.000") + " " + STTMP.GET_Torque_Unit();
+                extmpcnt_tb.Text = overlog->temp_count.ToString();
+                extmpmax_tb.Text = tempcalc(overlog->temp_max).ToString("0.00") + " °C";
+            }
+            statusreload_Tick(this, EventArgs.Empty);
+            statusreload.Enabled = true;
+            MdiParent = MyParent;
+            Show();
+        }
+
+        private unsafe void statusreload_Tick(object sender, EventArgs e)
+        {
+            ST_TranStatus ss;
+
+            if (ST_TRANSDUCER.STATUSINFO(&ss) == 0)
+            {
+                transtat_ctrl.status_info(ss);
+            }
+            GC.KeepAlive(this);
+        }
+
         private void ReleaseComponents()
         {
             IContainer container = components;

@@ -29,6 +29,24 @@ namespace transducer_control
 
         private unsafe float* fact;
 
+        /// <summary>
+        /// Makes itself an MDI child of MyParent and shows at once, with the stored offset when
+        /// the calibration block is valid.
+        /// </summary>
+        public unsafe zerooffset_frm(Form MyParent)
+        {
+            InitializeComponent();
+            STTMP = new ST_TRANSDUCER();
+            fact = (float*)global::Module1.@new((uint)sizeof(float));
+            ST_TRANSDUCER.GET_TorqueFactor(fact);
+            if (STTMP.Calibration_Valid() == 0)
+            {
+                offset_tb.Text = STTMP.V3INTERNALS->cal.zero_offset.ToString("0.000");
+            }
+            MdiParent = MyParent;
+            Show();
+        }
+
         private void ReleaseComponents()
         {
             IContainer container = components;
@@ -143,6 +161,23 @@ namespace transducer_control
             else
             {
                 offset_tb.Text = "ERROR";
+            }
+            GC.KeepAlive(this);
+        }
+
+        private unsafe void save_but_Click(object sender, EventArgs e)
+        {
+            float offset;
+
+            // The offset is kept in torque units in the calibration block.
+            if (float.TryParse(offset_tb.Text, out offset))
+            {
+                STTMP.V3INTERNALS->cal.zero_offset = offset;
+                ST_TRANSDUCER.st_status_cfgupload_message(STTMP.SET_Calibration(), 1, "Zero Offset", "Zero Offset");
+            }
+            else
+            {
+                MessageBox.Show("The offset must be a number", "Zero Offset", MessageBoxButtons.OK, MessageBoxIcon.Hand);
             }
             GC.KeepAlive(this);
         }

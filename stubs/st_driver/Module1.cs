@@ -137,7 +137,18 @@ public static unsafe partial class Module1
         return 0;
     }
 
-    public static uint ST_GET_Diagnotic_Data(uint id, DiagV2_TMP* dat) { return status(id); }
+    /// <summary>The MCU sensor reads 16 counts a degree.</summary>
+    public static uint ST_GET_Diagnotic_Data(uint id, DiagV2_TMP* dat)
+    {
+        SimDevice d = dev(id);
+        if (d == null)
+            return status(id);
+        DB db;
+        d.Sample(&db);
+        dat->mcutemp_adc = (ushort)(db.temp_internal * 16);
+        return 0;
+    }
+
     public static uint ST_GET_SAWSTAT(uint id, Sawstats_TMP* dat) { return status(id); }
     public static uint ST_RESET_CAPSTAT(uint id) { return status(id); }
     public static uint ST_GET_RSGORTSTAT(uint id, peakstats_TMP* dat) { return status(id); }

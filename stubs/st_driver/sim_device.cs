@@ -83,6 +83,10 @@ public unsafe class SimDevice
             v3->v2cfg.baud_rate_index = 1;
             v3->rsgcfg.MCURSG.ADCOFFSET = 512;
             v3->rsgcfg.MCURSG.CALERROR = 25;
+            v3->overlog.torque_count = 3;
+            v3->overlog.torque_max = range * 1.2f;
+            v3->overlog.temp_count = 1;
+            v3->overlog.temp_max = 8625;
             v3->modbuscfg.rtu_address = 1;
             // Every block gets a valid checksum.
             int[,] blocks = { { 0, 228 }, { 228, 438 }, { 666, 292 }, { 958, 372 }, { 1330, 52 },

@@ -96,10 +96,16 @@ public unsafe struct Calibration_TMP
     [FieldOffset(370)] public ushort checksum;
 }
 
-/// <summary>Peak overload block, 52 bytes.</summary>
+/// <summary>Peak overload block, 52 bytes: how often torque and temperature went past their limits, and the highest seen.</summary>
 [StructLayout(LayoutKind.Explicit, Size = 52)]
 public unsafe struct Overlog_TMP
 {
+    [FieldOffset(0)] public uint torque_count;
+    /// <summary>In torque units.</summary>
+    [FieldOffset(4)] public float torque_max;
+    [FieldOffset(8)] public uint temp_count;
+    /// <summary>Hundredths of a degree.</summary>
+    [FieldOffset(12)] public int temp_max;
     [FieldOffset(50)] public ushort checksum;
 }
 
@@ -295,6 +301,8 @@ public struct Data_Set
 public unsafe struct DiagV2_TMP
 {
     public fixed byte data[64];
+    /// <summary>The MCU temperature sensor's raw ADC reading.</summary>
+    public ushort mcutemp_adc;
 }
 
 /// <summary>Status words as the transducer reports them.</summary>
