@@ -193,6 +193,7 @@ namespace transducer_control
 
             MessageBox.Show("Modbus is not available with this firmware", "Modbus", MessageBoxButtons.OK, MessageBoxIcon.Hand);
         }
+
         public static void rsgcfg_Load(Form MyParent)
         {
             if (frmopen(16777216u, 0u))
