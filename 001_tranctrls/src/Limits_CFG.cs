@@ -512,6 +512,64 @@ namespace tran_ctrls
             return limwrite;
         }
 
+        /// <summary>
+        /// Shows a device record laid out as get_setget_limit writes it. A flag word of 0 leaves
+        /// the limits disabled. setproperties must have set the full scales first, since the bars
+        /// are placed at workoutpercent of the stored values.
+        /// </summary>
+        public unsafe void set_limit(Limits_TMP* limread)
+        {
+            bool flag = true;
+            uint flags = *((ushort*) limread);
+            if (flags != 0)
+            {
+                this.Limit_Enable_CHB.Checked = flag;
+                if ((flags & 0x200) != 0)
+                {
+                    this.SFRB.Checked = flag;
+                }
+                else if ((flags & 0x400) != 0)
+                {
+                    this.SSRB.Checked = flag;
+                }
+                else
+                {
+                    this.TRB.Checked = flag;
+                }
+                this.Limit_High_CHB.Checked = (flags & 2) != 0;
+                this.Limit_Low_CHB.Checked = (flags & 4) != 0;
+                if (this.Limit_High_CHB.Checked == flag)
+                {
+                    this.trackbarsortout(this.workoutpercent(flags, *((float*) ((byte*) limread + 4))), this.Limit_High_TBAR);
+                    this.Limit_High_TBAR_Scroll(this, new EventArgs());
+                }
+                if (this.Limit_Low_CHB.Checked == flag)
+                {
+                    this.trackbarsortout(this.workoutpercent(flags, *((float*) ((byte*) limread + 8))), this.Limit_Low_TBAR);
+                    this.Limit_Low_TBAR_Scroll(this, new EventArgs());
+                }
+                if ((flags & 0x10) != 0)
+                {
+                    this.ACTIVEL_RB.Checked = flag;
+                }
+                else
+                {
+                    this.ACTIVEH_RB.Checked = flag;
+                }
+                this.trackbarsortout(*((ushort*) ((byte*) limread + 2)) / 10, this.LimitDelay_TBAR);
+                this.LimitDelay_TBAR_Scroll(this, new EventArgs());
+                if (tran_base.ST_TRANSDUCER.FimwareCompatible(0x370) != 0)
+                {
+                    this.areset_cb.Checked = (flags & 0x20) != 0;
+                    this.timeout_cb.Checked = (flags & 0x40) != 0;
+                    if (this.timeout_cb.Checked == flag)
+                    {
+                        this.trackbarsortout(*((ushort*) ((byte*) limread + 12)), this.timeout_bar);
+                    }
+                }
+            }
+        }
+
         private void Limit_Enable_CHB_CheckedChanged(object sender, EventArgs e)
         {
             bool flag = true;

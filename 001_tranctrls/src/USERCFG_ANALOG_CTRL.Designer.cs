@@ -7,7 +7,7 @@ using System.Windows.Forms;
 
 namespace tran_ctrls
 {
-	public class USERCFG_ANALOG_CTRL : UserControl
+	public partial class USERCFG_ANALOG_CTRL : UserControl
 	{
 		private bool speedenabled;
 

@@ -2,7 +2,6 @@
 namespace transducer_control {
 public enum HS_TH_Status { IDLE, runerr, IO_err, baderr }
 public unsafe class modbus_ip { public modbus_ip(modbus_ip_item* i){} public modbus_ip(string s, bool p){} public string ip_address {get;set;} public bool priority_pool {get;set;} }
-public class USERCONFIG_FRM : System.Windows.Forms.Form { public USERCONFIG_FRM(System.Windows.Forms.Form p){} }
 public static class GlobalVars { public const int CANBusCfgOutputFormStdFloat = 0, CANBusCfgOutputFormStdFixPt = 1, CANBusCfgOutputFormStdASCII = 2; }
 }
 namespace tran_ctrls { public class transtatus_ctrl : System.Windows.Forms.UserControl {} }

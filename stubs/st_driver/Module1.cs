@@ -177,7 +177,7 @@ public static unsafe partial class Module1
         return ST_Zero_Transducer(id);
     }
 
-    /// <summary>Status bit 1: speed fitted; bit 2: CAN fitted; errors stay 0 while connected.</summary>
+    /// <summary>Status bit 1: speed fitted; bit 2: CAN fitted; errors stay 0 while connected; the LED switches as set.</summary>
     public static uint ST_GET_Status_Info(uint id, ST_TranStatus* ss)
     {
         SimDevice d = dev(id);
@@ -189,6 +189,7 @@ public static unsafe partial class Module1
             ss->status = (uint)((d.HasSpeed ? 1 : 0) | ((v3->subtype & 0x10) != 0 ? 2 : 0));
         }
         ss->errors = 0;
+        ss->switches = d.Switches;
         return 0;
     }
 

@@ -49,8 +49,28 @@ public unsafe struct User_Template_V2
     [FieldOffset(22)] public ushort CAN_Rate2;
     /// <summary>Output format of the CAN v1 messages: 0 floating point, 1 fixed point, 2 ASCII.</summary>
     [FieldOffset(24)] public ushort CAN_Format;
-    [FieldOffset(26)] public fixed byte reserved[200];
+    /// <summary>The user analog output and the limit output, then the rest of the block unused.</summary>
+    [FieldOffset(26)] public UserAnalog_TMP Analog;
+    [FieldOffset(46)] public Limits_TMP Limits;
+    [FieldOffset(62)] public fixed byte reserved[164];
     [FieldOffset(226)] public ushort checksum;
+}
+
+/// <summary>
+/// User analog output, 20 bytes: the data id, the range low and high in engineering units,
+/// the voltage scale choice, swing and zero offset in tenths of a volt, and flags: 1 unipolar,
+/// 2 user defined range.
+/// </summary>
+[StructLayout(LayoutKind.Explicit, Size = 20)]
+public struct UserAnalog_TMP
+{
+    [FieldOffset(0)] public uint dataid;
+    [FieldOffset(4)] public float low;
+    [FieldOffset(8)] public float high;
+    [FieldOffset(12)] public ushort scale;
+    [FieldOffset(14)] public ushort swing;
+    [FieldOffset(16)] public ushort zero;
+    [FieldOffset(18)] public ushort flags;
 }
 
 [StructLayout(LayoutKind.Explicit, Size = 438)]
@@ -302,6 +322,8 @@ public struct ST_TranStatus
 {
     public uint status;
     public uint errors;
+    /// <summary>The LED switches as last set: 0x04 and 0x08 as ST_SET_Switches takes them.</summary>
+    public ushort switches;
 }
 
 public unsafe struct Sawstats_TMP
