@@ -1,7 +1,6 @@
 // Placeholders for members still to be written; each goes once its real code lands, and this file with the last.
 namespace transducer_control {
 public unsafe class modbus_ip { public modbus_ip(modbus_ip_item* i){} public modbus_ip(string s, bool p){} public string ip_address {get;set;} public bool priority_pool {get;set;} }
-public class USERCONFIG_FRM : System.Windows.Forms.Form { public USERCONFIG_FRM(System.Windows.Forms.Form p){} }
 public static class GlobalVars { public const int CANBusCfgOutputFormStdFloat = 0, CANBusCfgOutputFormStdFixPt = 1, CANBusCfgOutputFormStdASCII = 2; }
 }
 namespace transducer_control {
