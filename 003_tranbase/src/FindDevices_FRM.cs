@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.ComponentModel;
 using System.Windows.Forms;
 
@@ -8,6 +9,9 @@ namespace tran_base
     {
         // indicates whether found devices can be autoloaded or not
         private bool allowflashproc = false;
+
+        // device ids of the found transducers, in the order TranFnd_LB lists them
+        private List<uint> foundids = new List<uint>();
 
         public FindDevices_FRM(bool allowflash)
         {
@@ -127,6 +131,155 @@ namespace tran_base
                 FDStatus_LB.Text = "Search terminated";
                 reenable_after_search();
             }
+        }
+
+
+        /// <summary>
+        /// Starts the search of the checked links, one search argument per connection method.
+        /// The found list is cleared, and the exit button stops the search while it runs.
+        /// </summary>
+        private void Search_B_Click(object sender, EventArgs e)
+        {
+            if (FD_Thread.IsBusy == true)
+                return;
+
+            // filter strings indexed by ST_CONN_METHOD
+            string[] filtstr = { "", "", "", "" };
+            foreach (FindDevices_Item item in searchlist_lb.CheckedItems)
+                filtstr[item.filt] = searchcompile(filtstr[item.filt], item.id);
+
+            List<FindDevices_arg> args = new List<FindDevices_arg>();
+            for (uint filt = (uint)ST_CONN_METHOD.USB; filt <= (uint)ST_CONN_METHOD.NET; filt++)
+            {
+                if (filtstr[filt] != "")
+                    args.Add(new FindDevices_arg(filt, filtstr[filt]));
+            }
+
+            TranFnd_LB.Items.Clear();
+            foundids.Clear();
+            Stat_PB.Value = 0;
+            FDStatus_LB.Text = "Searching";
+            Exit_B.Text = "Stop";
+            disable_for_search();
+            FD_Thread.RunWorkerAsync(args);
+        }
+
+
+        /// <summary>
+        /// Probes each link of each search argument in turn. A device that answers is reported
+        /// with its text and its id is kept in foundids at the same index; the result is 0 when
+        /// no link gave an error.
+        /// </summary>
+        private unsafe void FD_Thread_DoWork(object sender, DoWorkEventArgs e)
+        {
+            BackgroundWorker worker = (BackgroundWorker)sender;
+            List<FindDevices_arg> args = (List<FindDevices_arg>)e.Argument;
+            sbyte* desc = stackalloc sbyte[128];
+            uint id, ret, index;
+            uint links = 0, done = 0;
+            UInt32 result = 0;
+
+            foreach (FindDevices_arg arg in args)
+                links += (uint)new string(arg.filtstring).Split(',').Length;
+
+            foreach (FindDevices_arg arg in args)
+            {
+                for (index = 0; result == 0 && e.Cancel == false; index++)
+                {
+                    if (worker.CancellationPending == true)
+                    {
+                        e.Cancel = true;
+                        break;
+                    }
+
+                    ret = Module1.ST_Find_Devices(arg.filt, arg.filtstring, index, &id, desc, 128);
+                    // past the last link of this argument
+                    if (ret == 3)
+                        break;
+
+                    done++;
+                    if (ret == 0)
+                    {
+                        lock (foundids)
+                            foundids.Add(id);
+                        worker.ReportProgress((int)(done * 100 / links), ST_TRANSDUCER.TRAN_CHARA_TO_STRING(desc));
+                    }
+                    else if (ret == 1)
+                        worker.ReportProgress((int)(done * 100 / links), "NONE");
+                    else
+                        result = ret;
+                }
+                Module1.delete(arg.filtstring);
+            }
+
+            e.Result = result;
+        }
+
+
+        /// <summary>
+        /// Connects to the chosen transducer. Called directly after a search that found one
+        /// device, with nothing selected, so item 0 is taken then; a -1 from clearing the list is
+        /// ignored. Out of revision firmware is updated when this form allows it. A failed
+        /// connection is reported and the search controls come back.
+        /// </summary>
+        private void TranFnd_LB_SelectedIndexChanged(object sender, EventArgs e)
+        {
+            int index = TranFnd_LB.SelectedIndex;
+            uint id, ret;
+
+            if (index == -1)
+            {
+                if (TranFnd_LB.Items.Count != 1)
+                    return;
+                index = 0;
+            }
+
+            lock (foundids)
+                id = foundids[index];
+
+            ret = ST_TRANSDUCER.Open_Device(id);
+            if (ret == 0)
+            {
+                if (allowflashproc && Module1.ST_Firmware_OutOfRevision(id) == 1)
+                {
+                    using (flash_prog_dlg flashdlg = new flash_prog_dlg())
+                    {
+                        // read the version the update left
+                        if (flashdlg.ShowDialog() == DialogResult.OK)
+                            ST_TRANSDUCER.Refresh_Device(true);
+                    }
+                }
+                DialogResult = DialogResult.OK;
+            }
+            else
+            {
+                FDStatus_LB.Text = "Connection failed, please search again.";
+                ST_TRANSDUCER.st_status_message(ret, 0, "Error Detected", "Transducer", "Connection");
+                reenable_after_search();
+            }
+        }
+
+
+        /// <summary>
+        /// Builds the list of links to search, all checked: USB, the RS232 ports, the network
+        /// broadcast on the stored UDP port and each stored IP/host, which the driver is given
+        /// in the same order.
+        /// </summary>
+        private unsafe void searchlist_update()
+        {
+            List<string> hosts = finddevices_param_frm.iphosts;
+            byte[] hostlist = System.Text.Encoding.ASCII.GetBytes(string.Join(",", hosts) + "\0");
+            fixed (byte* bufstr = hostlist)
+                Module1.ST_Set_Search_Hosts(finddevices_param_frm.udpport, (sbyte*)bufstr);
+
+            searchlist_lb.Items.Clear();
+            searchlist_lb.Items.Add(new FindDevices_Item("USB", (uint)ST_CONN_METHOD.USB, 0), true);
+            for (uint com = 1; com <= 4; com++)
+                searchlist_lb.Items.Add(new FindDevices_Item("RS232 COM" + com, (uint)ST_CONN_METHOD.RS232, com), true);
+            searchlist_lb.Items.Add(new FindDevices_Item("Network Broadcast (UDP Port " + finddevices_param_frm.udpport + ")",
+                (uint)ST_CONN_METHOD.NET, 0), true);
+            for (int i = 0; i < hosts.Count; i++)
+                searchlist_lb.Items.Add(new FindDevices_Item("IP/Host " + hosts[i], (uint)ST_CONN_METHOD.NET, (uint)(i + 1)), true);
         }
 
 

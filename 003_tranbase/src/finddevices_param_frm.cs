@@ -33,12 +33,56 @@ namespace tran_base
 		{
 			int strlen = str.Length + 1;
 			sbyte* bufstr = (sbyte*)Module1.np((uint)strlen);
-			ST_TRANSDUCER.TRAN_STRING_TO_CHARA(bufstr, (byte)strlen, str);
+			// Copied here, not through TRAN_STRING_TO_CHARA, whose byte length wraps at 255.
+			for (int i = 0; i < str.Length; i++)
+				bufstr[i] = (sbyte)str[i];
+			bufstr[str.Length] = 0;
 			uint Return_Value = Module1.ST_IPHost_Validate(bufstr);
 			Module1.delete(bufstr);
 			GC.KeepAlive(this);
 			return Return_Value == 0;
 		} //End validatehostip
+
+		/// <summary>
+		/// The UDP port and the IP/host list outlive the dialog for the rest of the run; the
+		/// search list is built from them.
+		/// </summary>
+		internal static ushort udpport = 5000;
+		internal static List<string> iphosts = new List<string>();
+
+		private void finddevices_param_frm_Load(System.Object sender, System.EventArgs e)
+		{
+			udp_tb.Text = udpport.ToString();
+			foreach (string str in iphosts)
+			{
+				iplist_lb.Items.Add(str);
+			} //End foreach
+			GC.KeepAlive(this);
+		} //End finddevices_param_frm_Load
+
+		/// <summary>
+		/// Keeps the port and the list only when the port is a number from 1 to 65535; otherwise
+		/// the dialog stays open.
+		/// </summary>
+		private void ok_but_Click(System.Object sender, System.EventArgs e)
+		{
+			ushort port;
+			if (ushort.TryParse(udp_tb.Text.Trim(), out port) && port != 0)
+			{
+				udpport = port;
+				iphosts.Clear();
+				foreach (object item in iplist_lb.Items)
+				{
+					iphosts.Add(item.ToString());
+				} //End foreach
+				DialogResult = DialogResult.OK;
+			}
+			else
+			{
+				MessageBox.Show("UDP Port must be a number from 1 to 65535", "UDP Port", MessageBoxButtons.OK, MessageBoxIcon.Error);
+			} //End if
+			GC.KeepAlive(this);
+		} //End ok_but_Click
 
 		private void add_but_Click(System.Object sender, System.EventArgs e)
 		{

@@ -168,6 +168,20 @@ namespace tran_base
 			GC.KeepAlive(this);
 		} //End function progupdate_tmr_Tick
 		
+		/// <summary>
+		/// Runs the update of the open transducer; the driver writes the stages and the finishing
+		/// status into prog as it goes. commsok is read only after th.Join, so it is set without
+		/// mut, which is never waited on once the status is final.
+		/// </summary>
+		unsafe void datacap_th()
+		{
+			// 2: the transducer stopped answering part way through
+			if (Module1.ST_Firmware_Update((UInt32)ST_TRANSDUCER.devid, prog) == 2)
+			{
+				commsok = false;
+			} //End if
+		} //End function datacap_th
+
 		unsafe void flash_prog_dlg_Load(System.Object sender, System.EventArgs e)
 		{
 			string question = "Transducer Firmware Update";
