@@ -1,10 +1,169 @@
+using System;
+using System.Collections.Generic;
+using System.Diagnostics;
+using System.Linq;
+using System.Threading;
+using System.Windows.Forms;
 using tran_base;
 using Xunit;
 
 namespace transducer_control.tests
 {
+    [Collection("device")]
     public unsafe class tran_base_tests
     {
+        static T ctl<T>(Control frm, string name) where T : Control
+        {
+            return (T)frm.Controls.Find(name, true)[0];
+        }
+
+        /// <summary>
+        /// Runs act on this thread as the program's UI thread. Every 50 ms a message box that is
+        /// open is answered Yes (its caption is returned), else step runs; after 30 s every form
+        /// is closed so that a fault fails the test instead of hanging it.
+        /// </summary>
+        static List<string> run(Action act, Action step = null)
+        {
+            List<string> boxes = new List<string>();
+            SynchronizationContext old = SynchronizationContext.Current;
+            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            Stopwatch clock = Stopwatch.StartNew();
+            System.Windows.Forms.Timer tmr = new System.Windows.Forms.Timer { Interval = 50 };
+            tmr.Tick += (s, e) =>
+            {
+                Form[] open = Application.OpenForms.Cast<Form>().ToArray();
+                Form box = open.FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
+                if (box != null)
+                {
+                    boxes.Add(box.Text);
+                    box.DialogResult = DialogResult.Yes;
+                }
+                else if (clock.Elapsed.TotalSeconds > 30)
+                {
+                    foreach (Form f in open.Reverse())
+                        f.DialogResult = DialogResult.Abort;
+                }
+                else if (step != null)
+                    step();
+            };
+            tmr.Start();
+            try
+            {
+                act();
+            }
+            finally
+            {
+                tmr.Dispose();
+                SynchronizationContext.SetSynchronizationContext(old);
+            }
+            return boxes;
+        }
+
+        /// <summary>Enters the Ethernet search parameters as the user does and presses OK.</summary>
+        static List<string> set_params(string port, string host, out DialogResult result)
+        {
+            finddevices_param_frm prm = new finddevices_param_frm();
+            prm.Show();
+            List<string> boxes = run(() =>
+            {
+                ctl<TextBox>(prm, "udp_tb").Text = port;
+                ctl<TextBox>(prm, "iphost_tb").Text = host;
+                ctl<Button>(prm, "add_but").PerformClick();
+                ctl<Button>(prm, "ok_but").PerformClick();
+            });
+            result = prm.DialogResult;
+            prm.Dispose();
+            return boxes;
+        }
+
+        [Fact]
+        public void search_lists_the_transducers_and_connects_the_chosen_one()
+        {
+            FindDevices_FRM frm = new FindDevices_FRM(true);
+            ListBox found = ctl<ListBox>(frm, "TranFnd_LB");
+            DialogResult result = DialogResult.None;
+            bool searched = false;
+
+            List<string> boxes = run(() => result = frm.ShowDialog(), () =>
+            {
+                if (!searched)
+                {
+                    searched = true;
+                    ctl<Button>(frm, "Search_B").PerformClick();
+                }
+                else if (ctl<Label>(frm, "FDStatus_LB").Text.EndsWith("please select one.") && found.SelectedIndex == -1)
+                    found.SelectedIndex = found.Items.IndexOf("RWT320 S/N 103201 (RS232 COM1)");
+            });
+
+            Assert.Empty(boxes);
+            Assert.Equal(DialogResult.OK, result);
+            Assert.Contains("RWT421 S/N 104211 (USB)", found.Items.Cast<string>());
+            Assert.Equal(2, ST_TRANSDUCER.devid);
+            Assert.Equal(0x620, ST_TRANSDUCER.firmware_rev());
+            frm.Dispose();
+        }
+
+        [Theory]
+        [InlineData("70000")]
+        [InlineData("0")]
+        public void ethernet_search_parameters_keep_a_valid_entry_and_refuse_a_wrong_port(string wrongport)
+        {
+            DialogResult result;
+            set_params("5050", "127.0.0.2", out result);
+            Assert.Equal(DialogResult.OK, result);
+
+            // the kept entry feeds the search list
+            FindDevices_FRM frm = new FindDevices_FRM(true);
+            frm.Show();
+            string[] links = ctl<CheckedListBox>(frm, "searchlist_lb").Items.Cast<object>().Select(i => i.ToString()).ToArray();
+            frm.Dispose();
+            Assert.Contains("Network Broadcast (UDP Port 5050)", links);
+            Assert.Contains("IP/Host 127.0.0.2", links);
+
+            // the duplicate host and the wrong port are refused, and the kept port stays
+            Assert.Equal(new[] { "IP/Host", "UDP Port" }, set_params(wrongport, "127.0.0.2", out result));
+            Assert.NotEqual(DialogResult.OK, result);
+            finddevices_param_frm prm = new finddevices_param_frm();
+            prm.Show();
+            Assert.Equal("5050", ctl<TextBox>(prm, "udp_tb").Text);
+            prm.Dispose();
+        }
+
+        [Fact]
+        public void connecting_the_out_of_revision_transducer_runs_the_firmware_update()
+        {
+            DialogResult result;
+            set_params("5000", "localhost", out result);
+            FindDevices_FRM frm = new FindDevices_FRM(true);
+            bool searched = false;
+            try
+            {
+                // only the host of this machine is searched: one transducer found, autoloaded
+                List<string> boxes = run(() => result = frm.ShowDialog(), () =>
+                {
+                    if (searched)
+                        return;
+                    searched = true;
+                    CheckedListBox links = ctl<CheckedListBox>(frm, "searchlist_lb");
+                    for (int i = 0; i < links.Items.Count; i++)
+                        links.SetItemChecked(i, links.Items[i].ToString() == "IP/Host localhost");
+                    ctl<Button>(frm, "Search_B").PerformClick();
+                });
+
+                // the confirmation and the success message
+                Assert.Equal(new[] { "Transducer Firmware Update", "Transducer Firmware Update" }, boxes);
+                Assert.Equal(DialogResult.OK, result);
+                Assert.Equal(3, ST_TRANSDUCER.devid);
+                Assert.Equal(0x650, ST_TRANSDUCER.firmware_rev());
+            }
+            finally
+            {
+                frm.Dispose();
+                SimDevice.Find(3).Version = 0x530;
+                SimDevice.Find(3).Build = 3;
+            }
+        }
+
         [Fact]
         public void changed_block_fails_its_validator()
         {
@@ -13,6 +172,67 @@ namespace transducer_control.tests
             Assert.Equal(0u, xdcr.User_Valid());
             ((byte*)xdcr.V3INTERNALS)[5] ^= 0xFF;
             Assert.Equal(6u, xdcr.User_Valid());
+        }
+
+        [Fact]
+        public void block_sent_by_a_set_method_comes_back_on_the_next_read()
+        {
+            Assert.Equal(0u, ST_TRANSDUCER.Open_Device(1));
+            ST_TRANSDUCER xdcr = new ST_TRANSDUCER();
+            short kept = xdcr.V3INTERNALS->rsgcfg.MCURSG.CALERROR;
+            xdcr.V3INTERNALS->rsgcfg.MCURSG.CALERROR = 77;
+            Assert.Equal(0u, xdcr.SET_rsgcfg());
+
+            ST_TRANSDUCER reread = new ST_TRANSDUCER();
+            Assert.Equal(0u, reread.rsgcfg_Valid());
+            Assert.Equal(77, reread.V3INTERNALS->rsgcfg.MCURSG.CALERROR);
+
+            xdcr.V3INTERNALS->rsgcfg.MCURSG.CALERROR = kept;
+            Assert.Equal(0u, xdcr.SET_rsgcfg());
+        }
+
+        [Fact]
+        public void firmware_compatible_takes_the_minimum_and_not_the_maximum()
+        {
+            Assert.Equal(0u, ST_TRANSDUCER.Open_Device(1));
+            Assert.Equal(1, ST_TRANSDUCER.FimwareCompatible(0x650, 0x651));
+            Assert.Equal(0, ST_TRANSDUCER.FimwareCompatible(0x640, 0x650));
+            Assert.Equal(1, ST_TRANSDUCER.FimwareCompatible(0x650));
+            Assert.Equal(0, ST_TRANSDUCER.FimwareCompatible(0x651));
+        }
+
+        [Theory]
+        [InlineData("31/12/2024", "31/12/2024")]
+        [InlineData("0/13/2024", "01/01/2024")]
+        [InlineData("2024-12-31", "01/01/2008")]
+        public void encodedate_keeps_a_date_that_decodedate_gives_back(string datein, string dateout)
+        {
+            encdate val;
+            ST_TRANSDUCER.ENCODEDATE(&val, datein);
+            Assert.Equal(dateout, ST_TRANSDUCER.DECODEDATE(&val));
+        }
+
+        [Fact]
+        public void ethernet_mac_to_string_gives_hex_pairs_or_invalid()
+        {
+            rwt_eth_mac mac = new rwt_eth_mac();
+            Assert.Equal("INVALID", ST_TRANSDUCER.ethernet_MAC_to_String(&mac));
+            mac.macaddress[1] = 0x1A;
+            mac.macaddress[5] = 5;
+            Assert.Equal("00:1A:00:00:00:05", ST_TRANSDUCER.ethernet_MAC_to_String(&mac));
+        }
+
+        [Theory]
+        [InlineData(1u, 0x2u, 4000u)]
+        [InlineData(1u, 0x1000u, 1000u)]
+        [InlineData(3u, 0x1000u, 2000u)]
+        [InlineData(1u, 0x10000u, 4000u)]
+        [InlineData(1u, 0x20000000u, 10u)]
+        [InlineData(1u, 0x80180000u, 0u)]
+        public void get_rate_follows_the_data_id_and_firmware(uint device, uint dat, uint rate)
+        {
+            Assert.Equal(0u, ST_TRANSDUCER.Open_Device(device));
+            Assert.Equal(rate, transducer_sample_rates.get_rate(dat));
         }
     }
 }

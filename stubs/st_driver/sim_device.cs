@@ -35,7 +35,7 @@ public unsafe class SimDevice
     public static readonly SimDevice[] All = new SimDevice[]
     {
         new SimDevice(1, "RWT421 S/N 104211 (USB)", LINK_USB, 0, 0x650, 12, true, true, 64 | 128, 20f),
-        new SimDevice(2, "RWT320 S/N 103201 (RS232 COM1)", LINK_RS232, 1, 0x620, 7, false, true, 0, 50f),
+        new SimDevice(2, "RWT320 S/N 103201 (RS232 COM1)", LINK_RS232, 1, 0x620, 7, false, true, 0, 50f) { Release = 0x620 },
         new SimDevice(3, "RWT421 S/N 104212 (Ethernet)", LINK_NET, 0, 0x530, 3, true, false, 64, 5f),
     };
 
