@@ -19,14 +19,15 @@ namespace transducer_control.tests
 
         /// <summary>
         /// Runs act on this thread as the program's UI thread. Every 50 ms a message box that is
-        /// open is answered Yes (its caption is returned), else step runs; after 30 s every form
+        /// open is answered Yes (its caption is returned), else step is posted; after 30 s every form
         /// is closed so that a fault fails the test instead of hanging it.
         /// </summary>
         static List<string> run(Action act, Action step = null)
         {
             List<string> boxes = new List<string>();
             SynchronizationContext old = SynchronizationContext.Current;
-            SynchronizationContext.SetSynchronizationContext(new WindowsFormsSynchronizationContext());
+            SynchronizationContext ui = new WindowsFormsSynchronizationContext();
+            SynchronizationContext.SetSynchronizationContext(ui);
             Stopwatch clock = Stopwatch.StartNew();
             System.Windows.Forms.Timer tmr = new System.Windows.Forms.Timer { Interval = 50 };
             tmr.Tick += (s, e) =>
@@ -44,7 +45,7 @@ namespace transducer_control.tests
                         f.DialogResult = DialogResult.Abort;
                 }
                 else if (step != null)
-                    step();
+                    ui.Post(x => step(), null);   // outside the tick, so a box it opens gets answered
             };
             tmr.Start();
             try
@@ -101,6 +102,42 @@ namespace transducer_control.tests
             Assert.Equal(2, ST_TRANSDUCER.devid);
             Assert.Equal(0x620, ST_TRANSDUCER.firmware_rev());
             frm.Dispose();
+        }
+
+        [Fact]
+        public void failed_connection_is_reported_and_the_search_comes_back()
+        {
+            FindDevices_FRM frm = new FindDevices_FRM(true);
+            ListBox found = ctl<ListBox>(frm, "TranFnd_LB");
+            DialogResult result = DialogResult.None;
+            bool searched = false;
+            try
+            {
+                List<string> boxes = run(() => result = frm.ShowDialog(), () =>
+                {
+                    if (!searched)
+                    {
+                        searched = true;
+                        ctl<Button>(frm, "Search_B").PerformClick();
+                    }
+                    else if (ctl<Label>(frm, "FDStatus_LB").Text.EndsWith("please select one.") && found.SelectedIndex == -1)
+                    {
+                        Module1.ST_Sim_Disconnect(2);
+                        found.SelectedIndex = found.Items.IndexOf("RWT320 S/N 103201 (RS232 COM1)");
+                    }
+                    else if (ctl<Button>(frm, "Search_B").Enabled)
+                        ctl<Button>(frm, "Exit_B").PerformClick();
+                });
+
+                Assert.Equal(new[] { "Error Detected" }, boxes);
+                Assert.Equal(DialogResult.Abort, result);
+                Assert.Equal("Connection failed, please search again.", ctl<Label>(frm, "FDStatus_LB").Text);
+            }
+            finally
+            {
+                frm.Dispose();
+                SimDevice.Find(2).Connected = true;
+            }
         }
 
         [Theory]
