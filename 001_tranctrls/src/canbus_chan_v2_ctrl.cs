@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Linq;
 using System.Runtime.InteropServices;
 using System.Windows.Forms;
 
@@ -55,6 +56,36 @@ namespace tran_ctrls
 			if (tempEventHandler1 != null) {
 				tempEventHandler1(value0, value1);
 			}
+		}
+
+		/// <summary>
+		/// The control keeps its own copy of the channel record, zeroed when src is null, and frees
+		/// it when disposed. The rates are listed from the highest down, then SampleRate and RTR,
+		/// the order freq_from_val needs.
+		/// </summary>
+		public unsafe canbus_chan_v2_ctrl (candat_ch_tmp_v2 * src)
+		{
+			InitializeComponent();
+			can_ch = (candat_ch_tmp_v2 *)Marshal.AllocHGlobal(sizeof(candat_ch_tmp_v2));
+			*can_ch = src != null ? *src : new candat_ch_tmp_v2();
+			Disposed += canbus_chan_v2_ctrl_Disposed;
+			lookupfreq = new List<canbus_freq>();
+			foreach (canbus_freq fval in ((canbus_freq[])Enum.GetValues(typeof(canbus_freq))).OrderByDescending(f => (int)f))
+				add_freq(fval);
+			generate_bar_artifacts();
+			if (src != null)
+			{
+				mb_id = (int)src->Canid;
+				freq = (canbus_freq)src->freq;
+				// Flag bit 0x0001 sends on changed data only.
+				changed_data_flag = (src->flags & 1) != 0;
+			}
+		}
+
+		private unsafe void canbus_chan_v2_ctrl_Disposed (object sender, EventArgs e)
+		{
+			Marshal.FreeHGlobal((IntPtr)can_ch);
+			can_ch = null;
 		}
 
 		/// <summary>
@@ -510,6 +541,43 @@ namespace tran_ctrls
 			}
 		}
 
+		private unsafe void add_but_Click (object sender, EventArgs e)
+		{
+			uint num1 = get_bytes_used();
+			if (items_added() == 2U || num1 >= 8U)
+			{
+				MessageBox.Show("No room for another data item", ch_lab.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+				return;
+			}
+
+			// Items are packed from slot 0, so the first empty slot follows the items added. ASCII
+			// takes all eight bytes, so it is hidden once any byte is used.
+			uint num2 = items_added() * 16;
+			canbus_data_v2_dlg dlg1 = new canbus_data_v2_dlg(num1 != 0U);
+			if (dlg1.ShowDialog() == DialogResult.OK)
+				dlg1.get_txdatacfg((can_ch_dat_tmp_v2 *)(num2 + (byte*)can_ch + 8));
+			draw_bar(true);
+		}
+
+		/// <summary>
+		/// Removes the selected items, or the only item when none is selected, and moves the second
+		/// slot down when the first goes, so items stay packed from slot 0.
+		/// </summary>
+		private unsafe void rem_but_Click (object sender, EventArgs e)
+		{
+			if (selecteditems() == 0U && items_added() == 1U)
+				selecteditem[0] = true;
+			if (selecteditem[1])
+				can_ch->dat1 = new can_ch_dat_tmp_v2();
+			if (selecteditem[0])
+			{
+				can_ch->dat0 = can_ch->dat1;
+				can_ch->dat1 = new can_ch_dat_tmp_v2();
+			}
+
+			draw_bar(true);
+		}
+
 		public bool ctrl_selected
 		{
 			[return: MarshalAs(UnmanagedType.U1)]
@@ -728,6 +796,18 @@ namespace tran_ctrls
 			}
 
 			return flag1;
+		}
+
+		/// <summary>
+		/// Writes the channel into dst: the two data slots as held, Canid from the message ID, the
+		/// rate code, and flag bit 0x0001 from the changed-data box.
+		/// </summary>
+		public unsafe void get_cfg (candat_ch_tmp_v2 * dst)
+		{
+			*dst = *can_ch;
+			dst->Canid = (uint)mb_id;
+			dst->freq = (short)freq;
+			dst->flags = (ushort)(changed_data_flag ? dst->flags | 1 : dst->flags & ~1);
 		}
 	}
 }

@@ -222,15 +222,13 @@ namespace tran_ctrls
 		public int freq
 		{
 			// Returns 0 for the variable capture rate, the same value the setter takes to select
-			// it.
+			// it, and -1 for a fixed rate with none selected.
 			get
 			{
-				UInt16 sidx;
 				int ffreq;
 
-				sidx = System.Convert.ToUInt16(freq_cb.SelectedIndex);  // freq(uint16) is read as the standard resolution outputrates uint16 array that is attached to the combo box
-
-				if (fixedfreq_rb.Checked) ffreq = System.Convert.ToInt32(outputrates[sidx]);  // a fixed frequency is being used so return the selected fixed record rate
+				// freq(uint16) is read as the standard resolution outputrates uint16 array that is attached to the combo box
+				if (fixedfreq_rb.Checked) ffreq = (freq_cb.SelectedIndex < 0) ? -1 : System.Convert.ToInt32(outputrates[freq_cb.SelectedIndex]);  // a fixed frequency is being used so return the selected fixed record rate
 				else ffreq = 0;  // no fixed frequency selected so return '0' freq
 
 			    return ffreq;
@@ -312,6 +310,46 @@ namespace tran_ctrls
 			GC.KeepAlive(this);
 			return;
 		}
+
+		/// <summary>
+		/// Lists the fixed rates one message can sustain on the bus: baudrate is the list index (0 1
+		/// Mbps, 1 500k, 2 250k, 3 100k, -1 none, which leaves the list empty), and a frame is 47
+		/// bits plus 8 per payload byte, 8 bytes for ASCII (output mode 2) and 4 otherwise. The
+		/// stored rps is selected again when a fixed rate is chosen.
+		/// </summary>
+		private void updatespeeds()
+		{
+			int keeprps = rps;
+			int[] busbps = { 1000000, 500000, 250000, 100000 };
+			ushort[] rates = { 1, 2, 5, 10, 20, 50, 100, 200, 500, 1000, 2000, 5000 };
+			System.Collections.Generic.List<ushort> fits = new System.Collections.Generic.List<ushort>();
+
+			if ((baudrate >= 0) && (baudrate < busbps.Length))
+			{
+				int framebits = 47 + ((outputmode == 2) ? 64 : 32);
+				foreach (ushort r in rates)
+				{
+					if (r * framebits <= busbps[baudrate]) fits.Add(r);
+				}
+			}
+			outputrates = fits.ToArray();
+			freq_cb.Items.Clear();
+			foreach (ushort r in outputrates) freq_cb.Items.Add(r.ToString());
+			if (fixedfreq_rb.Checked) searchoutrps((ushort)keeprps);
+			rps = keeprps;  // a rate the new list lacks is kept for the next rebuild
+			GC.KeepAlive(this);
+		}
+
+		/// <summary>
+		/// Selects val in the rate list, or nothing when it is not listed.
+		/// </summary>
+		private void searchoutrps(ushort val)
+		{
+			freq_cb.SelectedIndex = Array.IndexOf(outputrates, val);
+			GC.KeepAlive(this);
+		}
+
+		private ushort[] outputrates = new ushort[0];
 
 		/// <summary>
 		/// Keeps rps in step with the user's pick in the combo box.

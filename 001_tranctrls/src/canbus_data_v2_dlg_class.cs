@@ -12,6 +12,20 @@ namespace tran_ctrls
 	public partial class canbus_data_v2_dlg : Form
 	{
 		/// <summary>
+		/// ASCII fills all eight bytes, so hideascii hides it when other items leave less room. The
+		/// data sources are the full list without Auto Assign; speed, angle and power only when the
+		/// transducer has speed.
+		/// </summary>
+		public canbus_data_v2_dlg([MarshalAs(UnmanagedType.U1)] bool hideascii)
+		{
+			this.InitializeComponent();
+			this.ascii_rb.Visible = !hideascii;
+			tran_base.ST_TRANSDUCER xdcr = new tran_base.ST_TRANSDUCER();
+			this.dataselect_cb.set_analogmode(xdcr.is_speed() ? 1 : 0, ANSComboMode.None);
+			GC.KeepAlive(this);
+		}
+
+		/// <summary>
 		/// If loading the configuration throws, the half-built form is disposed before the
 		/// exception propagates.
 		/// </summary>
@@ -362,6 +376,28 @@ namespace tran_ctrls
 				this.bigend_rb.Checked = true;
 			}
 			GC.KeepAlive(this);
+		}
+
+		/// <summary>
+		/// The mirror of set_txdatacfg. False when no data source or no format is chosen; otherwise
+		/// the selection and the format flags are written to datptr unless it is null.
+		/// </summary>
+		[return: MarshalAs(UnmanagedType.U1)]
+		public unsafe bool get_txdatacfg(can_ch_dat_tmp_v2 *datptr)
+		{
+			uint data = this.get_data();
+			uint format = this.get_format();
+			if (data == 0 || format == 0)
+			{
+				return false;
+			}
+			if (datptr != null)
+			{
+				*(uint*)datptr = data;
+				*(ushort*)((sbyte*)datptr + 4) = (ushort)format;
+			}
+			GC.KeepAlive(this);
+			return true;
 		}
 
 		private void ascii_rb_CheckedChanged(object sender, EventArgs e)
