@@ -1,9 +1,11 @@
 using System;
 using System.ComponentModel;
 using System.Drawing;
+using System.Globalization;
 using System.Net;
 using System.Runtime.ExceptionServices;
 using System.Windows.Forms;
+using tran_base;
 
 namespace transducer_control
 {
@@ -70,6 +72,35 @@ namespace transducer_control
 		private TextBox macadd_tb;
 
 		private Label macadd_lab;
+
+		/// <summary>
+		/// When the transducer has both the internal Ethernet and the Ethernet box, the user picks
+		/// one; cancelling that choice closes the form as soon as it appears.
+		/// </summary>
+		public unsafe ethernet_frm(Form MyParent)
+		{
+			InitializeComponent();
+			shutoff = false;
+			ST_TRANSDUCER xdcr = new ST_TRANSDUCER();
+			// Bit 64 is the internal Ethernet and bit 128 the Ethernet box, the values the
+			// selection dialog returns.
+			ushort ethernet = xdcr.V3INTERNALS->main.ethernet;
+			if ((ethernet & 192) == 192)
+			{
+				ethernet_intext_DLG dlg = new ethernet_intext_DLG();
+				dlg.ShowDialog();
+				uint selection = dlg.get_selection();
+				dlg.Dispose();
+				shutoff = selection == 0;
+				enetbox = selection == 128;
+			}
+			else
+			{
+				enetbox = (ethernet & 128) != 0;
+			}
+			MdiParent = MyParent;
+			Show();
+		}
 
 		private void cleanup_components()
 		{
@@ -350,6 +381,148 @@ namespace transducer_control
 				return new IPAddress((long)num).ToString();
 			}
 			return "";
+		}
+
+		/// <summary>
+		/// True for four dot-separated decimal numbers 0-255. Unless dest is 0 they are written
+		/// there with the first one in the lowest byte, as convertiptostring reads them. When
+		/// required is false, empty text stands for 0.0.0.0.
+		/// </summary>
+		public unsafe static bool convertiptobytes(string ip, nint dest, bool required)
+		{
+			byte[] octets = new byte[4];
+			string[] parts;
+			int i;
+
+			ip = ip.Trim();
+			if (!required && ip == "")
+			{
+				ip = "0.0.0.0";
+			}
+			parts = ip.Split('.');
+			if (parts.Length != 4)
+			{
+				return false;
+			}
+			for (i = 0; i < 4; i++)
+			{
+				if (!byte.TryParse(parts[i], NumberStyles.None, CultureInfo.InvariantCulture, out octets[i]))
+				{
+					return false;
+				}
+			}
+			if (dest != 0)
+			{
+				for (i = 0; i < 4; i++)
+				{
+					((byte*)dest)[i] = octets[i];
+				}
+			}
+			return true;
+		}
+
+		/// <summary>
+		/// Reads the module information and the IP settings of the chosen interface. When either
+		/// read fails the user is told and the form closes as soon as it appears.
+		/// </summary>
+		private unsafe void ethernet_frm_Load(object sender, EventArgs e)
+		{
+			rwt_eth_info info;
+			rwt_eth_ipcfg ipcfg;
+			uint iface = enetbox ? 128u : 64u;
+			uint ret;
+
+			if (!shutoff)
+			{
+				ret = ST_TRANSDUCER.ETH_FUNC(ETH_FUNC_CMDS.GETINFO, iface, &info, null);
+				ret |= ST_TRANSDUCER.ETH_FUNC(ETH_FUNC_CMDS.GETIP, iface, null, &ipcfg);
+				if (ret != (uint)(ETH_FUNC_RET.INFO_OK | ETH_FUNC_RET.IP_OK))
+				{
+					MessageBox.Show("Unable to read the Ethernet module", Text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					shutoff = true;
+				}
+				else
+				{
+					model_tb.Text = ST_TRANSDUCER.TRAN_CHARA_TO_STRING(info.model);
+					serial_tb.Text = info.serial.ToString();
+					macadd_tb.Text = ST_TRANSDUCER.ethernet_MAC_to_String(&info.mac);
+					firmid_tb.Text = info.firmid.ToString();
+					firm_tb.Text = ST_TRANSDUCER.FirmwareToString(info.firmver);
+					dbschema_tb.Text = info.dbschema.ToString();
+					if (ipcfg.dhcp != 0)
+					{
+						dhcp_rb.Checked = true;
+					}
+					else
+					{
+						staticip_rb.Checked = true;
+					}
+					ipadd_tb.Text = convertiptostring(&ipcfg.ip);
+					netmask_tb.Text = convertiptostring(&ipcfg.mask);
+					gateway_tb.Text = convertiptostring(&ipcfg.gateway);
+					dns_tb.Text = convertiptostring(&ipcfg.dns);
+					port_tb.Text = ipcfg.port.ToString();
+					// No event fires when the radio state is unchanged.
+					staticdhcp_enabledisable();
+				}
+			}
+			GC.KeepAlive(this);
+		}
+
+		/// <summary>
+		/// A static address needs the IP address and subnet mask; an empty gateway or DNS is sent
+		/// as 0.0.0.0. Every error found is shown at once and nothing is sent.
+		/// </summary>
+		private unsafe void save_but_Click(object sender, EventArgs e)
+		{
+			rwt_eth_ipcfg ipcfg = default(rwt_eth_ipcfg);
+			string errstr = "";
+			uint iface = enetbox ? 128u : 64u;
+			uint ret = (uint)ETH_FUNC_RET.FAIL;
+
+			if (dhcp_rb.Checked)
+			{
+				ipcfg.dhcp = 1;
+			}
+			else
+			{
+				if (!convertiptobytes(ipadd_tb.Text, (nint)(&ipcfg.ip), true))
+				{
+					errstr = errformat(errstr, ip_address_fmterror());
+				}
+				if (!convertiptobytes(netmask_tb.Text, (nint)(&ipcfg.mask), true))
+				{
+					errstr = errformat(errstr, netmask_lab.Text + ": " + ip_address_fmterror());
+				}
+				if (!convertiptobytes(gateway_tb.Text, (nint)(&ipcfg.gateway), false))
+				{
+					errstr = errformat(errstr, gateway_lab.Text + ": " + ip_address_fmterror());
+				}
+				if (!convertiptobytes(dns_tb.Text, (nint)(&ipcfg.dns), false))
+				{
+					errstr = errformat(errstr, dns_lab.Text + ": " + ip_address_fmterror());
+				}
+			}
+			if (!ushort.TryParse(port_tb.Text, out ipcfg.port))
+			{
+				errstr = errformat(errstr, "Port Invalid, use 0 - 65535");
+			}
+
+			if (errstr != "")
+			{
+				MessageBox.Show(errstr, Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+			}
+			else
+			{
+				if (ST_TRANSDUCER.ETH_FUNC(ETH_FUNC_CMDS.LOCK, iface, null, null) == (uint)ETH_FUNC_RET.OK)
+				{
+					ret = ST_TRANSDUCER.ETH_FUNC(ETH_FUNC_CMDS.SETIP, iface, null, &ipcfg);
+					ST_TRANSDUCER.ETH_FUNC(ETH_FUNC_CMDS.UNLOCK, iface, null, null);
+				}
+				// The upload message takes a driver code, 0 for success.
+				ST_TRANSDUCER.st_status_cfgupload_message(ret == (uint)ETH_FUNC_RET.IP_OK ? 0u : 1u, 1, Text, "Ethernet Configuration");
+			}
+			GC.KeepAlive(this);
 		}
 
 		/// <summary>

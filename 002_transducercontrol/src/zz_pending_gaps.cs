@@ -11,7 +11,6 @@ using System; using System.Windows.Forms;
 public partial class OutputMonitor_FRM { public OutputMonitor_FRM(Form MyParent){} void Get_DAT_Tick(object s, EventArgs e){} }
 public partial class statuscode_FRM { public statuscode_FRM(Form MyParent){} void statusreload_Tick(object s, EventArgs e){} }
 public partial class zerooffset_frm { public zerooffset_frm(Form MyParent){} void save_but_Click(object s, EventArgs e){} }
-public unsafe partial class ethernet_frm { public ethernet_frm(Form MyParent){} void save_but_Click(object s, EventArgs e){} void ethernet_frm_Load(object s, EventArgs e){} public static bool convertiptobytes(string ip, int dest, bool flag){return false;} }
 public partial class canbuscfgv1_frm { void upldcfg_but_Click(object s, EventArgs e){} void canbuscfgv1_frm_Load(object s, EventArgs e){} }
 public unsafe partial class canbuscfgv2_frm { void upldcfg_but_Click(object s, EventArgs e){} void add_channel(candat_ch_tmp_v2* src){} void add_legacychannel(uint id, int scale, uint qx, uint dat){} }
 public partial class hs_capture_frm { void hs_capture_frm_Load(object s, EventArgs e){} void datacap_th(object o){} }

@@ -697,6 +697,17 @@ namespace tran_base
         }
 
         /// <summary>
+        /// One command to the Ethernet module behind iface (64 internal, 128 Ethernet box).
+        /// Returns the ETH_FUNC_RET bits of what succeeded; SETINFO and SETIP need the LOCK.
+        /// </summary>
+        public static UInt32 ETH_FUNC(ETH_FUNC_CMDS cmd, UInt32 iface, rwt_eth_info* info, rwt_eth_ipcfg* ipcfg)
+        {
+            UInt32 retcode;
+            retcode = Module1.ST_Ethernet_Func((UInt32)ST_TRANSDUCER.devid, iface, (UInt32)cmd, info, ipcfg);
+            return retcode;
+        }
+
+        /// <summary>
         /// Reads up to the first zero byte, so the buffer must be zero-terminated.
         /// </summary>
         public static string TRAN_CHARA_TO_STRING(sbyte* carray)

@@ -228,6 +228,30 @@ public unsafe struct rwt_eth_mac
     public fixed byte macaddress[6];
 }
 
+/// <summary>Ethernet module information, as GETINFO returns it.</summary>
+public unsafe struct rwt_eth_info
+{
+    public fixed sbyte model[16];
+    public uint serial;
+    public rwt_eth_mac mac;
+    public ushort firmid;
+    /// <summary>Firmware version, one field per nibble as FirmwareToString shows it.</summary>
+    public ushort firmver;
+    public ushort dbschema;
+}
+
+/// <summary>Ethernet IP settings, as GETIP returns them and SETIP takes them.</summary>
+public struct rwt_eth_ipcfg
+{
+    /// <summary>1 when the address comes from DHCP.</summary>
+    public ushort dhcp;
+    public rwt_eth_ipv4 ip;
+    public rwt_eth_ipv4 mask;
+    public rwt_eth_ipv4 gateway;
+    public rwt_eth_ipv4 dns;
+    public ushort port;
+}
+
 public struct encdate
 {
     public byte day;
