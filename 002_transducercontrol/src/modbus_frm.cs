@@ -732,6 +732,87 @@ GC.KeepAlive(this);
 
 
         /// <summary>
+        /// Starts from the stored block, so the hidden RTU address keeps its value. The formats are
+        /// checked only when a link is on, as they are loaded only then; the access flag is sent
+        /// only with at least one address, as it is loaded only then.
+        /// </summary>
+        private void upldcfg_but_Click(object sender, EventArgs e)
+        {
+            modbus_cfg_tmp cfg;
+            ushort control = 0;
+            ushort port;
+            bool errorfound = false;
+            string errorstr = "";
+            int i;
+            ST_TRANSDUCER mythis = new ST_TRANSDUCER();
+
+            cfg = *(modbus_cfg_tmp*) (((IntPtr) mythis.V3INTERNALS) + 2070);
+            cfg.tcp_port2 = 0;
+            cfg.ipcount = 0;
+            if (modbus_rtu_chb.Checked)
+            {
+                control |= modbus_rtu_en;
+            }
+            if (modbustcp_chb.Checked)
+            {
+                control |= modbus_tcp_en;
+                if (port_cb.Checked)
+                {
+                    if (UInt16.TryParse(port_tb.Text, out port) && 0U < port)
+                    {
+                        cfg.tcp_port2 = port;
+                    }
+                    else
+                    {
+                        adderror(ref errorfound, ref errorstr, "Secondary TCP Port invalid");
+                    }
+                }
+                if (ipaccess_cb.Checked && 0 < iplist.Count)
+                {
+                    control |= modbus_access_control;
+                    if (ipprior_cb.Checked)
+                    {
+                        control |= modbus_priority_pool_control;
+                    }
+                    cfg.ipcount = (ushort)iplist.Count;
+                    for (i = 0; i < iplist.Count; i++)
+                    {
+                        iplist[i].get_item((modbus_ip_item*)(cfg.ipbuf + 20 * i));
+                    }
+                }
+            }
+            if (0 != (control & modbus_port_mask))
+            {
+                if (modbus_paybigend_rb.Checked || modbus_paybigendswap_rb.Checked)
+                {
+                    control |= modbus_big_endian;
+                }
+                if (modbus_paybigendswap_rb.Checked || modbus_paylitendswap_rb.Checked)
+                {
+                    control |= modbus_word_swap;
+                }
+                set_dataformat(cfg.formats + 0, ref modbus_trq_mbcb, "Torque", ref errorfound, ref errorstr);
+                set_dataformat(cfg.formats + 1, ref modbus_spd_mbcb, "Speed", ref errorfound, ref errorstr);
+                set_dataformat(cfg.formats + 2, ref modbus_pow_mbcb, "Power", ref errorfound, ref errorstr);
+                set_dataformat(cfg.formats + 3, ref modbus_rot_mbcb, "Rotation", ref errorfound, ref errorstr);
+                set_dataformat(cfg.formats + 4, ref modbus_deg_mbcb, "Degrees", ref errorfound, ref errorstr);
+                set_dataformat(cfg.formats + 5, ref modbus_tmp_mbcb, "Temperature", ref errorfound, ref errorstr);
+            }
+            cfg.control = control;
+
+            if (errorfound)
+            {
+                System.Windows.Forms.MessageBox.Show(errorstr, Text,
+                                                     MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            }
+            else
+            {
+                ST_TRANSDUCER.st_status_cfgupload_message(mythis.SET_modbuscfg(&cfg), 1, Text, "Modbus Configuration");
+            }
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
         /// Sorts, refreshes the grid, then clears every row selection. This way Delete acts only on
         /// rows the user picks.
         /// </summary>
@@ -869,6 +950,8 @@ GC.KeepAlive(this);
         private void mbiplist_dv_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
             modbus_addip_dlg edit;
+            modbus_ip tmp;
+            int idx;
             int iplistcount;
             // A RowIndex of -1 is the header row.
             if (0 <= e.RowIndex)
@@ -879,7 +962,19 @@ GC.KeepAlive(this);
                     edit = new modbus_addip_dlg(iplist[e.RowIndex]);
                     if (DialogResult.OK == edit.ShowDialog())
                     {
-                        iplist[e.RowIndex] = edit.get_ip_data();
+                        // The edited entry is taken out and put back as Add does, so an address
+                        // already listed in another row is replaced, not listed twice.
+                        iplist.RemoveAt(e.RowIndex);
+                        tmp = edit.get_ip_data();
+                        idx = iplist.IndexOf(tmp);
+                        if (0 <= idx)
+                        {
+                            iplist[idx] = tmp;
+                        }
+                        else
+                        {
+                            iplist.Add(tmp);
+                        }
                     }
                     iplist_sortreset();
                 }
@@ -887,5 +982,77 @@ GC.KeepAlive(this);
         }
 
 
+    }
+
+    /// <summary>
+    /// One address of the Modbus IP access list, shown in the grid by its two properties. Entries
+    /// are equal when their addresses are, and sort by address.
+    /// </summary>
+    public unsafe class modbus_ip : IComparable<modbus_ip>
+    {
+        private rwt_eth_ipv4 ip;
+        private bool priority;
+
+        public modbus_ip(modbus_ip_item* item)
+        {
+            ip = item->ip;
+            priority = item->priority != 0;
+        }
+
+        /// <summary>
+        /// The text has passed convertiptobytes, so "192.168.001.001" and "192.168.1.1" give the
+        /// same address.
+        /// </summary>
+        public modbus_ip(string ipaddress, bool prioritypool)
+        {
+            fixed (rwt_eth_ipv4* p = &ip)
+            {
+                ethernet_frm.convertiptobytes(ipaddress, (nint)p, true);
+            }
+            priority = prioritypool;
+        }
+
+        public string ip_address
+        {
+            get
+            {
+                fixed (rwt_eth_ipv4* p = &ip)
+                {
+                    return ethernet_frm.convertiptostring(p);
+                }
+            }
+        }
+
+        public bool priority_pool
+        {
+            get { return priority; }
+        }
+
+        public void get_item(modbus_ip_item* item)
+        {
+            item->ip = ip;
+            item->priority = (ushort)(priority ? 1 : 0);
+        }
+
+        /// <summary>
+        /// The stored address has its first octet in the lowest byte; swapped, it compares octet by
+        /// octet.
+        /// </summary>
+        public int CompareTo(modbus_ip other)
+        {
+            return ((uint)System.Net.IPAddress.NetworkToHostOrder((int)ip.addr)).CompareTo(
+                (uint)System.Net.IPAddress.NetworkToHostOrder((int)other.ip.addr));
+        }
+
+        public override bool Equals(object obj)
+        {
+            modbus_ip other = obj as modbus_ip;
+            return other != null && other.ip.addr == ip.addr;
+        }
+
+        public override int GetHashCode()
+        {
+            return ip.addr.GetHashCode();
+        }
     }
 }

@@ -1,7 +1,6 @@
 // Placeholders for members still to be written; each goes once its real code lands, and this file with the last.
 namespace transducer_control {
 public enum HS_TH_Status { IDLE, runerr, IO_err, baderr }
-public unsafe class modbus_ip { public modbus_ip(modbus_ip_item* i){} public modbus_ip(string s, bool p){} public string ip_address {get;set;} public bool priority_pool {get;set;} }
 public class USERCONFIG_FRM : System.Windows.Forms.Form { public USERCONFIG_FRM(System.Windows.Forms.Form p){} }
 public static class GlobalVars { public const int CANBusCfgOutputFormStdFloat = 0, CANBusCfgOutputFormStdFixPt = 1, CANBusCfgOutputFormStdASCII = 2; }
 }
@@ -14,6 +13,5 @@ public partial class zerooffset_frm { public zerooffset_frm(Form MyParent){} voi
 public partial class canbuscfgv1_frm { void upldcfg_but_Click(object s, EventArgs e){} void canbuscfgv1_frm_Load(object s, EventArgs e){} }
 public unsafe partial class canbuscfgv2_frm { void upldcfg_but_Click(object s, EventArgs e){} void add_channel(candat_ch_tmp_v2* src){} void add_legacychannel(uint id, int scale, uint qx, uint dat){} }
 public partial class hs_capture_frm { void hs_capture_frm_Load(object s, EventArgs e){} void datacap_th(object o){} }
-public partial class modbus_frm { void upldcfg_but_Click(object s, EventArgs e){} }
 public partial class rsgcfg_frm { void adcload_but_Click(object s, System.EventArgs e){} void save_but_Click(object s, System.EventArgs e){} }
 }
