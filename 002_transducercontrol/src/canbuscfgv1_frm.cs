@@ -9,6 +9,10 @@ namespace transducer_control
 
     public partial class canbuscfgv1_frm : System.Windows.Forms.Form
     {
+        // user template flags
+        private const int USER_CAN_ON = 0x0080;
+        private const int USER_CAN_BIGENDIAN = 0x0100;
+
         private bool speed_enabled;
 
         private GroupBox canend_gb;
@@ -318,6 +322,96 @@ namespace transducer_control
         }
         #endregion
 
+        /// <summary>
+        /// The v1 settings live in the user template, the block canbuscfgv2_frm's legacy branch
+        /// reads; they are shown only when its CAN flag is set. Baud rate and format come first,
+        /// as the rate lists follow them.
+        /// </summary>
+        private unsafe void canbuscfgv1_frm_Load(object sender, EventArgs e)
+        {
+            ST_TRANSDUCER xdcr = new ST_TRANSDUCER();
+            User_Template_V2* ut = &xdcr.V3INTERNALS->V1User;
+
+            if ((ut->Flags & USER_CAN_ON) != 0)
+            {
+                br_cbbr.baud_rate_index = ut->CAN_Baudrate;
+                if (ut->CAN_Format == GlobalVars.CANBusCfgOutputFormStdASCII)
+                {
+                    canform_ascii_rb.Checked = true;
+                }
+                else if (ut->CAN_Format == GlobalVars.CANBusCfgOutputFormStdFixPt)
+                {
+                    canform_fixed_rb.Checked = true;
+                }
+                if ((ut->Flags & USER_CAN_BIGENDIAN) != 0)
+                {
+                    bigend_rb.Checked = true;
+                }
+                cantrq_canctrl.message_id = ut->DispCanID1;
+                cantrq_canctrl.freq = ut->CAN_Rate1;
+                canspd_canctrl.message_id = ut->DispCanID2;
+                canspd_canctrl.freq = ut->CAN_Rate2;
+                canzero_canctrl.message_id = ut->CAN_Ctrl_ID;
+            }
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// Each message reports its own faults; all of them are shown at once and nothing is sent.
+        /// </summary>
+        private unsafe void upldcfg_but_Click(object sender, EventArgs e)
+        {
+            string errstr = "";
+            string msgerr = "";
+            ST_TRANSDUCER xdcr = new ST_TRANSDUCER();
+            User_Template_V2* ut = &xdcr.V3INTERNALS->V1User;
+
+            if (!br_cbbr.selection_valid())
+            {
+                errstr = "CAN Baud Rate not selected";
+            }
+            foreach (canbus_ctrl msg in new canbus_ctrl[] { cantrq_canctrl, canspd_canctrl, canzero_canctrl })
+            {
+                if (!msg.validate(ref msgerr))
+                {
+                    errstr += (errstr != "" ? Environment.NewLine : "") + msgerr;
+                }
+            }
+
+            if (errstr != "")
+            {
+                MessageBox.Show(errstr, Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            }
+            else
+            {
+                ut->Flags = (ushort)((ut->Flags | USER_CAN_ON) & ~USER_CAN_BIGENDIAN);
+                if (bigend_rb.Checked)
+                {
+                    ut->Flags |= USER_CAN_BIGENDIAN;
+                }
+                ut->CAN_Baudrate = (ushort)br_cbbr.baud_rate_index;
+                if (canform_ascii_rb.Checked)
+                {
+                    ut->CAN_Format = GlobalVars.CANBusCfgOutputFormStdASCII;
+                }
+                else if (canform_fixed_rb.Checked)
+                {
+                    ut->CAN_Format = GlobalVars.CANBusCfgOutputFormStdFixPt;
+                }
+                else
+                {
+                    ut->CAN_Format = GlobalVars.CANBusCfgOutputFormStdFloat;
+                }
+                ut->DispCanID1 = (ushort)cantrq_canctrl.message_id;
+                ut->CAN_Rate1 = (ushort)cantrq_canctrl.freq;
+                ut->DispCanID2 = (ushort)canspd_canctrl.message_id;
+                ut->CAN_Rate2 = (ushort)canspd_canctrl.freq;
+                ut->CAN_Ctrl_ID = (ushort)canzero_canctrl.message_id;
+                ST_TRANSDUCER.st_status_cfgupload_message(xdcr.SET_User(), 1, Text, "CAN Bus Configuration");
+            }
+            GC.KeepAlive(this);
+        }
+
         private void br_cbbr_update_selection(object sender, EventArgs e)
         {
             // A negative index means no rate is selected, so the three controls keep their
@@ -363,5 +457,15 @@ namespace transducer_control
             canzero_canctrl.output_mode = GlobalVars.CANBusCfgOutputFormStdFloat;
             GC.KeepAlive(this);
         }
+    }
+
+    /// <summary>
+    /// CAN v1 output format codes, as canbus_ctrl.output_mode and the user template hold them.
+    /// </summary>
+    public static class GlobalVars
+    {
+        public const int CANBusCfgOutputFormStdFloat = 0;
+        public const int CANBusCfgOutputFormStdFixPt = 1;
+        public const int CANBusCfgOutputFormStdASCII = 2;
     }
 }

@@ -586,6 +586,56 @@ namespace transducer_control
             add_channel(null);
         }
 
+        /// <summary>
+        /// Adds a channel row, loaded from src or empty when src is null. The device table has four
+        /// channel slots, which is also what the panel shows.
+        /// </summary>
+        private unsafe void add_channel(candat_ch_tmp_v2* src)
+        {
+            canbus_chan_v2_ctrl chan;
+
+            if (ch_list.Count < 4)
+            {
+                chan = new canbus_chan_v2_ctrl(src);
+                chan.channel_num = (uint)ch_list.Count;
+                // loadindata sets the frame mode before any channel exists, so each new channel
+                // takes it here.
+                chan.enhanced_id = extframe_cb.Checked;
+                chan.update_selection += ch_update;
+                ch_list.Add(chan);
+                ch_pan.Controls.Add(chan);
+                // A channel covers the add prompt.
+                ch_pan.BackgroundImage = null;
+                draw_bandwidth_bar();
+            }
+            else
+            {
+                MessageBox.Show("Only 4 channels can be specified",
+                Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+            }
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
+        /// Shows one v1 message of the user template as a channel at the system capture rate:
+        /// one fixed-point item, dataid being its data item. An ID of 0 is no message.
+        /// </summary>
+        private unsafe void add_legacychannel(uint id, int scale, uint qx, uint dataid)
+        {
+            candat_ch_tmp_v2 chdat = new candat_ch_tmp_v2();
+
+            if (id != 0)
+            {
+                chdat.Canid = id;
+                chdat.freq = (short)canbus_freq.SampleRate;
+                chdat.dat0.dataid = dataid;
+                chdat.dat0.format = (ushort)DATA_ITEM_FIXPOINT;
+                chdat.dat0.Qx = (ushort)qx;
+                chdat.dat0.scale = scale;
+                add_channel(&chdat);
+            }
+        }
+
         private void rem_but_Click(object sender, EventArgs e)
         {
             int i, j;
@@ -948,6 +998,91 @@ namespace transducer_control
         }
 
         /// <summary>
+        /// Every fault is gathered and shown at once, and nothing is sent. The IDs are compared
+        /// for conflicts only once each one is valid. Channel slots after the last row stay at a
+        /// Canid of 0, which ends the list.
+        /// </summary>
+        private unsafe void upldcfg_but_Click(object sender, EventArgs e)
+        {
+            canbus_cfg_v2_tmp cfg = new canbus_cfg_v2_tmp();
+            string errstr = "";
+            int i;
+
+            if (baudrate_ctrl.selection_valid())
+            {
+                cfg.baud_rate_index = (ushort)baudrate_ctrl.baud_rate_index;
+            }
+            else
+            {
+                add_error(ref errstr, "Baud Rate not selected");
+            }
+            // extended frame, bit 5
+            if (extframe_cb.Checked)
+            {
+                cfg.flags |= 0x0020;
+            }
+            if (tranproten_cb.Checked)
+            {
+                cfg.flags |= CAN_CFG_V2_FLAG_XdcrMode;
+                if (!get_id(ref trantxid_tb, &cfg.xdcr_txid))
+                {
+                    add_error(ref errstr, "Invalid TX ID");
+                }
+                if (!get_id(ref tranrxid_tb, &cfg.xdcr_rxid))
+                {
+                    add_error(ref errstr, "Invalid RX ID");
+                }
+            }
+            if (ctrliden_cb.Checked)
+            {
+                cfg.flags |= CAN_CFG_V2_FLAG_CTRL;
+                if (!get_id(ref ctrlid_tb, &cfg.ctrl_id))
+                {
+                    add_error(ref errstr, "Invalid Control ID");
+                }
+            }
+            if (!status_disabled_rb.Checked)
+            {
+                if (status_enabled_rb.Checked)
+                {
+                    cfg.flags |= CAN_CFG_V2_FLAG_StatusTime;
+                }
+                else if (status_onerr_rb.Checked)
+                {
+                    cfg.flags |= CAN_CFG_V2_FLAG_StatusOnErr;
+                }
+                else
+                {
+                    cfg.flags |= CAN_CFG_V2_FLAG_StatusRtr;
+                }
+                if (!get_id(ref statusid_tb, &cfg.status_id))
+                {
+                    add_error(ref errstr, "Invalid Status ID");
+                }
+            }
+            for (i = 0; i < ch_list.Count; i++)
+            {
+                ch_list[i].validate(ref errstr);
+                ch_list[i].get_cfg(&cfg.ch[i]);
+            }
+            if (errstr == "" && checkfordupicateid_proc(&cfg))
+            {
+                add_error(ref errstr, "IDs must not be used twice");
+            }
+
+            if (errstr != "")
+            {
+                MessageBox.Show(errstr, Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+            }
+            else
+            {
+                ST_TRANSDUCER xdcr = new ST_TRANSDUCER();
+                ST_TRANSDUCER.st_status_cfgupload_message(xdcr.SET_cancfgv2(&cfg), 1, Text, "CAN Bus Configuration");
+            }
+            GC.KeepAlive(this);
+        }
+
+        /// <summary>
         /// Messages are joined with a line break. The first message gets no leading break.
         /// </summary>
         private void add_error(ref string str, string mess)
@@ -985,23 +1120,23 @@ namespace transducer_control
         // true = conflict
         private unsafe bool checkfordupicateid_proc(canbus_cfg_v2_tmp* cancfg)
         {
-            List<ushort> id_list = new List<ushort>();
+            List<UInt32> id_list = new List<UInt32>();
             int i, j;
 
             if ((cancfg->flags & CAN_CFG_V2_FLAG_CTRL) != 0)
             {
-                id_list.Add((ushort)cancfg->ctrl_id);
+                id_list.Add(cancfg->ctrl_id);
             }
             if ((cancfg->flags & CAN_CFG_V2_FLAG_XdcrMode) != 0)
             {
-                id_list.Add((ushort)cancfg->xdcr_txid);
-                id_list.Add((ushort)cancfg->xdcr_rxid);
+                id_list.Add(cancfg->xdcr_txid);
+                id_list.Add(cancfg->xdcr_rxid);
             }
             // The status ID only takes part in the conflict check for the every-second and
             // on-error modes. In remote-frame-request mode it is not compared.
             if ((cancfg->flags & (CAN_CFG_V2_FLAG_StatusTime | CAN_CFG_V2_FLAG_StatusOnErr)) != 0)
             {
-                id_list.Add((ushort)cancfg->status_id);
+                id_list.Add(cancfg->status_id);
             }
 
             // This uses the same end-of-list rule as loading: the first zero Canid stops the scan,
@@ -1012,7 +1147,7 @@ namespace transducer_control
 
                 if (temp != 0)
                 {
-                    id_list.Add((ushort)temp);
+                    id_list.Add(temp);
                 }
                 else
                     break;

@@ -2,7 +2,6 @@
 namespace transducer_control {
 public enum HS_TH_Status { IDLE, runerr, IO_err, baderr }
 public class USERCONFIG_FRM : System.Windows.Forms.Form { public USERCONFIG_FRM(System.Windows.Forms.Form p){} }
-public static class GlobalVars { public const int CANBusCfgOutputFormStdFloat = 0, CANBusCfgOutputFormStdFixPt = 1, CANBusCfgOutputFormStdASCII = 2; }
 }
 namespace tran_ctrls { public class transtatus_ctrl : System.Windows.Forms.UserControl {} }
 namespace transducer_control {
@@ -10,8 +9,6 @@ using System; using System.Windows.Forms;
 public partial class OutputMonitor_FRM { public OutputMonitor_FRM(Form MyParent){} void Get_DAT_Tick(object s, EventArgs e){} }
 public partial class statuscode_FRM { public statuscode_FRM(Form MyParent){} void statusreload_Tick(object s, EventArgs e){} }
 public partial class zerooffset_frm { public zerooffset_frm(Form MyParent){} void save_but_Click(object s, EventArgs e){} }
-public partial class canbuscfgv1_frm { void upldcfg_but_Click(object s, EventArgs e){} void canbuscfgv1_frm_Load(object s, EventArgs e){} }
-public unsafe partial class canbuscfgv2_frm { void upldcfg_but_Click(object s, EventArgs e){} void add_channel(candat_ch_tmp_v2* src){} void add_legacychannel(uint id, int scale, uint qx, uint dat){} }
 public partial class hs_capture_frm { void hs_capture_frm_Load(object s, EventArgs e){} void datacap_th(object o){} }
 public partial class rsgcfg_frm { void adcload_but_Click(object s, System.EventArgs e){} void save_but_Click(object s, System.EventArgs e){} }
 }
