@@ -137,7 +137,18 @@ public static unsafe partial class Module1
         return 0;
     }
 
-    public static uint ST_GET_Diagnotic_Data(uint id, DiagV2_TMP* dat) { return status(id); }
+    /// <summary>The MCU sensor reads 16 counts a degree.</summary>
+    public static uint ST_GET_Diagnotic_Data(uint id, DiagV2_TMP* dat)
+    {
+        SimDevice d = dev(id);
+        if (d == null)
+            return status(id);
+        DB db;
+        d.Sample(&db);
+        dat->mcutemp_adc = (ushort)(db.temp_internal * 16);
+        return 0;
+    }
+
     public static uint ST_GET_SAWSTAT(uint id, Sawstats_TMP* dat) { return status(id); }
     public static uint ST_RESET_CAPSTAT(uint id) { return status(id); }
     public static uint ST_GET_RSGORTSTAT(uint id, peakstats_TMP* dat) { return status(id); }
@@ -177,7 +188,7 @@ public static unsafe partial class Module1
         return ST_Zero_Transducer(id);
     }
 
-    /// <summary>Status bit 1: speed fitted; bit 2: CAN fitted; errors stay 0 while connected.</summary>
+    /// <summary>Status bit 1: speed fitted; bit 2: CAN fitted; errors stay 0 while connected; the LED switches as set.</summary>
     public static uint ST_GET_Status_Info(uint id, ST_TranStatus* ss)
     {
         SimDevice d = dev(id);
@@ -189,6 +200,7 @@ public static unsafe partial class Module1
             ss->status = (uint)((d.HasSpeed ? 1 : 0) | ((v3->subtype & 0x10) != 0 ? 2 : 0));
         }
         ss->errors = 0;
+        ss->switches = d.Switches;
         return 0;
     }
 
