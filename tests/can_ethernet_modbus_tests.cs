@@ -1,0 +1,214 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+using System.Reflection;
+using System.Windows.Forms;
+using tran_base;
+using tran_ctrls;
+using Xunit;
+
+namespace transducer_control.tests
+{
+    /// <summary>
+    /// CAN Bus v1 and v2, Ethernet and Modbus configuration, each opened as Form_Loader opens it
+    /// with the matching simulated transducer. Every device image is put back afterwards.
+    /// </summary>
+    [Collection("device")]
+    public unsafe class can_ethernet_modbus_tests : IDisposable
+    {
+        readonly Form parent;
+        readonly byte[][] images;
+
+        public can_ethernet_modbus_tests()
+        {
+            images = SimDevice.All.Select(d => (byte[])d.Image.Clone()).ToArray();
+            parent = new Form { IsMdiContainer = true };
+            parent.Show();
+        }
+
+        public void Dispose()
+        {
+            parent.Dispose();
+            for (int i = 0; i < images.Length; i++)
+                Array.Copy(images[i], SimDevice.All[i].Image, images[i].Length);
+            ST_TRANSDUCER.Open_Device(1);
+        }
+
+        static T ctl<T>(Control c, string name) where T : Control
+        {
+            return (T)c.Controls.Find(name, true)[0];
+        }
+
+        static object call(object o, string name, params object[] args)
+        {
+            return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, args);
+        }
+
+        static T field<T>(object o, string name)
+        {
+            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
+        }
+
+        /// <summary>
+        /// Runs act; each dialog other than a message box that opens meanwhile is handed once to
+        /// answer, and the texts of the message boxes are returned.
+        /// </summary>
+        static List<string> answering(Action act, Action<Form> answer)
+        {
+            HashSet<Form> done = new HashSet<Form>();
+            Timer t = new Timer { Interval = 50 };
+            t.Tick += (s, e) =>
+            {
+                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                    if (f.Modal && f.Visible && f.GetType().Name != "MessageBoxForm" && done.Add(f))
+                        answer(f);
+            };
+            t.Start();
+            try { return dialogs.answering_boxes(act); }
+            finally { t.Dispose(); }
+        }
+
+        T open<T>(uint device, Action<Form> opener) where T : Form
+        {
+            Assert.Equal(0u, ST_TRANSDUCER.Open_Device(device));
+            opener(parent);
+            return parent.MdiChildren.OfType<T>().Single(f => !f.IsDisposed);
+        }
+
+        static List<string> click(Form frm, string button)
+        {
+            return dialogs.answering_boxes(() => ctl<Button>(frm, button).PerformClick());
+        }
+
+        [Fact]
+        public void ethernet_static_settings_saved_come_back_and_a_wrong_address_is_refused()
+        {
+            ethernet_frm frm = null;
+            Action<Form> pick_box = f => ctl<Button>(f, "enet_but").PerformClick();
+            rwt_eth_ipcfg before, box;
+            Assert.Equal(0u, ST_TRANSDUCER.Open_Device(1));
+            ST_TRANSDUCER.ETH_FUNC(ETH_FUNC_CMDS.GETIP, 64, null, &before);
+            ST_TRANSDUCER.ETH_FUNC(ETH_FUNC_CMDS.GETIP, 128, null, &box);
+            answering(() => frm = open<ethernet_frm>(1, Form_Loader.ethernetcfg_Load), pick_box);
+            Assert.Equal("ENET-BOX", ctl<TextBox>(frm, "model_tb").Text);
+
+            ctl<RadioButton>(frm, "staticip_rb").Checked = true;
+            ctl<TextBox>(frm, "ipadd_tb").Text = "10.1.2.3";
+            ctl<TextBox>(frm, "netmask_tb").Text = "255.255.0.0";
+            ctl<TextBox>(frm, "gateway_tb").Text = "";
+            ctl<TextBox>(frm, "dns_tb").Text = "10.1.0.53";
+            ctl<TextBox>(frm, "port_tb").Text = "5020";
+            Assert.Equal(new[] { "Ethernet Configuration Upload Success" }, click(frm, "save_but"));
+            frm.Close();
+
+            answering(() => frm = open<ethernet_frm>(1, Form_Loader.ethernetcfg_Load), pick_box);
+            Assert.Equal(new[] { "10.1.2.3", "255.255.0.0", "", "10.1.0.53", "5020" },
+                new[] { "ipadd_tb", "netmask_tb", "gateway_tb", "dns_tb", "port_tb" }.Select(n => ctl<TextBox>(frm, n).Text));
+            // The internal interface was not the one chosen, so it keeps its address.
+            rwt_eth_ipcfg after;
+            ST_TRANSDUCER.ETH_FUNC(ETH_FUNC_CMDS.GETIP, 64, null, &after);
+            Assert.Equal(before.ip.addr, after.ip.addr);
+
+            ctl<TextBox>(frm, "ipadd_tb").Text = "300.1.1.1";
+            ctl<TextBox>(frm, "port_tb").Text = "70000";
+            Assert.Equal(new[] { ethernet_frm.ip_address_fmterror() + Environment.NewLine + "Port Invalid, use 0 - 65535" },
+                click(frm, "save_but"));
+            frm.Close();
+
+            ST_TRANSDUCER.ETH_FUNC(ETH_FUNC_CMDS.LOCK, 128, null, null);
+            ST_TRANSDUCER.ETH_FUNC(ETH_FUNC_CMDS.SETIP, 128, null, &box);
+            ST_TRANSDUCER.ETH_FUNC(ETH_FUNC_CMDS.UNLOCK, 128, null, null);
+        }
+
+        [Fact]
+        public void ethernet_closes_when_the_choice_is_cancelled_or_there_is_no_ethernet()
+        {
+            Assert.Equal(0u, ST_TRANSDUCER.Open_Device(1));
+            answering(() => Form_Loader.ethernetcfg_Load(parent), f => f.Close());
+            Application.DoEvents();
+            Assert.DoesNotContain(parent.MdiChildren, f => !f.IsDisposed);
+            Assert.True(Form_Loader.frmenquiry(4194304u));
+
+            Assert.Equal(0u, ST_TRANSDUCER.Open_Device(2));
+            Assert.Equal(new[] { "Unable to read the Ethernet module" },
+                dialogs.answering_boxes(() => { Form_Loader.ethernetcfg_Load(parent); Application.DoEvents(); }));
+            Assert.DoesNotContain(parent.MdiChildren, f => !f.IsDisposed);
+        }
+
+        [Fact]
+        public void ip_addresses_convert_to_bytes_in_network_order_and_back()
+        {
+            rwt_eth_ipv4 ip;
+            Assert.True(ethernet_frm.convertiptobytes("192.168.001.020", (nint)(&ip), true));
+            Assert.Equal(new byte[] { 192, 168, 1, 20 }, new[] { ((byte*)&ip)[0], ((byte*)&ip)[1], ((byte*)&ip)[2], ((byte*)&ip)[3] });
+            Assert.Equal("192.168.1.20", ethernet_frm.convertiptostring(&ip));
+            foreach (string bad in new[] { "300.1.1.1", "1.2.3", "1.2.3.4.5", "1.2..4", "a.b.c.d", "-1.2.3.4", "" })
+                Assert.False(ethernet_frm.convertiptobytes(bad, 0, true), bad);
+            // An optional address may be left empty: it is 0.0.0.0, shown empty.
+            ip.addr = 1;
+            Assert.True(ethernet_frm.convertiptobytes("", (nint)(&ip), false));
+            Assert.Equal("", ethernet_frm.convertiptostring(&ip));
+        }
+
+        [Fact]
+        public void modbus_addresses_and_formats_uploaded_come_back_and_an_eleventh_address_is_refused()
+        {
+            modbus_frm frm = open<modbus_frm>(1, Form_Loader.modbus_Load);
+            ctl<CheckBox>(frm, "modbustcp_chb").Checked = true;
+            ctl<CheckBox>(frm, "ipaccess_cb").Checked = true;
+            ctl<CheckBox>(frm, "ipprior_cb").Checked = true;
+            ctl<CheckBox>(frm, "port_cb").Checked = true;
+            ctl<TextBox>(frm, "port_tb").Text = "5020";
+            ctl<RadioButton>(frm, "modbus_paylitendswap_rb").Checked = true;
+            string[] combos = { "modbus_trq_mbcb", "modbus_spd_mbcb", "modbus_pow_mbcb", "modbus_rot_mbcb", "modbus_deg_mbcb", "modbus_tmp_mbcb" };
+            modbustypes[] formats = { modbustypes.Modbus_FixedPoint, modbustypes.Modbus_Int, modbustypes.Modbus_Float,
+                modbustypes.Modbus_Int, modbustypes.Modbus_Float, modbustypes.Modbus_FixedPoint };
+            for (int i = 0; i < 6; i++)
+                ctl<modbustype_combo_ctrl>(frm, combos[i]).modbustype = formats[i];
+
+            // Ten addresses through the Add dialog, given out of order; the eleventh is refused.
+            Queue<string> typed = new Queue<string>(new[] { 10, 9, 8, 7, 6, 5, 4, 3, 2, 1, 11 }.Select(n => "10.0.0." + n));
+            List<string> boxes = answering(() => { for (int i = 0; i < 11; i++) ctl<Button>(frm, "add_but").PerformClick(); }, f =>
+            {
+                string ip = typed.Dequeue();
+                ctl<TextBox>(f, "ipadd_tb").Text = ip;
+                ctl<CheckBox>(f, "pripool_cb").Checked = ip == "10.0.0.1";
+                ctl<Button>(f, "ok_but").PerformClick();
+            });
+            Assert.Equal(new[] { "Only 10 IP addresses can be specified" }, boxes);
+            Assert.Equal(new[] { "Modbus Configuration Upload Success" }, click(frm, "upldcfg_but"));
+            frm.Close();
+
+            frm = open<modbus_frm>(1, Form_Loader.modbus_Load);
+            List<modbus_ip> iplist = field<List<modbus_ip>>(frm, "iplist");
+            Assert.Equal(Enumerable.Range(1, 10).Select(n => "10.0.0." + n), iplist.Select(m => m.ip_address));
+            Assert.Equal(new[] { "10.0.0.1" }, iplist.Where(m => m.priority_pool).Select(m => m.ip_address));
+            Assert.True(ctl<CheckBox>(frm, "ipprior_cb").Checked);
+            Assert.Equal("5020", ctl<TextBox>(frm, "port_tb").Text);
+            Assert.True(ctl<RadioButton>(frm, "modbus_paylitendswap_rb").Checked);
+            Assert.Equal(formats.Select(x => (int)x).ToArray(), combos.Select(n => (int)ctl<modbustype_combo_ctrl>(frm, n).modbustype).ToArray());
+
+            // Editing a row to an address another row holds leaves that address listed once.
+            answering(() => call(frm, "mbiplist_dv_CellContentDoubleClick", null, new DataGridViewCellEventArgs(0, 1)), f =>
+            {
+                ctl<TextBox>(f, "ipadd_tb").Text = "10.0.0.003";
+                ctl<Button>(f, "ok_but").PerformClick();
+            });
+            Assert.Equal(new[] { 1, 3, 4, 5, 6, 7, 8, 9, 10 }.Select(n => "10.0.0." + n), iplist.Select(m => m.ip_address));
+        }
+
+        [Fact]
+        public void modbus_upload_refuses_a_missing_format_and_a_wrong_port()
+        {
+            modbus_frm frm = open<modbus_frm>(1, Form_Loader.modbus_Load);
+            ctl<CheckBox>(frm, "modbustcp_chb").Checked = true;
+            ctl<CheckBox>(frm, "port_cb").Checked = true;
+            ctl<TextBox>(frm, "port_tb").Text = "0";
+            string[] combos = { "modbus_trq_mbcb", "modbus_spd_mbcb", "modbus_pow_mbcb", "modbus_rot_mbcb", "modbus_deg_mbcb" };
+            foreach (string n in combos)
+                ctl<modbustype_combo_ctrl>(frm, n).modbustype = modbustypes.Modbus_Float;
+            Assert.Equal(new[] { "Secondary TCP Port invalid" + Environment.NewLine + "Temperature Format not selected" },
+                click(frm, "upldcfg_but"));
+        }
+    }
+}
