@@ -80,6 +80,128 @@ namespace transducer_control.tests
             return dialogs.answering_boxes(() => ctl<Button>(frm, button).PerformClick());
         }
 
+        /// <summary>A channel record with one float, little endian torque item.</summary>
+        static candat_ch_tmp_v2 channel(uint id, short rate)
+        {
+            candat_ch_tmp_v2 ch = new candat_ch_tmp_v2();
+            ch.Canid = id;
+            ch.freq = rate;
+            ch.dat0.dataid = (uint)analog_output.AM_TORQUE_ACTUAL;
+            ch.dat0.format = 1 | 16;
+            return ch;
+        }
+
+        delegate void channel_adder(candat_ch_tmp_v2* src);
+        delegate bool id_check(canbus_cfg_v2_tmp* cfg);
+
+        static T method<T>(object o, string name) where T : class
+        {
+            return (T)(object)Delegate.CreateDelegate(typeof(T), o, o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic));
+        }
+
+        static void add_channel(canbuscfgv2_frm frm, candat_ch_tmp_v2 ch)
+        {
+            method<channel_adder>(frm, "add_channel")(&ch);
+        }
+
+        [Fact]
+        public void can_v2_channel_added_and_uploaded_comes_back_and_a_duplicate_id_is_refused()
+        {
+            canbuscfgv2_frm frm = open<canbuscfgv2_frm>(1, Form_Loader.cancfg_Load);
+            add_channel(frm, channel(0x321, 100));
+            Assert.Equal(new[] { "CAN Bus Configuration Upload Success" }, click(frm, "upldcfg_but"));
+            frm.Close();
+
+            frm = open<canbuscfgv2_frm>(1, Form_Loader.cancfg_Load);
+            List<canbus_chan_v2_ctrl> chans = field<List<canbus_chan_v2_ctrl>>(frm, "ch_list");
+            candat_ch_tmp_v2 back;
+            Assert.Single(chans).get_cfg(&back);
+            Assert.Equal(new uint[] { 0x321, 100, (uint)analog_output.AM_TORQUE_ACTUAL, 1 | 16 },
+                new uint[] { back.Canid, (uint)back.freq, back.dat0.dataid, back.dat0.format });
+
+            add_channel(frm, channel(0x321, 10));
+            Assert.Equal(new[] { "IDs must not be used twice" }, click(frm, "upldcfg_but"));
+            // The device table has four slots.
+            add_channel(frm, channel(0x322, 10));
+            add_channel(frm, channel(0x323, 10));
+            Assert.Equal(new[] { "Only 4 channels can be specified" },
+                dialogs.answering_boxes(() => add_channel(frm, channel(0x324, 10))));
+            Assert.Equal(4, chans.Count);
+        }
+
+        [Fact]
+        public void extended_ids_clash_only_when_all_29_bits_match()
+        {
+            canbuscfgv2_frm frm = open<canbuscfgv2_frm>(1, Form_Loader.cancfg_Load);
+            canbus_cfg_v2_tmp cfg = new canbus_cfg_v2_tmp();
+            cfg.flags = 0x0020;
+            cfg.ch[0].Canid = 0x10001;
+            cfg.ch[1].Canid = 0x00001;
+            id_check check = method<id_check>(frm, "checkfordupicateid_proc");
+            Assert.False(check(&cfg));
+            cfg.ch[1].Canid = 0x10001;
+            Assert.True(check(&cfg));
+        }
+
+        [Fact]
+        public void bandwidth_estimate_follows_channels_status_messages_frame_and_baud_rate()
+        {
+            // 500 kbps; a 4-byte standard frame is 32 + 47 bits, 100 of them a second.
+            canbuscfgv2_frm frm = open<canbuscfgv2_frm>(1, Form_Loader.cancfg_Load);
+            add_channel(frm, channel(0x321, 100));
+            Assert.Equal(100.0 * 79 / 500000 * 100, (float)call(frm, "get_bw_usage"), 3);
+            Assert.Equal("1.6%", ctl<TextBox>(frm, "bw_tb").Text);
+            // a status message adds one frame
+            ctl<RadioButton>(frm, "status_enabled_rb").Checked = true;
+            Assert.Equal(101.0 * 79 / 500000 * 100, (float)call(frm, "get_bw_usage"), 3);
+            // extended frames are 20 bits longer
+            ctl<CheckBox>(frm, "extframe_cb").Checked = true;
+            Assert.Equal(101.0 * 99 / 500000 * 100, (float)call(frm, "get_bw_usage"), 3);
+            // 100 kbps
+            field<canbus_baudrate_ctrl>(frm, "baudrate_ctrl").baud_rate_index = 3;
+            Assert.Equal(101.0 * 99 / 100000 * 100, (float)call(frm, "get_bw_usage"), 3);
+        }
+
+        [Fact]
+        public void can_v1_messages_saved_come_back_and_a_message_id_of_0_is_refused()
+        {
+            canbuscfgv1_frm frm = open<canbuscfgv1_frm>(2, Form_Loader.cancfg_Load);
+            canbus_ctrl trq = ctl<canbus_ctrl>(frm, "cantrq_canctrl");
+            Assert.Equal(new[] { 0x101, 100 }, new[] { trq.message_id, trq.freq });
+            ctl<RadioButton>(frm, "canform_fixed_rb").Checked = true;
+            ctl<RadioButton>(frm, "bigend_rb").Checked = true;
+            trq.message_id = 300;
+            trq.freq = 50;
+            ctl<canbus_ctrl>(frm, "canspd_canctrl").message_id = 301;
+            ctl<canbus_ctrl>(frm, "canspd_canctrl").freq = 0;
+            ctl<canbus_ctrl>(frm, "canzero_canctrl").message_id = 302;
+            Assert.Equal(new[] { "CAN Bus Configuration Upload Success" }, click(frm, "upldcfg_but"));
+            frm.Close();
+
+            frm = open<canbuscfgv1_frm>(2, Form_Loader.cancfg_Load);
+            Assert.True(ctl<RadioButton>(frm, "canform_fixed_rb").Checked);
+            Assert.True(ctl<RadioButton>(frm, "bigend_rb").Checked);
+            canbus_ctrl[] msgs = new[] { "cantrq_canctrl", "canspd_canctrl", "canzero_canctrl" }.Select(n => ctl<canbus_ctrl>(frm, n)).ToArray();
+            Assert.Equal(new[] { 300, 50, 301, 0, 302 }, new[] { msgs[0].message_id, msgs[0].freq, msgs[1].message_id, msgs[1].freq, msgs[2].message_id });
+
+            msgs[2].message_id = 0;
+            Assert.Equal(new[] { "Zero - Message ID invalid" }, click(frm, "upldcfg_but"));
+            Assert.Equal(302, new ST_TRANSDUCER().V3INTERNALS->V1User.CAN_Ctrl_ID);
+        }
+
+        [Fact]
+        public void openers_pick_the_can_window_by_firmware_and_refuse_what_the_transducer_lacks()
+        {
+            open<canbuscfgv2_frm>(1, Form_Loader.cancfg_Load).Close();
+            open<canbuscfgv1_frm>(2, Form_Loader.cancfg_Load).Close();
+            Assert.Equal(new[] { "Modbus is not available with this firmware" },
+                dialogs.answering_boxes(() => Form_Loader.modbus_Load(parent)));
+            Assert.Equal(0u, ST_TRANSDUCER.Open_Device(3));
+            Assert.Equal(new[] { "CAN Bus not enabled" }, dialogs.answering_boxes(() => Form_Loader.cancfg_Load(parent)));
+            Assert.True(Form_Loader.frmenquiry(33554432u));
+            Assert.DoesNotContain(parent.MdiChildren, f => !f.IsDisposed);
+        }
+
         [Fact]
         public void ethernet_static_settings_saved_come_back_and_a_wrong_address_is_refused()
         {
