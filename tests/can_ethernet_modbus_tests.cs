@@ -1,11 +1,11 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using tran_base;
 using tran_ctrls;
 using Xunit;
+using static transducer_control.tests.dialogs;
 
 namespace transducer_control.tests
 {
@@ -14,58 +14,15 @@ namespace transducer_control.tests
     /// with the matching simulated transducer. Every device image is put back afterwards.
     /// </summary>
     [Collection("device")]
-    public unsafe class can_ethernet_modbus_tests : IDisposable
+    public unsafe class can_ethernet_modbus_tests : window_tests
     {
-        readonly Form parent;
-        readonly byte[][] images;
+        readonly byte[][] images = SimDevice.All.Select(d => (byte[])d.Image.Clone()).ToArray();
 
-        public can_ethernet_modbus_tests()
+        public override void Dispose()
         {
-            images = SimDevice.All.Select(d => (byte[])d.Image.Clone()).ToArray();
-            parent = new Form { IsMdiContainer = true };
-            parent.Show();
-        }
-
-        public void Dispose()
-        {
-            parent.Dispose();
+            base.Dispose();
             for (int i = 0; i < images.Length; i++)
                 Array.Copy(images[i], SimDevice.All[i].Image, images[i].Length);
-            ST_TRANSDUCER.Open_Device(1);
-        }
-
-        static T ctl<T>(Control c, string name) where T : Control
-        {
-            return (T)c.Controls.Find(name, true)[0];
-        }
-
-        static object call(object o, string name, params object[] args)
-        {
-            return o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, args);
-        }
-
-        static T field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-        }
-
-        /// <summary>
-        /// Runs act; each dialog other than a message box that opens meanwhile is handed once to
-        /// answer, and the texts of the message boxes are returned.
-        /// </summary>
-        static List<string> answering(Action act, Action<Form> answer)
-        {
-            HashSet<Form> done = new HashSet<Form>();
-            Timer t = new Timer { Interval = 50 };
-            t.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
-                    if (f.Modal && f.Visible && f.GetType().Name != "MessageBoxForm" && done.Add(f))
-                        answer(f);
-            };
-            t.Start();
-            try { return dialogs.answering_boxes(act); }
-            finally { t.Dispose(); }
         }
 
         T open<T>(uint device, Action<Form> opener) where T : Form
@@ -73,11 +30,6 @@ namespace transducer_control.tests
             Assert.Equal(0u, ST_TRANSDUCER.Open_Device(device));
             opener(parent);
             return parent.MdiChildren.OfType<T>().Single(f => !f.IsDisposed);
-        }
-
-        static List<string> click(Form frm, string button)
-        {
-            return dialogs.answering_boxes(() => ctl<Button>(frm, button).PerformClick());
         }
 
         /// <summary>A channel record with one float, little endian torque item.</summary>
@@ -93,11 +45,6 @@ namespace transducer_control.tests
 
         delegate void channel_adder(candat_ch_tmp_v2* src);
         delegate bool id_check(canbus_cfg_v2_tmp* cfg);
-
-        static T method<T>(object o, string name) where T : class
-        {
-            return (T)(object)Delegate.CreateDelegate(typeof(T), o, o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic));
-        }
 
         static void add_channel(canbuscfgv2_frm frm, candat_ch_tmp_v2 ch)
         {
@@ -125,7 +72,7 @@ namespace transducer_control.tests
             add_channel(frm, channel(0x322, 10));
             add_channel(frm, channel(0x323, 10));
             Assert.Equal(new[] { "Only 4 channels can be specified" },
-                dialogs.answering_boxes(() => add_channel(frm, channel(0x324, 10))));
+                answering_boxes(() => add_channel(frm, channel(0x324, 10))));
             Assert.Equal(4, chans.Count);
         }
 
@@ -150,12 +97,12 @@ namespace transducer_control.tests
             canbuscfgv2_frm frm = open<canbuscfgv2_frm>(1, Form_Loader.cancfg_Load);
             add_channel(frm, channel(0x321, 100));
             Assert.Equal(100.0 * 79 / 500000 * 100, (float)call(frm, "get_bw_usage"), 3);
-            Assert.Equal("1.6%", ctl<TextBox>(frm, "bw_tb").Text);
+            Assert.Equal("1.6%", control<TextBox>(frm, "bw_tb").Text);
             // a status message adds one frame
-            ctl<RadioButton>(frm, "status_enabled_rb").Checked = true;
+            control<RadioButton>(frm, "status_enabled_rb").Checked = true;
             Assert.Equal(101.0 * 79 / 500000 * 100, (float)call(frm, "get_bw_usage"), 3);
             // extended frames are 20 bits longer
-            ctl<CheckBox>(frm, "extframe_cb").Checked = true;
+            control<CheckBox>(frm, "extframe_cb").Checked = true;
             Assert.Equal(101.0 * 99 / 500000 * 100, (float)call(frm, "get_bw_usage"), 3);
             // 100 kbps
             field<canbus_baudrate_ctrl>(frm, "baudrate_ctrl").baud_rate_index = 3;
@@ -166,22 +113,22 @@ namespace transducer_control.tests
         public void can_v1_messages_saved_come_back_and_a_message_id_of_0_is_refused()
         {
             canbuscfgv1_frm frm = open<canbuscfgv1_frm>(2, Form_Loader.cancfg_Load);
-            canbus_ctrl trq = ctl<canbus_ctrl>(frm, "cantrq_canctrl");
+            canbus_ctrl trq = control<canbus_ctrl>(frm, "cantrq_canctrl");
             Assert.Equal(new[] { 0x101, 100 }, new[] { trq.message_id, trq.freq });
-            ctl<RadioButton>(frm, "canform_fixed_rb").Checked = true;
-            ctl<RadioButton>(frm, "bigend_rb").Checked = true;
+            control<RadioButton>(frm, "canform_fixed_rb").Checked = true;
+            control<RadioButton>(frm, "bigend_rb").Checked = true;
             trq.message_id = 300;
             trq.freq = 50;
-            ctl<canbus_ctrl>(frm, "canspd_canctrl").message_id = 301;
-            ctl<canbus_ctrl>(frm, "canspd_canctrl").freq = 0;
-            ctl<canbus_ctrl>(frm, "canzero_canctrl").message_id = 302;
+            control<canbus_ctrl>(frm, "canspd_canctrl").message_id = 301;
+            control<canbus_ctrl>(frm, "canspd_canctrl").freq = 0;
+            control<canbus_ctrl>(frm, "canzero_canctrl").message_id = 302;
             Assert.Equal(new[] { "CAN Bus Configuration Upload Success" }, click(frm, "upldcfg_but"));
             frm.Close();
 
             frm = open<canbuscfgv1_frm>(2, Form_Loader.cancfg_Load);
-            Assert.True(ctl<RadioButton>(frm, "canform_fixed_rb").Checked);
-            Assert.True(ctl<RadioButton>(frm, "bigend_rb").Checked);
-            canbus_ctrl[] msgs = new[] { "cantrq_canctrl", "canspd_canctrl", "canzero_canctrl" }.Select(n => ctl<canbus_ctrl>(frm, n)).ToArray();
+            Assert.True(control<RadioButton>(frm, "canform_fixed_rb").Checked);
+            Assert.True(control<RadioButton>(frm, "bigend_rb").Checked);
+            canbus_ctrl[] msgs = new[] { "cantrq_canctrl", "canspd_canctrl", "canzero_canctrl" }.Select(n => control<canbus_ctrl>(frm, n)).ToArray();
             Assert.Equal(new[] { 300, 50, 301, 0, 302 }, new[] { msgs[0].message_id, msgs[0].freq, msgs[1].message_id, msgs[1].freq, msgs[2].message_id });
 
             msgs[2].message_id = 0;
@@ -195,9 +142,9 @@ namespace transducer_control.tests
             open<canbuscfgv2_frm>(1, Form_Loader.cancfg_Load).Close();
             open<canbuscfgv1_frm>(2, Form_Loader.cancfg_Load).Close();
             Assert.Equal(new[] { "Modbus is not available with this firmware" },
-                dialogs.answering_boxes(() => Form_Loader.modbus_Load(parent)));
+                answering_boxes(() => Form_Loader.modbus_Load(parent)));
             Assert.Equal(0u, ST_TRANSDUCER.Open_Device(3));
-            Assert.Equal(new[] { "CAN Bus not enabled" }, dialogs.answering_boxes(() => Form_Loader.cancfg_Load(parent)));
+            Assert.Equal(new[] { "CAN Bus not enabled" }, answering_boxes(() => Form_Loader.cancfg_Load(parent)));
             Assert.True(Form_Loader.frmenquiry(33554432u));
             Assert.DoesNotContain(parent.MdiChildren, f => !f.IsDisposed);
         }
@@ -206,33 +153,33 @@ namespace transducer_control.tests
         public void ethernet_static_settings_saved_come_back_and_a_wrong_address_is_refused()
         {
             ethernet_frm frm = null;
-            Action<Form> pick_box = f => ctl<Button>(f, "enet_but").PerformClick();
+            Action<Form> pick_box = f => control<Button>(f, "enet_but").PerformClick();
             rwt_eth_ipcfg before, box;
             Assert.Equal(0u, ST_TRANSDUCER.Open_Device(1));
             ST_TRANSDUCER.ETH_FUNC(ETH_FUNC_CMDS.GETIP, 64, null, &before);
             ST_TRANSDUCER.ETH_FUNC(ETH_FUNC_CMDS.GETIP, 128, null, &box);
-            answering(() => frm = open<ethernet_frm>(1, Form_Loader.ethernetcfg_Load), pick_box);
-            Assert.Equal("ENET-BOX", ctl<TextBox>(frm, "model_tb").Text);
+            answering_boxes(() => frm = open<ethernet_frm>(1, Form_Loader.ethernetcfg_Load), dialog: pick_box);
+            Assert.Equal("ENET-BOX", control<TextBox>(frm, "model_tb").Text);
 
-            ctl<RadioButton>(frm, "staticip_rb").Checked = true;
-            ctl<TextBox>(frm, "ipadd_tb").Text = "10.1.2.3";
-            ctl<TextBox>(frm, "netmask_tb").Text = "255.255.0.0";
-            ctl<TextBox>(frm, "gateway_tb").Text = "";
-            ctl<TextBox>(frm, "dns_tb").Text = "10.1.0.53";
-            ctl<TextBox>(frm, "port_tb").Text = "5020";
+            control<RadioButton>(frm, "staticip_rb").Checked = true;
+            control<TextBox>(frm, "ipadd_tb").Text = "10.1.2.3";
+            control<TextBox>(frm, "netmask_tb").Text = "255.255.0.0";
+            control<TextBox>(frm, "gateway_tb").Text = "";
+            control<TextBox>(frm, "dns_tb").Text = "10.1.0.53";
+            control<TextBox>(frm, "port_tb").Text = "5020";
             Assert.Equal(new[] { "Ethernet Configuration Upload Success" }, click(frm, "save_but"));
             frm.Close();
 
-            answering(() => frm = open<ethernet_frm>(1, Form_Loader.ethernetcfg_Load), pick_box);
+            answering_boxes(() => frm = open<ethernet_frm>(1, Form_Loader.ethernetcfg_Load), dialog: pick_box);
             Assert.Equal(new[] { "10.1.2.3", "255.255.0.0", "", "10.1.0.53", "5020" },
-                new[] { "ipadd_tb", "netmask_tb", "gateway_tb", "dns_tb", "port_tb" }.Select(n => ctl<TextBox>(frm, n).Text));
+                new[] { "ipadd_tb", "netmask_tb", "gateway_tb", "dns_tb", "port_tb" }.Select(n => control<TextBox>(frm, n).Text));
             // The internal interface was not the one chosen, so it keeps its address.
             rwt_eth_ipcfg after;
             ST_TRANSDUCER.ETH_FUNC(ETH_FUNC_CMDS.GETIP, 64, null, &after);
             Assert.Equal(before.ip.addr, after.ip.addr);
 
-            ctl<TextBox>(frm, "ipadd_tb").Text = "300.1.1.1";
-            ctl<TextBox>(frm, "port_tb").Text = "70000";
+            control<TextBox>(frm, "ipadd_tb").Text = "300.1.1.1";
+            control<TextBox>(frm, "port_tb").Text = "70000";
             Assert.Equal(new[] { ethernet_frm.ip_address_fmterror() + Environment.NewLine + "Port Invalid, use 0 - 65535" },
                 click(frm, "save_but"));
             frm.Close();
@@ -246,14 +193,14 @@ namespace transducer_control.tests
         public void ethernet_closes_when_the_choice_is_cancelled_or_there_is_no_ethernet()
         {
             Assert.Equal(0u, ST_TRANSDUCER.Open_Device(1));
-            answering(() => Form_Loader.ethernetcfg_Load(parent), f => f.Close());
+            answering_boxes(() => Form_Loader.ethernetcfg_Load(parent), dialog: f => f.Close());
             Application.DoEvents();
             Assert.DoesNotContain(parent.MdiChildren, f => !f.IsDisposed);
             Assert.True(Form_Loader.frmenquiry(4194304u));
 
             Assert.Equal(0u, ST_TRANSDUCER.Open_Device(2));
             Assert.Equal(new[] { "Unable to read the Ethernet module" },
-                dialogs.answering_boxes(() => { Form_Loader.ethernetcfg_Load(parent); Application.DoEvents(); }));
+                answering_boxes(() => { Form_Loader.ethernetcfg_Load(parent); Application.DoEvents(); }));
             Assert.DoesNotContain(parent.MdiChildren, f => !f.IsDisposed);
         }
 
@@ -276,26 +223,26 @@ namespace transducer_control.tests
         public void modbus_addresses_and_formats_uploaded_come_back_and_an_eleventh_address_is_refused()
         {
             modbus_frm frm = open<modbus_frm>(1, Form_Loader.modbus_Load);
-            ctl<CheckBox>(frm, "modbustcp_chb").Checked = true;
-            ctl<CheckBox>(frm, "ipaccess_cb").Checked = true;
-            ctl<CheckBox>(frm, "ipprior_cb").Checked = true;
-            ctl<CheckBox>(frm, "port_cb").Checked = true;
-            ctl<TextBox>(frm, "port_tb").Text = "5020";
-            ctl<RadioButton>(frm, "modbus_paylitendswap_rb").Checked = true;
+            control<CheckBox>(frm, "modbustcp_chb").Checked = true;
+            control<CheckBox>(frm, "ipaccess_cb").Checked = true;
+            control<CheckBox>(frm, "ipprior_cb").Checked = true;
+            control<CheckBox>(frm, "port_cb").Checked = true;
+            control<TextBox>(frm, "port_tb").Text = "5020";
+            control<RadioButton>(frm, "modbus_paylitendswap_rb").Checked = true;
             string[] combos = { "modbus_trq_mbcb", "modbus_spd_mbcb", "modbus_pow_mbcb", "modbus_rot_mbcb", "modbus_deg_mbcb", "modbus_tmp_mbcb" };
             modbustypes[] formats = { modbustypes.Modbus_FixedPoint, modbustypes.Modbus_Int, modbustypes.Modbus_Float,
                 modbustypes.Modbus_Int, modbustypes.Modbus_Float, modbustypes.Modbus_FixedPoint };
             for (int i = 0; i < 6; i++)
-                ctl<modbustype_combo_ctrl>(frm, combos[i]).modbustype = formats[i];
+                control<modbustype_combo_ctrl>(frm, combos[i]).modbustype = formats[i];
 
             // Ten addresses through the Add dialog, given out of order; the eleventh is refused.
             Queue<string> typed = new Queue<string>(new[] { 10, 9, 8, 7, 6, 5, 4, 3, 2, 1, 11 }.Select(n => "10.0.0." + n));
-            List<string> boxes = answering(() => { for (int i = 0; i < 11; i++) ctl<Button>(frm, "add_but").PerformClick(); }, f =>
+            List<string> boxes = answering_boxes(() => { for (int i = 0; i < 11; i++) control<Button>(frm, "add_but").PerformClick(); }, dialog: f =>
             {
                 string ip = typed.Dequeue();
-                ctl<TextBox>(f, "ipadd_tb").Text = ip;
-                ctl<CheckBox>(f, "pripool_cb").Checked = ip == "10.0.0.1";
-                ctl<Button>(f, "ok_but").PerformClick();
+                control<TextBox>(f, "ipadd_tb").Text = ip;
+                control<CheckBox>(f, "pripool_cb").Checked = ip == "10.0.0.1";
+                control<Button>(f, "ok_but").PerformClick();
             });
             Assert.Equal(new[] { "Only 10 IP addresses can be specified" }, boxes);
             Assert.Equal(new[] { "Modbus Configuration Upload Success" }, click(frm, "upldcfg_but"));
@@ -305,16 +252,16 @@ namespace transducer_control.tests
             List<modbus_ip> iplist = field<List<modbus_ip>>(frm, "iplist");
             Assert.Equal(Enumerable.Range(1, 10).Select(n => "10.0.0." + n), iplist.Select(m => m.ip_address));
             Assert.Equal(new[] { "10.0.0.1" }, iplist.Where(m => m.priority_pool).Select(m => m.ip_address));
-            Assert.True(ctl<CheckBox>(frm, "ipprior_cb").Checked);
-            Assert.Equal("5020", ctl<TextBox>(frm, "port_tb").Text);
-            Assert.True(ctl<RadioButton>(frm, "modbus_paylitendswap_rb").Checked);
-            Assert.Equal(formats.Select(x => (int)x).ToArray(), combos.Select(n => (int)ctl<modbustype_combo_ctrl>(frm, n).modbustype).ToArray());
+            Assert.True(control<CheckBox>(frm, "ipprior_cb").Checked);
+            Assert.Equal("5020", control<TextBox>(frm, "port_tb").Text);
+            Assert.True(control<RadioButton>(frm, "modbus_paylitendswap_rb").Checked);
+            Assert.Equal(formats.Select(x => (int)x).ToArray(), combos.Select(n => (int)control<modbustype_combo_ctrl>(frm, n).modbustype).ToArray());
 
             // Editing a row to an address another row holds leaves that address listed once.
-            answering(() => call(frm, "mbiplist_dv_CellContentDoubleClick", null, new DataGridViewCellEventArgs(0, 1)), f =>
+            answering_boxes(() => call(frm, "mbiplist_dv_CellContentDoubleClick", null, new DataGridViewCellEventArgs(0, 1)), dialog: f =>
             {
-                ctl<TextBox>(f, "ipadd_tb").Text = "10.0.0.003";
-                ctl<Button>(f, "ok_but").PerformClick();
+                control<TextBox>(f, "ipadd_tb").Text = "10.0.0.003";
+                control<Button>(f, "ok_but").PerformClick();
             });
             Assert.Equal(new[] { 1, 3, 4, 5, 6, 7, 8, 9, 10 }.Select(n => "10.0.0." + n), iplist.Select(m => m.ip_address));
         }
@@ -323,12 +270,12 @@ namespace transducer_control.tests
         public void modbus_upload_refuses_a_missing_format_and_a_wrong_port()
         {
             modbus_frm frm = open<modbus_frm>(1, Form_Loader.modbus_Load);
-            ctl<CheckBox>(frm, "modbustcp_chb").Checked = true;
-            ctl<CheckBox>(frm, "port_cb").Checked = true;
-            ctl<TextBox>(frm, "port_tb").Text = "0";
+            control<CheckBox>(frm, "modbustcp_chb").Checked = true;
+            control<CheckBox>(frm, "port_cb").Checked = true;
+            control<TextBox>(frm, "port_tb").Text = "0";
             string[] combos = { "modbus_trq_mbcb", "modbus_spd_mbcb", "modbus_pow_mbcb", "modbus_rot_mbcb", "modbus_deg_mbcb" };
             foreach (string n in combos)
-                ctl<modbustype_combo_ctrl>(frm, n).modbustype = modbustypes.Modbus_Float;
+                control<modbustype_combo_ctrl>(frm, n).modbustype = modbustypes.Modbus_Float;
             Assert.Equal(new[] { "Secondary TCP Port invalid" + Environment.NewLine + "Temperature Format not selected" },
                 click(frm, "upldcfg_but"));
         }

@@ -2,11 +2,11 @@ using System;
 using System.Collections.Generic;
 using System.IO;
 using System.Linq;
-using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using tran_base;
 using Xunit;
+using static transducer_control.tests.dialogs;
 
 namespace transducer_control.tests
 {
@@ -15,53 +15,8 @@ namespace transducer_control.tests
     /// each opened as Form_Loader opens it, with simulated transducer 1 connected.
     /// </summary>
     [Collection("device")]
-    public unsafe class monitor_windows_tests : IDisposable
+    public unsafe class monitor_windows_tests : window_tests
     {
-        readonly Form parent;
-
-        public monitor_windows_tests()
-        {
-            Assert.Equal(0u, ST_TRANSDUCER.Open_Device(1));
-            parent = new Form { IsMdiContainer = true };
-            parent.Show();
-        }
-
-        public void Dispose()
-        {
-            parent.Dispose();
-            ST_TRANSDUCER.Open_Device(1);
-        }
-
-        static T field<T>(object o, string name)
-        {
-            return (T)o.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(o);
-        }
-
-        static void call(object o, string name)
-        {
-            o.GetType().GetMethod(name, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(o, new object[] { null, EventArgs.Empty });
-        }
-
-        /// <summary>Runs act, closing each message box it shows and keeping the box's text.</summary>
-        static List<string> boxes(Action act)
-        {
-            List<string> seen = new List<string>();
-            System.Windows.Forms.Timer closer = new System.Windows.Forms.Timer { Interval = 50 };
-            closer.Tick += (s, e) =>
-            {
-                foreach (Form f in Application.OpenForms.Cast<Form>().Where(f => f.Modal).ToList())
-                {
-                    FieldInfo text = f.GetType().GetField("msgbox_text", BindingFlags.Instance | BindingFlags.NonPublic);
-                    seen.Add(text != null ? (string)text.GetValue(f) : f.Text);
-                    f.Close();
-                }
-            };
-            closer.Start();
-            try { act(); }
-            finally { closer.Dispose(); }
-            return seen;
-        }
-
         static void pump(int ms)
         {
             DateTime end = DateTime.Now.AddMilliseconds(ms);
@@ -79,15 +34,15 @@ namespace transducer_control.tests
             try
             {
                 ST_TRANSDUCER st = field<ST_TRANSDUCER>(frm, "STTMP");
-                call(frm, "Get_DAT_Tick");
+                call(frm, "Get_DAT_Tick", null, EventArgs.Empty);
                 Assert.Equal(st.DAT_B->torque.ToString("0.000"), field<TextBox>(frm, "T_TB").Text);
 
                 SimDevice.Find(1).Peaks.torque_peak = 1000f;
-                call(frm, "Get_DAT_Tick");
+                call(frm, "Get_DAT_Tick", null, EventArgs.Empty);
                 Assert.Equal("1000.000", field<TextBox>(frm, "TP_TB").Text);
 
                 field<Button>(frm, "RPEAK_BUT").PerformClick();
-                call(frm, "Get_DAT_Tick");
+                call(frm, "Get_DAT_Tick", null, EventArgs.Empty);
                 Assert.True(st.DAT_B->torque_peak < Math.Abs(st.DAT_B->torque) + 0.1f);
                 Assert.Equal(st.DAT_B->torque_peak.ToString("0.000"), field<TextBox>(frm, "TP_TB").Text);
             }
@@ -106,7 +61,7 @@ namespace transducer_control.tests
             try
             {
                 ST_TRANSDUCER st = field<ST_TRANSDUCER>(frm, "STTMP");
-                call(frm, "Get_DAT_Tick");
+                call(frm, "Get_DAT_Tick", null, EventArgs.Empty);
                 DB db = *st.DAT_B;
                 Assert.Equal(ST_TRANSDUCER.CALCULATEPOWER(db.torque, db.speed_fast, 0, 0).ToString("0"), field<TextBox>(frm, "PWCSF_TB").Text);
                 Assert.Equal(ST_TRANSDUCER.CALCULATEPOWER(db.torque, db.speed_slow, 1, 0).ToString("0.000"), field<TextBox>(frm, "PHPCSS_TB").Text);
@@ -114,7 +69,7 @@ namespace transducer_control.tests
                 Assert.Equal(db.degrees.ToString("0.00"), field<TextBox>(frm, "Adegrees_TB").Text);
 
                 field<CheckBox>(frm, "Aabsdegrees_cb").Checked = true;
-                call(frm, "Get_DAT_Tick");
+                call(frm, "Get_DAT_Tick", null, EventArgs.Empty);
                 Assert.Equal(st.DAT_B->degrees_abs.ToString("0.00"), field<TextBox>(frm, "Adegrees_TB").Text);
             }
             finally { frm.Dispose(); }
@@ -145,7 +100,7 @@ namespace transducer_control.tests
             zerooffset_frm frm = new zerooffset_frm(parent);
             string before = field<TextBox>(frm, "offset_tb").Text;
             field<TextBox>(frm, "offset_tb").Text = "1.250";
-            Assert.Equal(new[] { "Zero Offset Upload Success" }, boxes(() => field<Button>(frm, "save_but").PerformClick()));
+            Assert.Equal(new[] { "Zero Offset Upload Success" }, click(frm, "save_but"));
             frm.Dispose();
 
             frm = new zerooffset_frm(parent);
@@ -153,11 +108,11 @@ namespace transducer_control.tests
             {
                 Assert.Equal("1.250", field<TextBox>(frm, "offset_tb").Text);
                 field<TextBox>(frm, "offset_tb").Text = "abc";
-                Assert.Equal(new[] { "The offset must be a number" }, boxes(() => field<Button>(frm, "save_but").PerformClick()));
+                Assert.Equal(new[] { "The offset must be a number" }, click(frm, "save_but"));
                 Assert.Equal(1.25f, new ST_TRANSDUCER().V3INTERNALS->cal.zero_offset);
 
                 field<TextBox>(frm, "offset_tb").Text = before;
-                boxes(() => field<Button>(frm, "save_but").PerformClick());
+                click(frm, "save_but");
             }
             finally { frm.Dispose(); }
         }
@@ -199,7 +154,7 @@ namespace transducer_control.tests
                 capctrl.PerformClick();
                 pump(100);
                 global::Module1.ST_Sim_Disconnect(1);
-                List<string> shown = boxes(() => pump(500));
+                List<string> shown = answering_boxes(() => pump(500));
                 SimDevice.Find(1).Connected = true;
                 Assert.Equal(new[] { "Capture mode returned an error" }, shown);
                 Assert.False(field<bool>(frm, "started"));
@@ -230,7 +185,7 @@ namespace transducer_control.tests
                 string adc = field<TextBox>(frm, "adcoff_tb").Text;
                 Assert.InRange(int.Parse(adc), 30 * 16, 32 * 16);
                 field<TextBox>(frm, "temp_tb").Text = "31.5";
-                Assert.Equal(new[] { "RSG Configuration Upload Success" }, boxes(() => field<Button>(frm, "save_but").PerformClick()));
+                Assert.Equal(new[] { "RSG Configuration Upload Success" }, click(frm, "save_but"));
                 frm.Dispose();
 
                 frm = new rsgcfg_frm(parent);
@@ -244,7 +199,7 @@ namespace transducer_control.tests
                 field<TextBox>(frm, "temp_tb").Text = "400";
                 Assert.Equal(new[] { "ADC Offset must be a whole number from -32768 to 32767" + Environment.NewLine
                     + "Temperature must be a number from -327.68 to 327.67" },
-                    boxes(() => field<Button>(frm, "save_but").PerformClick()));
+                    click(frm, "save_but"));
                 st.GET_V3Internals();
                 Assert.Equal(3150, st.V3INTERNALS->MCURSG.CALERROR);
             }

@@ -1,79 +1,59 @@
 using System;
 using System.Collections.Generic;
-using System.Diagnostics;
 using System.Linq;
-using System.Threading;
 using System.Windows.Forms;
 using tran_base;
 using Xunit;
+using static transducer_control.tests.dialogs;
 
 namespace transducer_control.tests
 {
     [Collection("device")]
-    public unsafe class tran_base_tests
+    public unsafe class tran_base_tests : window_tests
     {
-        static T ctl<T>(Control frm, string name) where T : Control
-        {
-            return (T)frm.Controls.Find(name, true)[0];
-        }
-
-        /// <summary>
-        /// Runs act on this thread as the program's UI thread. Every 50 ms a message box that is
-        /// open is answered Yes (its caption is returned), else step is posted; after 30 s every form
-        /// is closed so that a fault fails the test instead of hanging it.
-        /// </summary>
-        static List<string> run(Action act, Action step = null)
-        {
-            List<string> boxes = new List<string>();
-            SynchronizationContext old = SynchronizationContext.Current;
-            SynchronizationContext ui = new WindowsFormsSynchronizationContext();
-            SynchronizationContext.SetSynchronizationContext(ui);
-            Stopwatch clock = Stopwatch.StartNew();
-            System.Windows.Forms.Timer tmr = new System.Windows.Forms.Timer { Interval = 50 };
-            tmr.Tick += (s, e) =>
-            {
-                Form[] open = Application.OpenForms.Cast<Form>().ToArray();
-                Form box = open.FirstOrDefault(f => f.GetType().Name == "MessageBoxForm");
-                if (box != null)
-                {
-                    boxes.Add(box.Text);
-                    box.DialogResult = DialogResult.Yes;
-                }
-                else if (clock.Elapsed.TotalSeconds > 30)
-                {
-                    foreach (Form f in Enumerable.Reverse(open))
-                        f.DialogResult = DialogResult.Abort;
-                }
-                else if (step != null)
-                    ui.Post(x => step(), null);   // outside the tick, so a box it opens gets answered
-            };
-            tmr.Start();
-            try
-            {
-                act();
-            }
-            finally
-            {
-                tmr.Dispose();
-                SynchronizationContext.SetSynchronizationContext(old);
-            }
-            return boxes;
-        }
-
         /// <summary>Enters the Ethernet search parameters as the user does and presses OK.</summary>
         static List<string> set_params(string port, string host, out DialogResult result)
         {
             finddevices_param_frm prm = new finddevices_param_frm();
             prm.Show();
-            List<string> boxes = run(() =>
+            List<string> boxes = answering_boxes(() =>
             {
-                ctl<TextBox>(prm, "udp_tb").Text = port;
-                ctl<TextBox>(prm, "iphost_tb").Text = host;
-                ctl<Button>(prm, "add_but").PerformClick();
-                ctl<Button>(prm, "ok_but").PerformClick();
-            });
+                control<TextBox>(prm, "udp_tb").Text = port;
+                control<TextBox>(prm, "iphost_tb").Text = host;
+                control<Button>(prm, "add_but").PerformClick();
+                control<Button>(prm, "ok_but").PerformClick();
+            }, DialogResult.Yes, captions: true);
             result = prm.DialogResult;
             prm.Dispose();
+            return boxes;
+        }
+
+        /// <summary>
+        /// Searches in frm as the user does; when the list asks for a choice, calls choosing and
+        /// chooses the RS232 transducer; exits once the search controls come back. Returns the
+        /// boxes' captions.
+        /// </summary>
+        static List<string> search_and_choose(FindDevices_FRM frm, Action choosing, out DialogResult result)
+        {
+            ListBox found = control<ListBox>(frm, "TranFnd_LB");
+            DialogResult shown = DialogResult.None;
+            bool searched = false;
+            List<string> boxes = answering_boxes(() => shown = frm.ShowDialog(), DialogResult.Yes, captions: true, step: () =>
+            {
+                if (!searched)
+                {
+                    searched = true;
+                    control<Button>(frm, "Search_B").PerformClick();
+                }
+                else if (control<Label>(frm, "FDStatus_LB").Text.EndsWith("please select one.") && found.SelectedIndex == -1)
+                {
+                    choosing();
+                    found.SelectedIndex = found.Items.IndexOf("RWT320 S/N 103201 (RS232 COM1)");
+                }
+                else if (control<Button>(frm, "Search_B").Enabled)
+                    control<Button>(frm, "Exit_B").PerformClick();
+            });
+            result = shown;
             return boxes;
         }
 
@@ -81,24 +61,10 @@ namespace transducer_control.tests
         public void search_lists_the_transducers_and_connects_the_chosen_one()
         {
             FindDevices_FRM frm = new FindDevices_FRM(true);
-            ListBox found = ctl<ListBox>(frm, "TranFnd_LB");
-            DialogResult result = DialogResult.None;
-            bool searched = false;
-
-            List<string> boxes = run(() => result = frm.ShowDialog(), () =>
-            {
-                if (!searched)
-                {
-                    searched = true;
-                    ctl<Button>(frm, "Search_B").PerformClick();
-                }
-                else if (ctl<Label>(frm, "FDStatus_LB").Text.EndsWith("please select one.") && found.SelectedIndex == -1)
-                    found.SelectedIndex = found.Items.IndexOf("RWT320 S/N 103201 (RS232 COM1)");
-            });
-
-            Assert.Empty(boxes);
+            DialogResult result;
+            Assert.Empty(search_and_choose(frm, () => { }, out result));
             Assert.Equal(DialogResult.OK, result);
-            Assert.Contains("RWT421 S/N 104211 (USB)", found.Items.Cast<string>());
+            Assert.Contains("RWT421 S/N 104211 (USB)", control<ListBox>(frm, "TranFnd_LB").Items.Cast<string>());
             Assert.Equal(2, ST_TRANSDUCER.devid);
             Assert.Equal(0x620, ST_TRANSDUCER.firmware_rev());
             frm.Dispose();
@@ -108,30 +74,12 @@ namespace transducer_control.tests
         public void failed_connection_is_reported_and_the_search_comes_back()
         {
             FindDevices_FRM frm = new FindDevices_FRM(true);
-            ListBox found = ctl<ListBox>(frm, "TranFnd_LB");
-            DialogResult result = DialogResult.None;
-            bool searched = false;
+            DialogResult result;
             try
             {
-                List<string> boxes = run(() => result = frm.ShowDialog(), () =>
-                {
-                    if (!searched)
-                    {
-                        searched = true;
-                        ctl<Button>(frm, "Search_B").PerformClick();
-                    }
-                    else if (ctl<Label>(frm, "FDStatus_LB").Text.EndsWith("please select one.") && found.SelectedIndex == -1)
-                    {
-                        Module1.ST_Sim_Disconnect(2);
-                        found.SelectedIndex = found.Items.IndexOf("RWT320 S/N 103201 (RS232 COM1)");
-                    }
-                    else if (ctl<Button>(frm, "Search_B").Enabled)
-                        ctl<Button>(frm, "Exit_B").PerformClick();
-                });
-
-                Assert.Equal(new[] { "Error Detected" }, boxes);
+                Assert.Equal(new[] { "Error Detected" }, search_and_choose(frm, () => Module1.ST_Sim_Disconnect(2), out result));
                 Assert.Equal(DialogResult.Abort, result);
-                Assert.Equal("Connection failed, please search again.", ctl<Label>(frm, "FDStatus_LB").Text);
+                Assert.Equal("Connection failed, please search again.", control<Label>(frm, "FDStatus_LB").Text);
             }
             finally
             {
@@ -152,7 +100,7 @@ namespace transducer_control.tests
             // the kept entry feeds the search list
             FindDevices_FRM frm = new FindDevices_FRM(true);
             frm.Show();
-            string[] links = ctl<CheckedListBox>(frm, "searchlist_lb").Items.Cast<object>().Select(i => i.ToString()).ToArray();
+            string[] links = control<CheckedListBox>(frm, "searchlist_lb").Items.Cast<object>().Select(i => i.ToString()).ToArray();
             frm.Dispose();
             Assert.Contains("Network Broadcast (UDP Port 5050)", links);
             Assert.Contains("IP/Host 127.0.0.2", links);
@@ -162,7 +110,7 @@ namespace transducer_control.tests
             Assert.NotEqual(DialogResult.OK, result);
             finddevices_param_frm prm = new finddevices_param_frm();
             prm.Show();
-            Assert.Equal("5050", ctl<TextBox>(prm, "udp_tb").Text);
+            Assert.Equal("5050", control<TextBox>(prm, "udp_tb").Text);
             prm.Dispose();
         }
 
@@ -176,15 +124,15 @@ namespace transducer_control.tests
             try
             {
                 // only the host of this machine is searched: one transducer found, autoloaded
-                List<string> boxes = run(() => result = frm.ShowDialog(), () =>
+                List<string> boxes = answering_boxes(() => result = frm.ShowDialog(), DialogResult.Yes, captions: true, step: () =>
                 {
                     if (searched)
                         return;
                     searched = true;
-                    CheckedListBox links = ctl<CheckedListBox>(frm, "searchlist_lb");
+                    CheckedListBox links = control<CheckedListBox>(frm, "searchlist_lb");
                     for (int i = 0; i < links.Items.Count; i++)
                         links.SetItemChecked(i, links.Items[i].ToString() == "IP/Host localhost");
-                    ctl<Button>(frm, "Search_B").PerformClick();
+                    control<Button>(frm, "Search_B").PerformClick();
                 });
 
                 // the confirmation and the success message
@@ -204,7 +152,6 @@ namespace transducer_control.tests
         [Fact]
         public void changed_block_fails_its_validator()
         {
-            Assert.Equal(0u, ST_TRANSDUCER.Open_Device(1));
             ST_TRANSDUCER xdcr = new ST_TRANSDUCER();
             Assert.Equal(0u, xdcr.User_Valid());
             ((byte*)xdcr.V3INTERNALS)[5] ^= 0xFF;
@@ -214,7 +161,6 @@ namespace transducer_control.tests
         [Fact]
         public void block_sent_by_a_set_method_comes_back_on_the_next_read()
         {
-            Assert.Equal(0u, ST_TRANSDUCER.Open_Device(1));
             ST_TRANSDUCER xdcr = new ST_TRANSDUCER();
             short kept = xdcr.V3INTERNALS->rsgcfg.MCURSG.CALERROR;
             xdcr.V3INTERNALS->rsgcfg.MCURSG.CALERROR = 77;
@@ -231,7 +177,6 @@ namespace transducer_control.tests
         [Fact]
         public void firmware_compatible_takes_the_minimum_and_not_the_maximum()
         {
-            Assert.Equal(0u, ST_TRANSDUCER.Open_Device(1));
             Assert.Equal(1, ST_TRANSDUCER.FimwareCompatible(0x650, 0x651));
             Assert.Equal(0, ST_TRANSDUCER.FimwareCompatible(0x640, 0x650));
             Assert.Equal(1, ST_TRANSDUCER.FimwareCompatible(0x650));

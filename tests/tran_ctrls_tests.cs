@@ -1,10 +1,10 @@
 using System;
 using System.Linq;
-using System.Reflection;
 using System.Windows.Forms;
 using tran_base;
 using tran_ctrls;
 using Xunit;
+using static transducer_control.tests.dialogs;
 
 namespace transducer_control.tests
 {
@@ -13,38 +13,19 @@ namespace transducer_control.tests
     /// transducer 1 connected.
     /// </summary>
     [Collection("device")]
-    public unsafe class tran_ctrls_tests : IDisposable
+    public unsafe class tran_ctrls_tests : window_tests
     {
-        readonly Form host = new Form();
-
-        public tran_ctrls_tests()
-        {
-            Assert.Equal(0u, ST_TRANSDUCER.Open_Device(1));
-        }
-
-        public void Dispose()
-        {
-            host.Dispose();
-        }
-
-        static T find<T>(Control c, string name) where T : Control
-        {
-            return (T)c.Controls.Find(name, true)[0];
-        }
-
         canbus_chan_v2_ctrl shown_channel(candat_ch_tmp_v2* src)
         {
             canbus_chan_v2_ctrl ch = new canbus_chan_v2_ctrl(src);
-            host.Controls.Add(ch);
-            host.Show();
+            parent.Controls.Add(ch);
             return ch;
         }
 
         /// <summary>Clicks the channel's data bar at x, as the user picks an item.</summary>
         static void click_bar(canbus_chan_v2_ctrl ch, int x)
         {
-            typeof(Control).GetMethod("OnMouseClick", BindingFlags.Instance | BindingFlags.NonPublic)
-                .Invoke(find<PictureBox>(ch, "pkt_pb"), new object[] { new MouseEventArgs(MouseButtons.Left, 1, x, 10, 0) });
+            call(control<PictureBox>(ch, "pkt_pb"), "OnMouseClick", new MouseEventArgs(MouseButtons.Left, 1, x, 10, 0));
         }
 
         /// <summary>
@@ -54,22 +35,14 @@ namespace transducer_control.tests
         static bool add_item(canbus_chan_v2_ctrl ch, uint id, string format_rb, string endian_rb)
         {
             bool ascii = false;
-            Timer t = new Timer { Interval = 50 };
-            t.Tick += (s, e) =>
+            answering_boxes(() => control<Button>(ch, "add_but").PerformClick(), dialog: dlg =>
             {
-                canbus_data_v2_dlg dlg = Application.OpenForms.OfType<canbus_data_v2_dlg>().FirstOrDefault(f => f.Visible);
-                if (dlg == null)
-                    return;
-                t.Stop();
-                ascii = find<RadioButton>(dlg, "ascii_rb").Visible;
-                find<ANSCombo_CTRL>(dlg, "dataselect_cb").ANALOGOPTION = id;
-                find<RadioButton>(dlg, format_rb).Checked = true;
-                find<RadioButton>(dlg, endian_rb).Checked = true;
-                find<Button>(dlg, "ok_but").PerformClick();
-            };
-            t.Start();
-            try { find<Button>(ch, "add_but").PerformClick(); }
-            finally { t.Dispose(); }
+                ascii = control<RadioButton>(dlg, "ascii_rb").Visible;
+                control<ANSCombo_CTRL>(dlg, "dataselect_cb").ANALOGOPTION = id;
+                control<RadioButton>(dlg, format_rb).Checked = true;
+                control<RadioButton>(dlg, endian_rb).Checked = true;
+                control<Button>(dlg, "ok_but").PerformClick();
+            });
             return ascii;
         }
 
@@ -95,7 +68,7 @@ namespace transducer_control.tests
             Assert.Equal(2 | 32, rec.dat1.format);
 
             Assert.Equal(new[] { "No room for another data item" },
-                dialogs.answering_boxes(() => find<Button>(ch, "add_but").PerformClick()));
+                click(ch, "add_but"));
         }
 
         [Fact]
@@ -116,7 +89,7 @@ namespace transducer_control.tests
             // The first item fills bytes 0-3 of the bar; selecting it and removing it moves the
             // second item down, scale and Qx included.
             click_bar(ch, 10);
-            find<Button>(ch, "rem_but").PerformClick();
+            control<Button>(ch, "rem_but").PerformClick();
             candat_ch_tmp_v2 rec;
             ch.get_cfg(&rec);
             Assert.Equal(0x1ABCDEFu, rec.Canid);
@@ -129,7 +102,7 @@ namespace transducer_control.tests
             Assert.Equal(0, rec.dat1.format);
 
             // With nothing selected, the only item left is the one removed.
-            find<Button>(ch, "rem_but").PerformClick();
+            control<Button>(ch, "rem_but").PerformClick();
             ch.get_cfg(&rec);
             Assert.Equal(0u, rec.dat0.dataid);
             string err = "";
@@ -142,9 +115,9 @@ namespace transducer_control.tests
         {
             canbus_data_v2_dlg dlg = new canbus_data_v2_dlg(false);
             Assert.False(dlg.get_txdatacfg(null));
-            find<ANSCombo_CTRL>(dlg, "dataselect_cb").ANALOGOPTION = (uint)analog_output.AM_POWER_FAST;
+            control<ANSCombo_CTRL>(dlg, "dataselect_cb").ANALOGOPTION = (uint)analog_output.AM_POWER_FAST;
             Assert.True(dlg.get_txdatacfg(null));
-            find<RadioButton>(dlg, "float_rb").Checked = false;
+            control<RadioButton>(dlg, "float_rb").Checked = false;
             Assert.False(dlg.get_txdatacfg(null));
             dlg.Dispose();
 
@@ -162,7 +135,7 @@ namespace transducer_control.tests
         public void can_v1_rate_list_follows_baud_rate_and_format_and_validate_reports_errors()
         {
             canbus_ctrl msg = new canbus_ctrl { messagename = "Torque" };
-            ComboBox rates = find<ComboBox>(msg, "freq_cb");
+            ComboBox rates = control<ComboBox>(msg, "freq_cb");
             msg.baud_rate = 0;
             msg.output_mode = 0;
             msg.message_id = 1;
@@ -247,7 +220,6 @@ namespace transducer_control.tests
             finally
             {
                 old.Version = ver;
-                ST_TRANSDUCER.Open_Device(1);
             }
         }
 
