@@ -19,9 +19,9 @@ namespace transducer_control.tests
         /// Runs act on this thread as the program's UI thread. Every 50 ms each message box that is
         /// open is answered with answer and its text (or its caption) kept; when none is open, each
         /// other modal dialog not seen before is handed to dialog and step is called, both posted
-        /// outside the tick so that a box they open gets answered (and dropped once act
-        /// has returned). After 30 s every form is closed,
-        /// so that a fault fails the test instead of hanging it.
+        /// outside the tick so that a box they open gets answered (and dropped once act has
+        /// returned). After 30 s every form is closed, so that a fault fails the test instead of
+        /// hanging it.
         /// </summary>
         public static List<string> answering_boxes(Action act, DialogResult answer = DialogResult.OK,
             Action<Form> dialog = null, Action step = null, bool captions = false)
