@@ -199,8 +199,7 @@ namespace transducer_control.tests
             Assert.True(Form_Loader.frmenquiry(4194304u));
 
             Assert.Equal(0u, ST_TRANSDUCER.Open_Device(2));
-            Assert.Equal(new[] { "Unable to read the Ethernet module" },
-                answering_boxes(() => { Form_Loader.ethernetcfg_Load(parent); Application.DoEvents(); }));
+            Assert.Empty(answering_boxes(() => { Form_Loader.ethernetcfg_Load(parent); Application.DoEvents(); }));
             Assert.DoesNotContain(parent.MdiChildren, f => !f.IsDisposed);
         }
 

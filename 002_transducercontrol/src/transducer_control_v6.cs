@@ -96,6 +96,8 @@ namespace transducer_control
 			}
 			else
 			{
+				// With no Ethernet at all the form closes as soon as it appears.
+				shutoff = (ethernet & 192) == 0;
 				enetbox = (ethernet & 128) != 0;
 			}
 			MdiParent = MyParent;
@@ -475,10 +477,13 @@ namespace transducer_control
 		/// </summary>
 		private unsafe void save_but_Click(object sender, EventArgs e)
 		{
-			rwt_eth_ipcfg ipcfg = default(rwt_eth_ipcfg);
+			rwt_eth_ipcfg ipcfg;
 			string errstr = "";
 			uint iface = enetbox ? 128u : 64u;
 			uint ret = (uint)ETH_FUNC_RET.FAIL;
+
+			// Starts from the stored settings, so DHCP keeps the static addresses for later.
+			ST_TRANSDUCER.ETH_FUNC(ETH_FUNC_CMDS.GETIP, iface, null, &ipcfg);
 
 			if (dhcp_rb.Checked)
 			{
@@ -486,6 +491,7 @@ namespace transducer_control
 			}
 			else
 			{
+				ipcfg.dhcp = 0;
 				if (!convertiptobytes(ipadd_tb.Text, (nint)(&ipcfg.ip), true))
 				{
 					errstr = errformat(errstr, ip_address_fmterror());

@@ -188,7 +188,7 @@ public static unsafe partial class Module1
         return ST_Zero_Transducer(id);
     }
 
-    /// <summary>Status bit 1: speed fitted; bit 2: CAN fitted; errors stay 0 while connected; the LED switches as set.</summary>
+    /// <summary>Status 1: speed fitted; 2: CAN fitted; errors stay 0 while connected; the LED switches as set.</summary>
     public static uint ST_GET_Status_Info(uint id, ST_TranStatus* ss)
     {
         SimDevice d = dev(id);
