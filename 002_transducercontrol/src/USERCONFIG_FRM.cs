@@ -110,19 +110,14 @@ namespace transducer_control
         }
 
         /// <summary>
-        /// Nothing is sent while a control's check fails; all of their messages are shown together.
+        /// Nothing is sent while the limits fail their check; its message is shown instead.
         /// </summary>
         private unsafe void upload_but_Click(object sender, EventArgs e)
         {
             string limerr = "";
-            error_check_track errors = new error_check_track("");
             if (!limits_cfg.validatedata(ref limerr))
             {
-                errors.error_add(limerr);
-            }
-            if (errors.is_error())
-            {
-                MessageBox.Show(errors.error_str, Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show(limerr, Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
             else
             {

@@ -361,26 +361,26 @@ namespace transducer_control
         /// </summary>
         private unsafe void upldcfg_but_Click(object sender, EventArgs e)
         {
-            string errstr = "";
+            error_check_track errors = new error_check_track("");
             string msgerr = "";
             ST_TRANSDUCER xdcr = new ST_TRANSDUCER();
             User_Template_V2* ut = &xdcr.V3INTERNALS->V1User;
 
             if (!br_cbbr.selection_valid())
             {
-                errstr = "CAN Baud Rate not selected";
+                errors.error_add("CAN Baud Rate not selected");
             }
             foreach (canbus_ctrl msg in new canbus_ctrl[] { cantrq_canctrl, canspd_canctrl, canzero_canctrl })
             {
                 if (!msg.validate(ref msgerr))
                 {
-                    errstr += (errstr != "" ? Environment.NewLine : "") + msgerr;
+                    errors.error_add(msgerr);
                 }
             }
 
-            if (errstr != "")
+            if (errors.is_error())
             {
-                MessageBox.Show(errstr, Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
+                MessageBox.Show(errors.error_str, Text, MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
             else
             {

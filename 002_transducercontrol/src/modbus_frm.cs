@@ -951,7 +951,6 @@ GC.KeepAlive(this);
         {
             modbus_addip_dlg edit;
             modbus_ip tmp;
-            int idx;
             int iplistcount;
             // A RowIndex of -1 is the header row.
             if (0 <= e.RowIndex)
@@ -962,19 +961,12 @@ GC.KeepAlive(this);
                     edit = new modbus_addip_dlg(iplist[e.RowIndex]);
                     if (DialogResult.OK == edit.ShowDialog())
                     {
-                        // The edited entry is taken out and put back as Add does, so an address
-                        // already listed in another row is replaced, not listed twice.
+                        // The edited entry is taken out and put back, replacing an equal one, so
+                        // an address already listed in another row is not listed twice.
                         iplist.RemoveAt(e.RowIndex);
                         tmp = edit.get_ip_data();
-                        idx = iplist.IndexOf(tmp);
-                        if (0 <= idx)
-                        {
-                            iplist[idx] = tmp;
-                        }
-                        else
-                        {
-                            iplist.Add(tmp);
-                        }
+                        iplist.Remove(tmp);
+                        iplist.Add(tmp);
                     }
                     iplist_sortreset();
                 }

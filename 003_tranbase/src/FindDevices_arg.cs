@@ -17,10 +17,7 @@ namespace tran_base
 			{
 				void* bufstr = Module1.np((uint)(filt_strin.Length + 1));
 				filtstring = (sbyte*)bufstr;
-				// Copied here, not through TRAN_STRING_TO_CHARA, whose byte length wraps at 255.
-				for (int i = 0; i < filt_strin.Length; i++)
-					filtstring[i] = (sbyte)filt_strin[i];
-				filtstring[filt_strin.Length] = 0;
+				ST_TRANSDUCER.TRAN_STRING_TO_CHARA((sbyte*)bufstr, (byte)(filt_strin.Length + 1), filt_strin);
 			}
 			else
 			{

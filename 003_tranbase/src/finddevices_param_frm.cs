@@ -33,10 +33,7 @@ namespace tran_base
 		{
 			int strlen = str.Length + 1;
 			sbyte* bufstr = (sbyte*)Module1.np((uint)strlen);
-			// Copied here, not through TRAN_STRING_TO_CHARA, whose byte length wraps at 255.
-			for (int i = 0; i < str.Length; i++)
-				bufstr[i] = (sbyte)str[i];
-			bufstr[str.Length] = 0;
+			ST_TRANSDUCER.TRAN_STRING_TO_CHARA(bufstr, (byte)strlen, str);
 			uint Return_Value = Module1.ST_IPHost_Validate(bufstr);
 			Module1.delete(bufstr);
 			GC.KeepAlive(this);

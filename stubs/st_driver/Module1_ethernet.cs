@@ -16,9 +16,9 @@ public static unsafe partial class Module1
 
     /// <summary>
     /// One command to the Ethernet module behind iface (64 internal, 128 Ethernet box). cmd is
-    /// tran_base's ETH_FUNC_CMDS: 0 UNLOCK, 1 LOCK, 2 SETINFO, 3 GETINFO, 4 SETIP, 5 GETIP. The
-    /// answer is ETH_FUNC_RET's bits: 1 OK for LOCK and UNLOCK, 4 INFO_OK, 2 IP_OK, 0 FAIL (no
-    /// such interface, or a SET without the lock).
+    /// tran_base's ETH_FUNC_CMDS: 0 UNLOCK, 1 LOCK, 3 GETINFO, 4 SETIP, 5 GETIP (nothing sends
+    /// SETINFO). The answer is ETH_FUNC_RET's bits: 1 OK for LOCK and UNLOCK, 4 INFO_OK, 2 IP_OK,
+    /// 0 FAIL (no such interface, or SETIP without the lock).
     /// </summary>
     public static uint ST_Ethernet_Func(uint id, uint iface, uint cmd, rwt_eth_info* info, rwt_eth_ipcfg* ipcfg)
     {
@@ -59,11 +59,6 @@ public static unsafe partial class Module1
             case 1:
                 m.locked = true;
                 return 1;
-            case 2:
-                if (!m.locked)
-                    return 0;
-                m.info = *info;
-                return 4;
             case 3:
                 *info = m.info;
                 return 4;

@@ -55,7 +55,6 @@ public unsafe class SimDevice
         fixed (byte* p = Image)
         {
             V3Internals_TMP* v3 = (V3Internals_TMP*)p;
-            v3->main.serialno = 104210 + id;
             v3->main.torque_unit = 0;
             v3->main.tran_type = 1;
             v3->main.subtype = (ushort)(can ? 0x10 : 0);
@@ -65,9 +64,6 @@ public unsafe class SimDevice
             v3->main.torque_range = range;
             v3->main.speed_range = 10000;
             v3->main.max_rate = 4000;
-            Text(v3->info.model, desc.Substring(0, 6));
-            Text(v3->info.serial, (104210 + id).ToString());
-            v3->info.caldate.day = 14; v3->info.caldate.month = 3; v3->info.caldate.year = 2024;
             v3->cal.swconfig = 16;
             v3->cal.torque_factor = range / 100000f;
             v3->V2User.Flags = (ushort)(can ? 0x80 : 0);
@@ -95,13 +91,6 @@ public unsafe class SimDevice
             for (int i = 0; i < blocks.GetLength(0); i++)
                 Module1.ST_checksum(p + blocks[i, 0], (uint)blocks[i, 1], 1);
         }
-    }
-
-    static void Text(sbyte* dst, string s)
-    {
-        for (int i = 0; i < s.Length; i++)
-            dst[i] = (sbyte)s[i];
-        dst[s.Length] = 0;
     }
 
     /// <summary>Writes len bytes from src into the image at offset, once the block's checksum holds.</summary>

@@ -76,9 +76,6 @@ public struct UserAnalog_TMP
 [StructLayout(LayoutKind.Explicit, Size = 438)]
 public unsafe struct Transducer_Info_TMP
 {
-    [FieldOffset(0)] public fixed sbyte model[32];
-    [FieldOffset(32)] public fixed sbyte serial[16];
-    [FieldOffset(48)] public encdate caldate;
     [FieldOffset(436)] public ushort checksum;
 }
 
@@ -86,7 +83,6 @@ public unsafe struct Transducer_Info_TMP
 [StructLayout(LayoutKind.Explicit, Size = 292)]
 public unsafe struct Transducer_Main_V2_TMP
 {
-    [FieldOffset(0)] public uint serialno;
     /// <summary>Unit code: 0 Nm, 1 Ncm, 2 kNm, 3 lbf.in, 4 lbf.ft, 5 ozf.in.</summary>
     [FieldOffset(14)] public ushort torque_unit;
     [FieldOffset(16)] public ushort tran_type;
