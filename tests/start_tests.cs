@@ -12,6 +12,27 @@ namespace transducer_control.tests
     public class start_tests
     {
         [Fact]
+        public void exit_in_the_search_window_ends_the_program_without_an_exception()
+        {
+            MainWinUSER_FRM main = new MainWinUSER_FRM();
+            try
+            {
+                answering_boxes(() => Application.Run(main), step: () =>
+                {
+                    foreach (Form f in Application.OpenForms.Cast<Form>().ToList())
+                        if (f is FindDevices_FRM && f.Visible)
+                            field<Button>(f, "Exit_B").PerformClick();
+                });
+                Assert.True(main.IsDisposed);
+                Assert.False(field<Timer>(main, "check_conn_tmr").Enabled);
+            }
+            finally
+            {
+                main.Dispose();
+            }
+        }
+
+        [Fact]
         public void the_main_window_connects_through_the_search_and_ends_when_the_connection_is_lost()
         {
             MainWinUSER_FRM main = new MainWinUSER_FRM();

@@ -247,7 +247,12 @@ public class MainWinUSER_FRM : global::System.Windows.Forms.Form
 		}
 		else
 		{
-			global::System.Windows.Forms.Application.Exit();
+			// Application.Exit disposes this window while Application.Run is still showing it, so
+			// the exit waits for the message loop.
+			this.BeginInvoke((MethodInvoker)delegate
+			{
+				global::System.Windows.Forms.Application.Exit();
+			});
 		}        
 		global::System.GC.KeepAlive(this);
         }
