@@ -110,7 +110,7 @@ namespace transducer_control.tests
         }
 
         [Fact]
-        public void can_v1_messages_saved_come_back_and_a_message_id_of_0_is_refused()
+        public void can_v1_messages_saved_come_back_and_an_empty_message_id_is_refused()
         {
             canbuscfgv1_frm frm = open<canbuscfgv1_frm>(2, Form_Loader.cancfg_Load);
             canbus_ctrl trq = control<canbus_ctrl>(frm, "cantrq_canctrl");
@@ -131,7 +131,7 @@ namespace transducer_control.tests
             canbus_ctrl[] msgs = new[] { "cantrq_canctrl", "canspd_canctrl", "canzero_canctrl" }.Select(n => control<canbus_ctrl>(frm, n)).ToArray();
             Assert.Equal(new[] { 300, 50, 301, 0, 302 }, new[] { msgs[0].message_id, msgs[0].freq, msgs[1].message_id, msgs[1].freq, msgs[2].message_id });
 
-            msgs[2].message_id = 0;
+            control<TextBox>(msgs[2], "id_tb").Text = "";
             Assert.Equal(new[] { "Zero - Message ID invalid" }, click(frm, "upldcfg_but"));
             Assert.Equal(302, new ST_TRANSDUCER().V3INTERNALS->V1User.CAN_Ctrl_ID);
         }

@@ -258,8 +258,8 @@ namespace tran_ctrls
 
 		public int message_id
 		{
-			// Text that is not a whole number throws instead of giving an out-of-range id.
-			get{return System.Convert.ToInt32(id_tb.Text);}
+			// Text that is not a whole number gives -1, an out-of-range id that validate refuses.
+			get{int intid; return int.TryParse(id_tb.Text, out intid) ? intid : -1;}
 			set
 			{
 				int intid;
