@@ -45,10 +45,15 @@ namespace transducer_control.tests
                 control<CheckBox>(frm, "areset_cb").Checked = true;
                 control<CheckBox>(frm, "timeout_cb").Checked = true;
                 control<TrackBar>(frm, "timeout_bar").Value = 30;
+                // A CAN v1 upload made while the window is open is kept.
+                ST_TRANSDUCER can = new ST_TRANSDUCER();
+                can.V3INTERNALS->V1User.CAN_Ctrl_ID = 777;
+                can.SET_User();
                 Assert.Equal(new[] { "User Configuration" }, click(frm, "upload_but", captions: true));
                 frm.Dispose();
 
                 ST_TRANSDUCER x = new ST_TRANSDUCER();
+                Assert.Equal(777, x.V3INTERNALS->V1User.CAN_Ctrl_ID);
                 Assert.Equal(0u, x.User_Valid());
                 Assert.Equal(0x1000u, x.V3INTERNALS->V2User.Analog.dataid);
                 Assert.Equal(0x200 | 2 | 4 | 0x10 | 0x20 | 0x40, x.V3INTERNALS->V2User.Limits.flags);

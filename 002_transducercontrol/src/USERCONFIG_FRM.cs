@@ -121,6 +121,9 @@ namespace transducer_control
             }
             else
             {
+                // The block is read again so that what another window stored meanwhile (CAN v1)
+                // is sent back unchanged.
+                STTMP.GET_V3Internals();
                 analog_ctrl.get_analog(&STTMP.V3INTERNALS->V2User.Analog);
                 limits_cfg.get_setget_limit(&STTMP.V3INTERNALS->V2User.Limits);
                 uint retcode = STTMP.SET_User();
