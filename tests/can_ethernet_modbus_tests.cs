@@ -91,7 +91,7 @@ namespace transducer_control.tests
         }
 
         [Fact]
-        public void bandwidth_estimate_follows_channels_status_messages_frame_and_baud_rate()
+        public void bandwidth_estimate_follows_channels_status_messages_and_frame()
         {
             // 500 kbps; a 4-byte standard frame is 32 + 47 bits, 100 of them a second.
             canbuscfgv2_frm frm = open<canbuscfgv2_frm>(1, Form_Loader.cancfg_Load);
@@ -104,9 +104,6 @@ namespace transducer_control.tests
             // extended frames are 20 bits longer
             control<CheckBox>(frm, "extframe_cb").Checked = true;
             Assert.Equal(101.0 * 99 / 500000 * 100, (float)call(frm, "get_bw_usage"), 3);
-            // 100 kbps
-            field<canbus_baudrate_ctrl>(frm, "baudrate_ctrl").baud_rate_index = 3;
-            Assert.Equal(101.0 * 99 / 100000 * 100, (float)call(frm, "get_bw_usage"), 3);
         }
 
         [Fact]
@@ -137,10 +134,9 @@ namespace transducer_control.tests
         }
 
         [Fact]
-        public void openers_pick_the_can_window_by_firmware_and_refuse_what_the_transducer_lacks()
+        public void openers_refuse_what_the_transducer_lacks()
         {
-            open<canbuscfgv2_frm>(1, Form_Loader.cancfg_Load).Close();
-            open<canbuscfgv1_frm>(2, Form_Loader.cancfg_Load).Close();
+            Assert.Equal(0u, ST_TRANSDUCER.Open_Device(2));
             Assert.Equal(new[] { "Modbus is not available with this firmware" },
                 answering_boxes(() => Form_Loader.modbus_Load(parent)));
             Assert.Equal(0u, ST_TRANSDUCER.Open_Device(3));

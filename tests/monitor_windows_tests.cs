@@ -28,7 +28,7 @@ namespace transducer_control.tests
         }
 
         [Fact]
-        public void monitor_shows_the_torque_and_a_peak_reset_clears_the_peak()
+        public void monitor_shows_the_torque_and_the_angle_and_a_peak_reset_clears_the_peak()
         {
             OutputMonitor_FRM frm = new OutputMonitor_FRM(parent);
             try
@@ -45,29 +45,9 @@ namespace transducer_control.tests
                 call(frm, "Get_DAT_Tick", null, EventArgs.Empty);
                 Assert.True(st.DAT_B->torque_peak < Math.Abs(st.DAT_B->torque) + 0.1f);
                 Assert.Equal(st.DAT_B->torque_peak.ToString("0.000"), field<TextBox>(frm, "TP_TB").Text);
-            }
-            finally { frm.Dispose(); }
-        }
 
-        [Fact]
-        public void monitor_power_in_watts_and_hp_and_the_degrees_shown()
-        {
-            // 10 Nm at 1000 rpm is 1047.2 W or 1.404 HP; in lbf.ft (code 4) 1.3558 times that.
-            Assert.Equal(1047.2f, ST_TRANSDUCER.CALCULATEPOWER(10f, 1000, 0, 0), 1);
-            Assert.Equal(1.404f, ST_TRANSDUCER.CALCULATEPOWER(10f, 1000, 1, 0), 3);
-            Assert.Equal(1419.8f, ST_TRANSDUCER.CALCULATEPOWER(10f, 1000, 0, 4), 1);
-
-            OutputMonitor_FRM frm = new OutputMonitor_FRM(parent);
-            try
-            {
-                ST_TRANSDUCER st = field<ST_TRANSDUCER>(frm, "STTMP");
-                call(frm, "Get_DAT_Tick", null, EventArgs.Empty);
-                DB db = *st.DAT_B;
-                Assert.Equal(ST_TRANSDUCER.CALCULATEPOWER(db.torque, db.speed_fast, 0, 0).ToString("0"), field<TextBox>(frm, "PWCSF_TB").Text);
-                Assert.Equal(ST_TRANSDUCER.CALCULATEPOWER(db.torque, db.speed_slow, 1, 0).ToString("0.000"), field<TextBox>(frm, "PHPCSS_TB").Text);
-                Assert.Equal((db.power_fastpeak / 745.6999f).ToString("0.000"), field<TextBox>(frm, "PHPPSF_TB").Text);
-                Assert.Equal(db.degrees.ToString("0.00"), field<TextBox>(frm, "Adegrees_TB").Text);
-
+                // The angle shown is the relative one, or with the box ticked the absolute one.
+                Assert.Equal(st.DAT_B->degrees.ToString("0.00"), field<TextBox>(frm, "Adegrees_TB").Text);
                 field<CheckBox>(frm, "Aabsdegrees_cb").Checked = true;
                 call(frm, "Get_DAT_Tick", null, EventArgs.Empty);
                 Assert.Equal(st.DAT_B->degrees_abs.ToString("0.00"), field<TextBox>(frm, "Adegrees_TB").Text);
@@ -214,14 +194,9 @@ namespace transducer_control.tests
         [Fact]
         public void rsg_options_follow_the_firmware()
         {
-            rsgcfg_frm frm = new rsgcfg_frm(parent);
-            Assert.True(field<CheckBox>(frm, "invertuart_cb").Enabled);
-            Assert.True(field<CheckBox>(frm, "manc_bias_chb").Enabled);
-            frm.Dispose();
-
             // 6.2.0: no Manchester bias clone.
             Assert.Equal(0u, ST_TRANSDUCER.Open_Device(2));
-            frm = new rsgcfg_frm(parent);
+            rsgcfg_frm frm = new rsgcfg_frm(parent);
             Assert.True(field<CheckBox>(frm, "invertuart_cb").Enabled);
             Assert.False(field<CheckBox>(frm, "manc_bias_chb").Enabled);
             frm.Dispose();

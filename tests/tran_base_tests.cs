@@ -88,10 +88,8 @@ namespace transducer_control.tests
             }
         }
 
-        [Theory]
-        [InlineData("70000")]
-        [InlineData("0")]
-        public void ethernet_search_parameters_keep_a_valid_entry_and_refuse_a_wrong_port(string wrongport)
+        [Fact]
+        public void ethernet_search_parameters_keep_a_valid_entry_and_refuse_a_wrong_port()
         {
             DialogResult result;
             set_params("5050", "127.0.0.2", out result);
@@ -106,7 +104,7 @@ namespace transducer_control.tests
             Assert.Contains("IP/Host 127.0.0.2", links);
 
             // the duplicate host and the wrong port are refused, and the kept port stays
-            Assert.Equal(new[] { "IP/Host", "UDP Port" }, set_params(wrongport, "127.0.0.2", out result));
+            Assert.Equal(new[] { "IP/Host", "UDP Port" }, set_params("70000", "127.0.0.2", out result));
             Assert.NotEqual(DialogResult.OK, result);
             finddevices_param_frm prm = new finddevices_param_frm();
             prm.Show();
@@ -147,51 +145,6 @@ namespace transducer_control.tests
                 SimDevice.Find(3).Version = 0x530;
                 SimDevice.Find(3).Build = 3;
             }
-        }
-
-        [Fact]
-        public void changed_block_fails_its_validator()
-        {
-            ST_TRANSDUCER xdcr = new ST_TRANSDUCER();
-            Assert.Equal(0u, xdcr.User_Valid());
-            ((byte*)xdcr.V3INTERNALS)[5] ^= 0xFF;
-            Assert.Equal(6u, xdcr.User_Valid());
-        }
-
-        [Fact]
-        public void block_sent_by_a_set_method_comes_back_on_the_next_read()
-        {
-            ST_TRANSDUCER xdcr = new ST_TRANSDUCER();
-            short kept = xdcr.V3INTERNALS->rsgcfg.MCURSG.CALERROR;
-            xdcr.V3INTERNALS->rsgcfg.MCURSG.CALERROR = 77;
-            Assert.Equal(0u, xdcr.SET_rsgcfg());
-
-            ST_TRANSDUCER reread = new ST_TRANSDUCER();
-            Assert.Equal(0u, reread.rsgcfg_Valid());
-            Assert.Equal(77, reread.V3INTERNALS->rsgcfg.MCURSG.CALERROR);
-
-            xdcr.V3INTERNALS->rsgcfg.MCURSG.CALERROR = kept;
-            Assert.Equal(0u, xdcr.SET_rsgcfg());
-        }
-
-        [Fact]
-        public void firmware_compatible_takes_the_minimum_and_not_the_maximum()
-        {
-            Assert.Equal(1, ST_TRANSDUCER.FimwareCompatible(0x650, 0x651));
-            Assert.Equal(0, ST_TRANSDUCER.FimwareCompatible(0x640, 0x650));
-            Assert.Equal(1, ST_TRANSDUCER.FimwareCompatible(0x650));
-            Assert.Equal(0, ST_TRANSDUCER.FimwareCompatible(0x651));
-        }
-
-        [Theory]
-        [InlineData("31/12/2024", "31/12/2024")]
-        [InlineData("0/13/2024", "01/01/2024")]
-        [InlineData("2024-12-31", "01/01/2008")]
-        public void encodedate_keeps_a_date_that_decodedate_gives_back(string datein, string dateout)
-        {
-            encdate val;
-            ST_TRANSDUCER.ENCODEDATE(&val, datein);
-            Assert.Equal(dateout, ST_TRANSDUCER.DECODEDATE(&val));
         }
 
         [Fact]

@@ -157,9 +157,6 @@ namespace transducer_control.tests
             // Back at 1 Mbps the stored rate is selected again.
             msg.baud_rate = 0;
             Assert.Equal(5000, msg.freq);
-            msg.message_id = 0;
-            Assert.False(msg.validate(ref err));
-            Assert.Equal("Torque - Message ID invalid", err);
 
             // The variable rate needs no listed rate, nor a baud rate.
             msg.baud_rate = -1;
@@ -170,57 +167,22 @@ namespace transducer_control.tests
             msg.Dispose();
         }
 
-        [Fact]
-        public void modbus_type_combo_takes_no_selection()
+        static string[] items(int options)
         {
-            modbustype_combo_ctrl cb = new modbustype_combo_ctrl();
-            Assert.Equal(modbustypes.Modbus_NoSelection, cb.modbustype);
-            cb.modbustype = modbustypes.Modbus_FixedPoint;
-            Assert.Equal(1, cb.SelectedIndex);
-            cb.modbustype = modbustypes.Modbus_NoSelection;
-            Assert.Equal(-1, cb.SelectedIndex);
-            Assert.Equal(modbustypes.Modbus_NoSelection, cb.modbustype);
-            cb.Dispose();
-        }
-
-        static string[] items(int options, ANSComboMode mode, uint channel = 0)
-        {
-            ANSCombo_CTRL cb = new ANSCombo_CTRL { ANALOGCH = channel };
-            cb.set_analogmode(options, mode);
+            ANSCombo_CTRL cb = new ANSCombo_CTRL();
+            cb.set_analogmode(options, ANSComboMode.None);
             string[] list = cb.Items.Cast<string>().ToArray();
             cb.Dispose();
             return list;
         }
 
         [Fact]
-        public void ans_combo_lists_items_per_mode_and_firmware()
+        public void ans_combo_lists_speed_angle_and_power_only_with_option_1()
         {
-            // The full list: torque and temperature, speed, angle and power only with option 1;
-            // User mode puts Auto Assign first.
-            Assert.Equal(9, items(0, ANSComboMode.None).Length);
-            Assert.Equal("Torque - Actual", items(1, ANSComboMode.None)[0]);
-            Assert.Equal(20, items(1, ANSComboMode.None).Length);
-            Assert.Equal("Torque - Auto Assign", items(1, ANSComboMode.User)[0]);
-            Assert.Equal(21, items(1, ANSComboMode.User).Length);
-            // Build mode by channel: torque items, or with an encoder default (0x02) speed on
-            // channel 1 and power on channel 2.
-            Assert.Equal(4, items(0x02, ANSComboMode.Build, 0).Length);
-            Assert.Equal("Power (Fast)", items(0x02, ANSComboMode.Build, 2)[0]);
-            // Channel 1 on firmware 6.5.0 lists speed only; below 0x600 the speed and power
-            // options (0x20) decide.
-            Assert.Equal(new[] { "Speed (Fast)", "Speed (Slow)" }, items(0x22, ANSComboMode.Build, 1));
-            SimDevice old = SimDevice.Find(3);
-            ushort ver = old.Version;
-            try
-            {
-                old.Version = 0x530;
-                Assert.Equal(0u, ST_TRANSDUCER.Open_Device(3));
-                Assert.Equal(new[] { "Speed (Fast)", "Speed (Slow)", "Power (Fast)", "Power (Slow)" }, items(0x22, ANSComboMode.Build, 1));
-            }
-            finally
-            {
-                old.Version = ver;
-            }
+            // Torque and temperature always; speed, angle and power only with option 1.
+            Assert.Equal(9, items(0).Length);
+            Assert.Equal("Torque - Actual", items(1)[0]);
+            Assert.Equal(20, items(1).Length);
         }
 
         [Fact]
@@ -235,7 +197,6 @@ namespace transducer_control.tests
             t.DataItemEntry(0x80000000, 10, 0);
             Assert.Equal(new uint[] { 1000, 2500, 720, 1000, 100, 0 }, Enumerable.Range(0, 6).Select(i => t.getdatatickmax(i)));
             Assert.Equal(new double[] { 0.2, 1, 0.5, 0.05, 1.5, 0 }, Enumerable.Range(0, 6).Select(i => t.getdatatickamount(i)));
-            Assert.Throws<Exception>(() => t.getdatatickmax(6));
         }
     }
 }

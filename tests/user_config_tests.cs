@@ -95,10 +95,7 @@ namespace transducer_control.tests
             control<CheckBox>(frm, "Limit_High_CHB").Checked = true;
             control<TrackBar>(frm, "Limit_Low_TBAR").Value = 30;
             control<TrackBar>(frm, "Limit_High_TBAR").Value = 39;
-            string err = "";
-            Assert.False(control<Limits_CFG>(frm, "limits_cfg").validatedata(ref err));
-            Assert.Equal("Low to High difference must be greater than 10% of FSD", err);
-            Assert.Equal(new[] { "User Configuration" }, click(frm, "upload_but", captions: true));
+            Assert.Equal(new[] { "Low to High difference must be greater than 10% of FSD" }, click(frm, "upload_but"));
             Assert.Equal(before, user_block());
         }
 

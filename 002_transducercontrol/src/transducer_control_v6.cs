@@ -440,7 +440,7 @@ namespace transducer_control
 				ret |= ST_TRANSDUCER.ETH_FUNC(ETH_FUNC_CMDS.GETIP, iface, null, &ipcfg);
 				if (ret != (uint)(ETH_FUNC_RET.INFO_OK | ETH_FUNC_RET.IP_OK))
 				{
-					MessageBox.Show("Unable to read the Ethernet module", Text, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+					ST_TRANSDUCER.st_status_message(1u, 0, Text, "Ethernet Module", "Read");
 					shutoff = true;
 				}
 				else

@@ -140,9 +140,6 @@ namespace tran_base
         /// </summary>
         private void Search_B_Click(object sender, EventArgs e)
         {
-            if (FD_Thread.IsBusy == true)
-                return;
-
             // filter strings indexed by ST_CONN_METHOD
             string[] filtstr = { "", "", "", "" };
             foreach (FindDevices_Item item in searchlist_lb.CheckedItems)
@@ -268,6 +265,7 @@ namespace tran_base
         private unsafe void searchlist_update()
         {
             List<string> hosts = finddevices_param_frm.iphosts;
+            // Not TRAN_STRING_TO_CHARA: its byte length would cut a list of many hosts short.
             byte[] hostlist = System.Text.Encoding.ASCII.GetBytes(string.Join(",", hosts) + "\0");
             fixed (byte* bufstr = hostlist)
                 Module1.ST_Set_Search_Hosts(finddevices_param_frm.udpport, (sbyte*)bufstr);

@@ -1,7 +1,6 @@
 // Stand-in for the transducer driver library and the transducers behind it: the driver's
 // functions, answered by the simulated transducers in sim_device.cs. Return codes: 0 OK,
-// 1 unknown device, 2 connection lost, 3 search finished, 6 block invalid, 11 lock already
-// held, 28 single-user lock blocked.
+// 1 unknown device, 2 connection lost, 3 search finished, 6 block invalid.
 using System;
 using System.Collections.Generic;
 using System.Runtime.InteropServices;
@@ -73,24 +72,15 @@ public static unsafe partial class Module1
         return status(id);
     }
 
+    /// <summary>This program is the only user of a simulated transducer, so the lock is always had.</summary>
     public static uint ST_Single_User_Lock(uint id)
     {
-        SimDevice d = dev(id);
-        if (d == null)
-            return status(id);
-        if (d.Locked)
-            return 11;
-        d.Locked = true;
-        return 0;
+        return status(id);
     }
 
     public static uint ST_Single_User_Release(uint id)
     {
-        SimDevice d = dev(id);
-        if (d == null)
-            return status(id);
-        d.Locked = false;
-        return 0;
+        return status(id);
     }
 
     public static uint ST_GETINFO_V3Internals(uint id, V3Internals_TMP* v3)

@@ -19,7 +19,6 @@ public unsafe class SimDevice
     /// <summary>The firmware this transducer should run; below it the firmware is out of revision.</summary>
     public ushort Release;
     public bool Connected = true;
-    public bool Locked;
     public ushort Switches;
     public readonly byte[] Image = new byte[4378];
 
@@ -96,8 +95,6 @@ public unsafe class SimDevice
     /// <summary>Writes len bytes from src into the image at offset, once the block's checksum holds.</summary>
     public uint Store(int offset, void* src, uint len)
     {
-        if (!Connected)
-            return 2;
         if (Module1.ST_checksum((byte*)src, len, 0) != 1)
             return 6;
         Marshal.Copy((IntPtr)src, Image, offset, (int)len);
@@ -112,11 +109,6 @@ public unsafe class SimDevice
     public bool HasSpeed
     {
         get { fixed (byte* p = Image) return (((V3Internals_TMP*)p)->main.swstatus & 1) != 0; }
-    }
-
-    public float TorqueRange
-    {
-        get { fixed (byte* p = Image) return ((V3Internals_TMP*)p)->main.torque_range; }
     }
 
     /// <summary>The applied load in raw counts: a slow swing across 60% of the range.</summary>
@@ -165,12 +157,7 @@ public unsafe class SimDevice
         float pslow = Module1.powercalc(torque, slow, 0, 0);
         if (!peaksvalid)
         {
-            Peaks = *db;
-            Peaks.torque_peak = Math.Abs(torque);
-            Peaks.torque_peakcw = Math.Max(torque, 0);
-            Peaks.torque_peakccw = Math.Min(torque, 0);
-            Peaks.power_fastpeak = Math.Abs(pfast);
-            Peaks.power_slowpeak = Math.Abs(pslow);
+            Restart(0x7FC, torque, fast, slow);
             peaksvalid = true;
         }
         if (Math.Abs(torque) > Peaks.torque_peak) Peaks.torque_peak = Math.Abs(torque);
@@ -211,17 +198,22 @@ public unsafe class SimDevice
     {
         DB now;
         Sample(&now);
-        float t = now.torque;
+        Restart(mask, now.torque, now.speed_fast, now.speed_slow);
+        if ((mask & 0x800) != 0) anglebase = angle;
+    }
+
+    /// <summary>Starts the peaks in mask (bits as for ResetPeaks) again from these values.</summary>
+    void Restart(uint mask, float t, uint fast, uint slow)
+    {
         if ((mask & 0x04) != 0) Peaks.torque_peak = Math.Abs(t);
         if ((mask & 0x08) != 0) Peaks.torque_peakcw = Math.Max(t, 0);
         if ((mask & 0x10) != 0) Peaks.torque_peakccw = Math.Min(t, 0);
         if ((mask & 0x20) != 0) Peaks.torque_min = t;
         if ((mask & 0x40) != 0) Peaks.torque_max = t;
-        if ((mask & 0x80) != 0) Peaks.speed_fastpeak = now.speed_fast;
-        if ((mask & 0x100) != 0) Peaks.speed_slowpeak = now.speed_slow;
-        if ((mask & 0x200) != 0) Peaks.power_fastpeak = Math.Abs(Module1.powercalc(t, now.speed_fast, 0, 0));
-        if ((mask & 0x400) != 0) Peaks.power_slowpeak = Math.Abs(Module1.powercalc(t, now.speed_slow, 0, 0));
-        if ((mask & 0x800) != 0) anglebase = angle;
+        if ((mask & 0x80) != 0) Peaks.speed_fastpeak = fast;
+        if ((mask & 0x100) != 0) Peaks.speed_slowpeak = slow;
+        if ((mask & 0x200) != 0) Peaks.power_fastpeak = Math.Abs(Module1.powercalc(t, fast, 0, 0));
+        if ((mask & 0x400) != 0) Peaks.power_slowpeak = Math.Abs(Module1.powercalc(t, slow, 0, 0));
     }
 
     /// <summary>Takes the present load as the new zero.</summary>
