@@ -11,7 +11,8 @@ namespace transducer_control.tests
 {
     /// <summary>
     /// CAN Bus v1 and v2, Ethernet and Modbus configuration, each opened as Form_Loader opens it
-    /// with the matching simulated transducer. Every device image is put back afterwards.
+    /// with the matching simulated transducer, and a window refused while a conflicting one is
+    /// open. Every device image is put back afterwards.
     /// </summary>
     [Collection("device")]
     public unsafe class can_ethernet_modbus_tests : window_tests
@@ -143,6 +144,20 @@ namespace transducer_control.tests
             Assert.Equal(new[] { "CAN Bus not enabled" }, answering_boxes(() => Form_Loader.cancfg_Load(parent)));
             Assert.True(Form_Loader.frmenquiry(33554432u));
             Assert.DoesNotContain(parent.MdiChildren, f => !f.IsDisposed);
+        }
+
+        [Fact]
+        public void a_window_conflicting_with_an_open_one_is_refused_until_that_one_closes()
+        {
+            statuscode_FRM status = open<statuscode_FRM>(1, Form_Loader.StatusCode_Load);
+            Assert.Equal(new[] { "A window conflict has been detected" },
+                answering_boxes(() => Form_Loader.UserSettings_Load(parent)));
+            Assert.DoesNotContain(parent.MdiChildren, f => f is USERCONFIG_FRM);
+
+            status.Close();
+            USERCONFIG_FRM user = null;
+            Assert.Empty(answering_boxes(() => user = open<USERCONFIG_FRM>(1, Form_Loader.UserSettings_Load)));
+            user.Close();
         }
 
         [Fact]
