@@ -67,6 +67,12 @@ namespace transducer_control.tests
             Assert.Equal(new uint[] { 0x321, 100, (uint)analog_output.AM_TORQUE_ACTUAL, 1 | 16 },
                 new uint[] { back.Canid, (uint)back.freq, back.dat0.dataid, back.dat0.format });
 
+            // A status ID sent on remote frame request is on the bus as well.
+            control<RadioButton>(frm, "status_rtr_rb").Checked = true;
+            control<TextBox>(frm, "statusid_tb").Text = "801";
+            Assert.Equal(new[] { "IDs must not be used twice" }, click(frm, "upldcfg_but"));
+            control<RadioButton>(frm, "status_disabled_rb").Checked = true;
+
             add_channel(frm, channel(0x321, 10));
             Assert.Equal(new[] { "IDs must not be used twice" }, click(frm, "upldcfg_but"));
             // The device table has four slots.
@@ -158,6 +164,12 @@ namespace transducer_control.tests
             USERCONFIG_FRM user = null;
             Assert.Empty(answering_boxes(() => user = open<USERCONFIG_FRM>(1, Form_Loader.UserSettings_Load)));
             user.Close();
+
+            // Zero Offset lists Transducer Status as a conflict, and Status refuses it too.
+            zerooffset_frm zero = open<zerooffset_frm>(1, Form_Loader.ZeroOffset_Load);
+            Assert.Equal(new[] { "A window conflict has been detected" },
+                answering_boxes(() => Form_Loader.StatusCode_Load(parent)));
+            zero.Close();
         }
 
         [Fact]

@@ -186,6 +186,25 @@ namespace transducer_control.tests
         }
 
         [Fact]
+        public void ans_combo_build_mode_keeps_its_lookup_in_step_and_may_list_nothing()
+        {
+            // Channel 0 keeps its torque list when the options go to 0, and finds its ids in it.
+            ANSCombo_CTRL cb = new ANSCombo_CTRL();
+            cb.set_analogmode(1, ANSComboMode.Build);
+            cb.set_analogmode(0, ANSComboMode.Build);
+            cb.ANALOGOPTION = (uint)analog_output.AM_TORQUE_ACTUAL;
+            Assert.Equal(new[] { 4, 1 }, new[] { cb.Items.Count, cb.SelectedIndex });
+            cb.Dispose();
+
+            // Channel 1 of speed in mph on firmware below 6.0.0, with no speed or power option.
+            Assert.Equal(0u, ST_TRANSDUCER.Open_Device(3));
+            cb = new ANSCombo_CTRL { ANALOGCH = 1 };
+            cb.set_analogmode(2, ANSComboMode.Build);
+            Assert.Empty(cb.Items);
+            cb.Dispose();
+        }
+
+        [Fact]
         public void analog_table_ticks_per_kind_of_data()
         {
             analogdatatable t = new analogdatatable();

@@ -386,6 +386,7 @@ namespace tran_ctrls
 					}
 				}
 
+				brush3.Dispose();
 				num1 = checked (num1 + num2);
 				unchecked 
 				{
@@ -394,7 +395,20 @@ namespace tran_ctrls
 				}
 			} while ((uint)num3 < unchecked ((uint)32));
 
+			g2.Dispose();
+			pen1.Dispose();
+			pen2.Dispose();
+			brush1.Dispose();
+			brush2.Dispose();
+			font1.Dispose();
+			font2.Dispose();
+			fmt1.Dispose();
+			fmt3.Dispose();
+			fmt4.Dispose();
+			Image img1 = pkt_pb.Image;
 			pkt_pb.Image = bmp1;
+			if (img1 != null)
+				img1.Dispose();
 			raise_update_selection(this, new EventArgs());
 		}
 

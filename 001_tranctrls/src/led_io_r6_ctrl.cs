@@ -157,28 +157,32 @@ namespace tran_ctrls
 		#endregion
 
 		/// <summary>
-		/// CheckedChanged fires on uncheck as well as check, so switching buttons raises both the
-		/// old and the new button's code.
+		/// CheckedChanged fires on uncheck as well as check, so only the button being checked
+		/// raises its code.
 		/// </summary>
 		private void SYSIO_LED_OFF_rb_CheckedChanged(object sender, System.EventArgs e)
 		{
-			raise_led_change_req(0x00);
+			if (((RadioButton)sender).Checked)
+				raise_led_change_req(0x00);
 		}
 
 		private void SYSIO_LED_RED_rb_CheckedChanged(object sender, System.EventArgs e)
 		{
-			raise_led_change_req(0x04);
+			if (((RadioButton)sender).Checked)
+				raise_led_change_req(0x04);
 		}
 
 		private void SYSIO_LED_YELL_rb_CheckedChanged(object sender, System.EventArgs e)
 		{
-			raise_led_change_req(0x08);
+			if (((RadioButton)sender).Checked)
+				raise_led_change_req(0x08);
 		}
 
 		private void SYSIO_LED_GRN_rb_CheckedChanged(object sender, System.EventArgs e)
 		{
 			// 0x0C sets both bits, the same code setcolour shows as green.
-			raise_led_change_req(0x0C);
+			if (((RadioButton)sender).Checked)
+				raise_led_change_req(0x0C);
 		}
 
 		public override void setcolour(ushort ledin)

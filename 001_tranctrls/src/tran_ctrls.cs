@@ -160,7 +160,8 @@ namespace tran_ctrls
         public uint channel;
         
         public unsafe ANSCombo_CTRL() {
-            // 84 bytes hold 21 uint slots, one for each output that get_text names.
+            // 84 bytes hold 21 uint slots, one for each output that get_text names; addtolookup
+            // grows it for any other id.
             anmodeset = (UInt32*)System.Runtime.InteropServices.Marshal.AllocHGlobal(84);
             Items.Clear();
             DropDownStyle = ComboBoxStyle.DropDownList;
@@ -171,6 +172,8 @@ namespace tran_ctrls
 
        
         unsafe void addtolookup(UInt32 flag) {
+            if (@ref >= 21)
+                anmodeset = (UInt32*)System.Runtime.InteropServices.Marshal.ReAllocHGlobal((IntPtr)anmodeset, (IntPtr)((@ref + 1) * 4));
             *(int*)((UInt32*)(((UInt32*)(anmodeset)) + @ref)) = (int)flag;    // pointer tricks so we can store in lookup
             @ref++;
         }
@@ -276,6 +279,8 @@ namespace tran_ctrls
                                     else
                                         SelectedIndex = 1; // default to torque - actual
                                 }
+                                else
+                                    @ref = (uint)Items.Count;   // the list is kept, and with it its lookup slots
                                 break;
 
                             case 1:
@@ -295,7 +300,8 @@ namespace tran_ctrls
                                     else
                                         ADDSPEEDITEMS();
 
-                                    SelectedIndex = 0; // default to speed (fast)
+                                    if (Items.Count != 0)
+                                        SelectedIndex = 0; // default to speed (fast)
                                 }
                                 else
                                 {
@@ -423,5 +429,12 @@ namespace tran_ctrls
         /// rebuild, because Build only rebuilds when the options differ.
         /// </summary>
         public uint ANALOGCH { get { return channel; } set { channel = value; } }
+
+        protected override unsafe void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            System.Runtime.InteropServices.Marshal.FreeHGlobal((IntPtr)anmodeset);
+            anmodeset = null;
+        }
     }
 }

@@ -95,9 +95,8 @@ namespace transducer_control
         [return: MarshalAs(UnmanagedType.U1)]
         public static bool FindDevices_Load()
         {
-            FindDevices_FRM findDevices_FRM = new FindDevices_FRM(true);
-            findDevices_FRM.ShowDialog();
-            return findDevices_FRM.DialogResult == DialogResult.OK;
+            using (FindDevices_FRM findDevices_FRM = new FindDevices_FRM(true))
+                return findDevices_FRM.ShowDialog() == DialogResult.OK;
         }
 
 
@@ -112,7 +111,7 @@ namespace transducer_control
         public static void UserSettings_Load(Form MyParent)
         {
             // User settings and status codes each list the other as a conflict, so only one of
-            // them can be open.
+            // them can be open; status codes and zero offset likewise.
             if (frmopen(2u, 4096u))
             {
                 var uSERCONFIG_FRM = new USERCONFIG_FRM(MyParent);
@@ -120,7 +119,7 @@ namespace transducer_control
         }
         public static void StatusCode_Load(Form MyParent)
         {
-            if (frmopen(4096u, 2u))
+            if (frmopen(4096u, 32770u))
             {
                 var statusCodeFRM = new statuscode_FRM(MyParent);
             }

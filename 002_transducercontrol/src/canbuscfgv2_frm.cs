@@ -718,6 +718,7 @@ namespace transducer_control
         private void draw_bandwidth_bar()
         {
             float bw;
+            Image old = bw_pb.Image;
 
             RectangleF rf;
             rf = new RectangleF();
@@ -769,12 +770,18 @@ namespace transducer_control
                 }
 
                 g.FillRectangle(b, rf);
+                g.Dispose();
+                b.Dispose();
                 bw_pb.Image = map;
             }
             else
             {
                 // A zero estimate leaves the bar empty.
                 bw_pb.Image = null;
+            }
+            if (old != null)
+            {
+                old.Dispose();
             }
 
             GC.KeepAlive(this);
@@ -1132,9 +1139,9 @@ namespace transducer_control
                 id_list.Add(cancfg->xdcr_txid);
                 id_list.Add(cancfg->xdcr_rxid);
             }
-            // The status ID only takes part in the conflict check for the every-second and
-            // on-error modes. In remote-frame-request mode it is not compared.
-            if ((cancfg->flags & (CAN_CFG_V2_FLAG_StatusTime | CAN_CFG_V2_FLAG_StatusOnErr)) != 0)
+            // The status ID takes part in the conflict check in every status mode: every second,
+            // on error and on remote frame request.
+            if ((cancfg->flags & (CAN_CFG_V2_FLAG_StatusTime | CAN_CFG_V2_FLAG_StatusOnErr | CAN_CFG_V2_FLAG_StatusRtr)) != 0)
             {
                 id_list.Add(cancfg->status_id);
             }

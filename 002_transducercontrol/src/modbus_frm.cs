@@ -859,6 +859,7 @@ GC.KeepAlive(this);
                     }
                     iplist_sortreset();
                 }
+                addd.Dispose();
             }
             else
             {
@@ -968,6 +969,7 @@ GC.KeepAlive(this);
                         iplist.Remove(tmp);
                         iplist.Add(tmp);
                     }
+                    edit.Dispose();
                     iplist_sortreset();
                 }
             }

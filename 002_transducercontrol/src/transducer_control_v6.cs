@@ -604,8 +604,8 @@ namespace transducer_control
 		private Button cancel_but;
 
 		/// <summary>
-		/// Starts with datavalid set, so get_ip_data returns the prefilled values even after
-		/// Cancel.
+		/// Shows the entry's values; as with a new entry, get_ip_data throws until OK passes the
+		/// address check.
 		/// </summary>
 		public modbus_addip_dlg(modbus_ip mbip)
 		{
@@ -613,7 +613,7 @@ namespace transducer_control
 			try
 			{
 				InitializeComponent();
-				datavalid = true;
+				datavalid = false;
 				ipadd_tb.Text = mbip.ip_address;
 				pripool_cb.Checked = mbip.priority_pool;
 				GC.KeepAlive(this);

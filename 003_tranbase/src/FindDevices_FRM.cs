@@ -86,7 +86,7 @@ namespace tran_base
                 FDStatus_LB.Text = "Complete";
 
                 // determine if search results were error-free
-                if((UInt32)(e.Result) == 0)
+                if(e.Error == null && (UInt32)(e.Result) == 0)
                 {
                     // determine if any devices were found
                     if(TranFnd_LB.Items.Count > 0)

@@ -713,7 +713,7 @@ namespace tran_base
         public static string TRAN_CHARA_TO_STRING(sbyte* carray)
         {
             string str = new string(carray);
-            str.Trim();
+            str = str.Trim();
             return str;
         }
 
@@ -727,7 +727,7 @@ namespace tran_base
             int i, j;
             char[] cstring;
 
-            str.Trim();
+            str = str.Trim();
             
 
             cstring = str.ToCharArray();
