@@ -186,10 +186,19 @@ namespace transducer_control.tests
         }
 
         [Fact]
-        public void ans_combo_build_mode_keeps_its_lookup_in_step_and_may_list_nothing()
+        public void ans_combo_lookup_keeps_step_with_a_kept_an_empty_and_a_long_list()
         {
-            // Channel 0 keeps its torque list when the options go to 0, and finds its ids in it.
+            // Ids the 21 named outputs do not cover are listed after them, each found again.
             ANSCombo_CTRL cb = new ANSCombo_CTRL();
+            cb.set_analogmode(1, ANSComboMode.User);
+            for (uint id = 0x101; id <= 0x140; id++)
+                cb.ANALOGOPTION = id;
+            cb.ANALOGOPTION = 0x102;
+            Assert.Equal(new[] { 85, 22 }, new[] { cb.Items.Count, cb.SelectedIndex });
+            cb.Dispose();
+
+            // Channel 0 keeps its torque list when the options go to 0, and finds its ids in it.
+            cb = new ANSCombo_CTRL();
             cb.set_analogmode(1, ANSComboMode.Build);
             cb.set_analogmode(0, ANSComboMode.Build);
             cb.ANALOGOPTION = (uint)analog_output.AM_TORQUE_ACTUAL;
