@@ -105,8 +105,7 @@ namespace tran_base
         /// </summary>
         public void GET_V3Internals()
         {
-            V3Internals_TMP* inint = V3INTERNALS;
-            Module1.ST_GETINFO_V3Internals((UInt32)ST_TRANSDUCER.devid, inint);
+            Module1.ST_GETINFO_V3Internals((UInt32)ST_TRANSDUCER.devid, V3INTERNALS);
             // Keeps this instance reachable until the native call that uses its buffers has
             // returned.
             GC.KeepAlive(this);
@@ -255,10 +254,8 @@ namespace tran_base
         {
             V3Internals_TMP* v3int;
             ushort dcfgs;
-            int tmp;
 
-            tmp = (int)Calibration_Valid();
-            if(tmp != 0)  //  Error
+            if(Calibration_Valid() != 0)  //  Error
             {
                 return 6;
             }
@@ -466,33 +463,27 @@ namespace tran_base
 
         public UInt32 GET_DIAG()
         {
-            DiagV2_TMP* dat;
             UInt32 rt;
 
-            dat = DIAGDAT;
-            rt = Module1.ST_GET_Diagnotic_Data((UInt32)devid, dat);
+            rt = Module1.ST_GET_Diagnotic_Data((UInt32)devid, DIAGDAT);
             GC.KeepAlive(this);
             return rt;
         }
 
         public UInt32 GET_ST_DATA_BLOCK()
         {
-            DB* dat;
             UInt32 rt;
 
-            dat = DAT_B;
-            rt = Module1.ST_GET_Data_Block((UInt32)devid, dat);
+            rt = Module1.ST_GET_Data_Block((UInt32)devid, DAT_B);
             GC.KeepAlive(this);
             return rt;
         }
 
         public UInt32 GET_ST_DATA_BLOCK_RAW()
         {
-            Data_Set* dat;
             UInt32 rt;
 
-            dat = DAT_BRAW;
-            rt = Module1.ST_GET_Data_Block_RAW((UInt32)devid, dat);
+            rt = Module1.ST_GET_Data_Block_RAW((UInt32)devid, DAT_BRAW);
             GC.KeepAlive(this);
             return rt;
         }
