@@ -27,7 +27,7 @@ namespace tran_base
         private void Exit_B_Click(object sender, EventArgs e)
         {
             // Terminate search in progress
-            if(FD_Thread.IsBusy == true)
+            if(FD_Thread.IsBusy)
             {
                 // CancelAsync only requests a stop; the worker ends later, and RunWorkerCompleted
                 // then sees Cancelled, clears the list and re-enables the search controls.
@@ -79,7 +79,7 @@ namespace tran_base
             Exit_B.Enabled = true;
 
             // determine if the search was allowed to complete
-            if (e.Cancelled == false)
+            if (!e.Cancelled)
             {
                 // Assigned here and appended to below, so text from a previous search does not
                 // carry over.
@@ -181,9 +181,9 @@ namespace tran_base
 
             foreach (FindDevices_arg arg in args)
             {
-                for (index = 0; result == 0 && e.Cancel == false; index++)
+                for (index = 0; result == 0 && !e.Cancel; index++)
                 {
-                    if (worker.CancellationPending == true)
+                    if (worker.CancellationPending)
                     {
                         e.Cancel = true;
                         break;

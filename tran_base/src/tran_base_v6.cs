@@ -737,7 +737,7 @@ namespace tran_base
                             break;
                     }
                 }
-                carray[i] = (sbyte)0;
+                carray[i] = 0;
             }   
         }
 
@@ -1121,7 +1121,7 @@ namespace tran_base
 
         private void FormClosingBlock(object sender, FormClosingEventArgs EVNTARGS)
         {
-            if (blockclose == true)
+            if (blockclose)
                 EVNTARGS.Cancel = true;
             GC.KeepAlive(this);
         }
@@ -1131,7 +1131,7 @@ namespace tran_base
             get
             {
                 int retval;
-                retval = (int)PBAR.Value;
+                retval = PBAR.Value;
                 GC.KeepAlive(this);
                 return (uint)retval;
             }
