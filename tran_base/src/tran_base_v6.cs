@@ -149,14 +149,14 @@ namespace tran_base
         public UInt32 SET_SweepConfigV2()
         {
             UInt32 retcode;
-            sweep_config_v2* caldat;
+            sweep_config_v2* sweepcfg;
             byte* bdat;
 
             bdat = (byte*)this.V3INTERNALS;
 
-            caldat = (sweep_config_v2*)(bdat + SWEEPCONFIGV2_OFFSET);
-            Module1.ST_checksum((byte*)caldat, SWEEPCONFIGV2_SIZE, 1);
-            retcode = Module1.ST_SETINFO_SWPCFGV2((UInt32)ST_TRANSDUCER.devid, caldat);
+            sweepcfg = (sweep_config_v2*)(bdat + SWEEPCONFIGV2_OFFSET);
+            Module1.ST_checksum((byte*)sweepcfg, SWEEPCONFIGV2_SIZE, 1);
+            retcode = Module1.ST_SETINFO_SWPCFGV2((UInt32)ST_TRANSDUCER.devid, sweepcfg);
             GC.KeepAlive(this);
             return retcode;
         }
@@ -164,20 +164,20 @@ namespace tran_base
         public UInt32 SET_Transducer_Main()
         {
             UInt32 retcode;
-            Transducer_Main_V2_TMP* Trandat;
-            Transducer_Info_TMP* tradat;
+            Transducer_Main_V2_TMP* maindat;
+            Transducer_Info_TMP* infodat;
             V3Internals_TMP* Inint = this.V3INTERNALS;
 
             // Both blocks are checksummed before either is sent, but INFO is only sent once MAIN
             // has been accepted.
-            Trandat = (Transducer_Main_V2_TMP*)((byte*)Inint + TRAN_MAIN_OFFSET);
-            Module1.ST_checksum((byte*)Trandat, TRAN_MAIN_SIZE, 1);
-            tradat = (Transducer_Info_TMP*)((byte*)Inint + TRAN_INFO_OFFSET);
-            Module1.ST_checksum((byte*)tradat, TRAN_INFO_SIZE, 1);
+            maindat = (Transducer_Main_V2_TMP*)((byte*)Inint + TRAN_MAIN_OFFSET);
+            Module1.ST_checksum((byte*)maindat, TRAN_MAIN_SIZE, 1);
+            infodat = (Transducer_Info_TMP*)((byte*)Inint + TRAN_INFO_OFFSET);
+            Module1.ST_checksum((byte*)infodat, TRAN_INFO_SIZE, 1);
 
-            retcode = Module1.ST_SETINFO_TranMain((UInt32)ST_TRANSDUCER.devid, Trandat);
+            retcode = Module1.ST_SETINFO_TranMain((UInt32)ST_TRANSDUCER.devid, maindat);
             if (retcode == 0)
-                retcode = Module1.ST_SETINFO_TranINFO((UInt32)ST_TRANSDUCER.devid, tradat);
+                retcode = Module1.ST_SETINFO_TranINFO((UInt32)ST_TRANSDUCER.devid, infodat);
 
             GC.KeepAlive(this);
             return retcode;
@@ -253,7 +253,7 @@ namespace tran_base
         public UInt32 Calibration_TRQ_Valid()
         {
             V3Internals_TMP* v3int;
-            ushort dcfgs;
+            ushort swconfig;
 
             if(Calibration_Valid() != 0)  //  Error
             {
@@ -261,12 +261,12 @@ namespace tran_base
             }
 
             v3int = this.V3INTERNALS;
-            dcfgs = *(ushort*)((byte*)v3int + SWCONFIG_OFFSET);
+            swconfig = *(ushort*)((byte*)v3int + SWCONFIG_OFFSET);
 
-            if ((dcfgs & SWCFG_TORQUE) == 0)    //  Not a torque
+            if ((swconfig & SWCFG_TORQUE) == 0)    //  Not a torque
                 return 6;
 
-            if((dcfgs & SWCFG_SPANCAL) != 0)
+            if((swconfig & SWCFG_SPANCAL) != 0)
             {
                 if (Module1.ST_checksum((byte*)v3int + SPANCAL_OFFSET, SPANCAL_SIZE, 0) == 1)
                 {
@@ -319,12 +319,12 @@ namespace tran_base
         {
             UInt32 retcode;
             byte* dat;
-            ort_config* caldat;
+            ort_config* ortcfg;
             dat = (byte*)this.V3INTERNALS;
 
-            caldat = (ort_config*)(dat + ORTCFG_OFFSET);
-            Module1.ST_checksum((byte*)caldat, ORTCFG_SIZE, 1);
-            retcode = Module1.ST_SETINFO_ORTCFG((UInt32)ST_TRANSDUCER.devid, caldat);
+            ortcfg = (ort_config*)(dat + ORTCFG_OFFSET);
+            Module1.ST_checksum((byte*)ortcfg, ORTCFG_SIZE, 1);
+            retcode = Module1.ST_SETINFO_ORTCFG((UInt32)ST_TRANSDUCER.devid, ortcfg);
             GC.KeepAlive(this);
             return retcode;
         }
@@ -344,12 +344,12 @@ namespace tran_base
         {
             UInt32 retcode;
             byte* dat;
-            rsg_config* caldat;
+            rsg_config* rsgcfg;
             dat = (byte*)this.V3INTERNALS;
 
-            caldat = (rsg_config*)(dat + RSGCFG_OFFSET);
-            Module1.ST_checksum((byte*)caldat, RSGCFG_SIZE, 1);
-            retcode = Module1.ST_SETINFO_RSGCFG((UInt32)ST_TRANSDUCER.devid, caldat);
+            rsgcfg = (rsg_config*)(dat + RSGCFG_OFFSET);
+            Module1.ST_checksum((byte*)rsgcfg, RSGCFG_SIZE, 1);
+            retcode = Module1.ST_SETINFO_RSGCFG((UInt32)ST_TRANSDUCER.devid, rsgcfg);
             GC.KeepAlive(this);
             return retcode;
         }
