@@ -893,14 +893,14 @@ namespace tran_base
         public static string FirmwareToString(UInt16 firm)
         {
             string txtver;
-            int xratio, yratio, zratio;
+            int major, minor, patch;
 
-            zratio = firm & 0x000F;
+            patch = firm & 0x000F;
 
-            yratio = (firm >> 4) & 0x000F;
+            minor = (firm >> 4) & 0x000F;
 
-            xratio = (firm >> 8);
-            txtver = xratio + "." + yratio + "." + zratio;
+            major = (firm >> 8);
+            txtver = major + "." + minor + "." + patch;
 
             return txtver;
         }
