@@ -34,10 +34,10 @@ namespace tran_base
 			int strlen = str.Length + 1;
 			sbyte* bufstr = (sbyte*)Module1.np((uint)strlen);
 			ST_TRANSDUCER.TRAN_STRING_TO_CHARA(bufstr, (byte)strlen, str);
-			uint Return_Value = Module1.ST_IPHost_Validate(bufstr);
+			uint result = Module1.ST_IPHost_Validate(bufstr);
 			Module1.delete(bufstr);
 			GC.KeepAlive(this);
-			return Return_Value == 0;
+			return result == 0;
 		} //End validatehostip
 
 		/// <summary>
@@ -138,19 +138,19 @@ namespace tran_base
 		private void del_but_Click(System.Object sender, System.EventArgs e)
 		{
 			//Delete highlighted from current list
-			var foo = iplist_lb.SelectedIndices;
+			var selected = iplist_lb.SelectedIndices;
 
 			int index;
 			// The indices are copied first because removing items changes SelectedIndices.
 			// Removing from the last copied index down keeps the earlier ones pointing at the same
 			// items.
-			int[] matlabforloopend = new int[foo.Count];
-			foo.CopyTo(matlabforloopend, 0);
-			index = matlabforloopend.Length;
+			int[] selectedcopy = new int[selected.Count];
+			selected.CopyTo(selectedcopy, 0);
+			index = selectedcopy.Length;
 			while (index > 0)
 			{
 				index--;
-				iplist_lb.Items.RemoveAt(matlabforloopend[index]);
+				iplist_lb.Items.RemoveAt(selectedcopy[index]);
 			} //End while
 			GC.KeepAlive(this);
 		} //End del_but_Click
