@@ -26,7 +26,7 @@ namespace tran_base
 				//allocate progress
 				prog = (flash_isp_progress*)Module1.@new(8u);
 				// The thread is created here but started only in Load, after the user confirms.
-				th = new Thread(datacap_th);
+				th = new Thread(firmupdate_th);
 				mut = new Mutex();
 				laststatus = 0;
 				commsok = true;
@@ -41,9 +41,8 @@ namespace tran_base
 		private void update_list(string str)
 		{
 			updateprog_lb.Items.Add(str);
-			int index = updateprog_lb.Items.Count - 1;
 			// Scrolls so the newest line stays visible.
-			updateprog_lb.TopIndex = index;
+			updateprog_lb.TopIndex = updateprog_lb.Items.Count - 1;
 			GC.KeepAlive(this);
 		} //End function update_list
 
@@ -111,10 +110,10 @@ namespace tran_base
 							} while (++stagedisplay < prog->stagedisplay) ;
 						} //End if
 
-						ushort msn = prog->complete;
-						if((msn & 6) != 0)
+						ushort status = prog->complete;
+						if((status & 6) != 0)
 						{
-							laststatus = msn;
+							laststatus = status;
 							// Only 2 counts as success; any other finishing value is a failure.
 							if(prog->complete == 2)
 							{
@@ -173,22 +172,22 @@ namespace tran_base
 		/// status into prog as it goes. commsok is read only after th.Join, so it is set without
 		/// mut, which is never waited on once the status is final.
 		/// </summary>
-		unsafe void datacap_th()
+		unsafe void firmupdate_th()
 		{
 			// 2: the transducer stopped answering part way through
 			if (Module1.ST_Firmware_Update((UInt32)ST_TRANSDUCER.devid, prog) == 2)
 			{
 				commsok = false;
 			} //End if
-		} //End function datacap_th
+		} //End function firmupdate_th
 
 		unsafe void flash_prog_dlg_Load(System.Object sender, System.EventArgs e)
 		{
-			string question = "Transducer Firmware Update";
+			string caption = "Transducer Firmware Update";
 			if (MessageBox.Show("WARNING: This process must not be interrupted. Any interruption may leave the transducer in an unusable state."
 			                    + "\n\nPlease ensure all cables are properly connected and a stable power supply is used."
 			                    + "\n\nDo you want to continue?",
-			                    question, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == System.Windows.Forms.DialogResult.Yes)
+			                    caption, MessageBoxButtons.YesNo, MessageBoxIcon.Warning) == System.Windows.Forms.DialogResult.Yes)
 			{
 				stagedisplay = 0;
 				// Reset before the thread and timer start, so the first tick sees no leftover
