@@ -15,13 +15,12 @@ namespace tran_base
 			// leaving room for the terminator.
 			if (filt_strin != "")
 			{
-				void* bufstr = Module1.np((uint)(filt_strin.Length + 1));
-				filtstring = (sbyte*)bufstr;
-				ST_TRANSDUCER.TRAN_STRING_TO_CHARA((sbyte*)bufstr, (byte)(filt_strin.Length + 1), filt_strin);
+				filtstring = (sbyte*)Module1.np((uint)(filt_strin.Length + 1));
+				ST_TRANSDUCER.TRAN_STRING_TO_CHARA(filtstring, (byte)(filt_strin.Length + 1), filt_strin);
 			}
 			else
 			{
-				filtstring = (sbyte*)0;  //NULL
+				filtstring = null;
 			} //End if
 		} //End FindDevices_arg
 	}
