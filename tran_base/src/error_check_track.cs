@@ -41,9 +41,9 @@ namespace tran_base
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool is_error()
 		{
-			bool Return_Value = (errortxt != "");
+			bool iserror = (errortxt != "");
 			GC.KeepAlive(this);
-			return Return_Value;
+			return iserror;
 		} //End is_error
 
 		public string error_str
@@ -56,9 +56,9 @@ namespace tran_base
 					// line, then "a" and "b" on separate lines.
 					if(errpreamble != "")
 					{
-						string Return_Value = (errpreamble + ":" + Environment.NewLine + Environment.NewLine + errortxt);
+						string fulltext = (errpreamble + ":" + Environment.NewLine + Environment.NewLine + errortxt);
 						GC.KeepAlive(this);
-						return Return_Value;
+						return fulltext;
 					}
 					else
 					{
