@@ -749,7 +749,6 @@ namespace tran_base
         public static void ENCODEDATE(encdate* val, string datein)
         {
             string[] pieces;
-            byte tmp;
 
             char[] CharSeparators = new char[1];
             CharSeparators[0] = '/';
@@ -761,12 +760,10 @@ namespace tran_base
                 val->month = Convert.ToByte(pieces[1]);
                 val->year = Convert.ToUInt16(pieces[2]);
                 // Ensure values are ok for date time.
-                tmp = val->day;
-                if (tmp <= 0 || tmp > 31)
+                if (val->day <= 0 || val->day > 31)
                     val->day = 0x01;
 
-                tmp = val->month;
-                if (tmp <= 0 || tmp > 12)
+                if (val->month <= 0 || val->month > 12)
                     val->month = 0x01;
             }
             else
