@@ -292,123 +292,114 @@ namespace tran_ctrls
 
 		private unsafe void draw_bar ([MarshalAs(UnmanagedType.U1)] bool clear)
 		{
-			Bitmap bmp1 = new Bitmap(pkt_pb.Width, pkt_pb.Height);
-			Graphics g2 = Graphics.FromImage(bmp1);
-			Pen pen1 = new Pen(Color.Black, 1f);
-			Pen pen2 = new Pen(Color.Black, 2f);
-			Brush brush1 = new SolidBrush(Color.DarkGray);
-			Font font1 = new Font("Arial", 8f, FontStyle.Bold);
-			Font font2 = new Font("Arial", 10f, FontStyle.Bold);
-			Brush brush2 = new SolidBrush(Color.Black);
-			StringFormat fmt3 = new StringFormat();
-			StringFormat fmt1 = new StringFormat();
-			StringFormat fmt4 = new StringFormat();			
-			SizeF size1 = new SizeF();
+			Bitmap bmp = new Bitmap(pkt_pb.Width, pkt_pb.Height);
+			Graphics g = Graphics.FromImage(bmp);
+			Pen cell_pen = new Pen(Color.Black, 1f);
+			Pen selected_pen = new Pen(Color.Black, 2f);
+			Brush empty_brush = new SolidBrush(Color.DarkGray);
+			Font marker_font = new Font("Arial", 8f, FontStyle.Bold);
+			Font name_font = new Font("Arial", 10f, FontStyle.Bold);
+			Brush text_brush = new SolidBrush(Color.Black);
+			StringFormat centre_fmt = new StringFormat();
+			StringFormat near_fmt = new StringFormat();
+			StringFormat far_fmt = new StringFormat();			
+			SizeF text_size = new SizeF();
 
-			fmt3.LineAlignment = StringAlignment.Center;
-			fmt1.Alignment = StringAlignment.Near;
-			fmt1.LineAlignment = StringAlignment.Center;
-			fmt4.Alignment = StringAlignment.Far;
-			fmt4.LineAlignment = StringAlignment.Center;
-			fmt3.Alignment = StringAlignment.Center;
+			centre_fmt.LineAlignment = StringAlignment.Center;
+			near_fmt.Alignment = StringAlignment.Near;
+			near_fmt.LineAlignment = StringAlignment.Center;
+			far_fmt.Alignment = StringAlignment.Far;
+			far_fmt.LineAlignment = StringAlignment.Center;
+			centre_fmt.Alignment = StringAlignment.Center;
 			if (clear)
 				clear_selections();
-			g2.FillRectangles(brush1, rectbyte);
-			g2.DrawRectangles(pen1, rectbyte);
-			uint num1 = 0U;
-			uint num7 = 0U;
-			int num3 = 0;
+			g.FillRectangles(empty_brush, rectbyte);
+			g.DrawRectangles(cell_pen, rectbyte);
+			uint start_cell = 0U;
+			uint slot = 0U;
+			int slot_offset = 0;
 			do
 			{
-				candat_ch_tmp_v2 * ptr2 = (candat_ch_tmp_v2 *)(num3 + (byte *)can_ch);
+				byte* slot_base = slot_offset + (byte *)can_ch;
 				// Stops at the first empty slot, so items are packed from byte 0 and a filled
 				// second slot after an empty first one is not drawn. The byte total must not
 				// exceed eight, the size of rectbyte.
-				if (*(int*)((byte*)ptr2 + 8) == 0)
+				if (*(int*)(slot_base + 8) == 0)
 				{
 					break;
 				}
 
-				Brush brush3 = new SolidBrush(get_item_color(*(ushort*)((byte*)ptr2 + 12)));
-				uint num2 = get_item_bytes(*(ushort*)(num3 + (byte*)can_ch + 12));
-				uint num4 = num1;
-				while (num4 < num2 + num1)
+				Brush item_brush = new SolidBrush(get_item_color(*(ushort*)(slot_base + 12)));
+				uint item_bytes = get_item_bytes(*(ushort*)(slot_base + 12));
+				uint cell = start_cell;
+				while (cell < item_bytes + start_cell)
 				{
-					g2.FillRectangle(brush3, rectbyte[(int)num4]);
-					Rectangle rect2 = Rectangle.Round(rectbyte[(int)num4]);
-					g2.DrawRectangle(pen1, rect2);
-					num4 = checked ((uint)unchecked ((int)num4 + 1));
+					g.FillRectangle(item_brush, rectbyte[cell]);
+					Rectangle cell_rect = Rectangle.Round(rectbyte[cell]);
+					g.DrawRectangle(cell_pen, cell_rect);
+					++cell;
 				}
 
-				size1 = g2.MeasureString("MSB--LSB--", font1);
-				float width1 = (float)unchecked (num2);
-				double num5 = rectbyte[0].Width * width1;
+				text_size = g.MeasureString("MSB--LSB--", marker_font);
+				float item_cells = item_bytes;
+				double item_width = rectbyte[0].Width * item_cells;
 				// Leaves room for the MSB and LSB markers so the name label does not cover them.
-				float num6 = (float)unchecked (num5 - size1.Width);
-				string str2 = gettext((uint)*(int*)(num3 + (byte*)can_ch + 8));
-				size1 = g2.MeasureString(str2, font2);
-				if (size1.Width > (double)num6)
+				float name_room = (float)(item_width - text_size.Width);
+				string name = gettext(*(uint*)(slot_base + 8));
+				text_size = g.MeasureString(name, name_font);
+				if (text_size.Width > name_room)
 				{
-					size1.Width = unchecked (num6);
+					text_size.Width = name_room;
 				}
 
-				size1.Height = unchecked (size1.Height + 4);
-				double num8 = rectbyte[0].Height;
-				float top1 = (float)((num8 - size1.Height) * 0.5);
-				double num10 = rectbyte[0].Width * width1;
-				double num11 = (num10 - size1.Width) * 0.5;
-				float left1 = unchecked (rectbyte[(int)num1].X + (float)num11);
-				RectangleF rectf1 = new RectangleF(left1, top1, size1.Width, size1.Height);
-				g2.FillRectangle(brush3, rectf1);
-				g2.DrawString(str2, font2, brush2, rectf1, fmt3);
-				if (selecteditem[num7])
+				text_size.Height += 4;
+				double cell_height = rectbyte[0].Height;
+				float top = (float)((cell_height - text_size.Height) * 0.5);
+				double name_inset = (item_width - text_size.Width) * 0.5;
+				float left = rectbyte[start_cell].X + (float)name_inset;
+				RectangleF name_rect = new RectangleF(left, top, text_size.Width, text_size.Height);
+				g.FillRectangle(item_brush, name_rect);
+				g.DrawString(name, name_font, text_brush, name_rect, centre_fmt);
+				if (selecteditem[slot])
 				{
-					RectangleF[] rectf2 = rectbyte;
-					ref RectangleF ref2 = ref rectf2[0];
-					float width2 = unchecked ((float)(rectbyte[0].Width * width1));
-					rectf2 = rectbyte;
-					RectangleF[] rectf3 = rectbyte;
-					g2.DrawRectangle(pen2, rectf3[(int)num1].X, rectf2[0].Y, width2, ref2.Height);
+					g.DrawRectangle(selected_pen, rectbyte[start_cell].X, rectbyte[0].Y, rectbyte[0].Width * item_cells, rectbyte[0].Height);
 				}
 
-				if (num2 > 1)
+				if (item_bytes > 1)
 				{
 					// Flag 32 puts MSB in the first cell; otherwise LSB comes first.
-					if ((ushort)(*(ushort*)(num3 + (byte*)can_ch + 12) & 32) != 0)
+					if ((*(ushort*)(slot_base + 12) & 32) != 0)
 					{
-						g2.DrawString("MSB", font1, brush2, rectbyte[(int)num1], fmt1);
-						g2.DrawString("LSB", font1, brush2, rectbyte[(int)num1 + (int)num2 - 1], fmt4);
+						g.DrawString("MSB", marker_font, text_brush, rectbyte[start_cell], near_fmt);
+						g.DrawString("LSB", marker_font, text_brush, rectbyte[start_cell + item_bytes - 1], far_fmt);
 					}
 					else
 					{
-						g2.DrawString("LSB", font1, brush2, rectbyte[(int)num1], fmt1);
-						g2.DrawString("MSB", font1, brush2, rectbyte[(int)num1 + (int)num2 - 1], fmt4);
+						g.DrawString("LSB", marker_font, text_brush, rectbyte[start_cell], near_fmt);
+						g.DrawString("MSB", marker_font, text_brush, rectbyte[start_cell + item_bytes - 1], far_fmt);
 					}
 				}
 
-				brush3.Dispose();
-				num1 = checked (num1 + num2);
-				unchecked 
-				{
-					++num7;
-					num3 += 16;
-				}
-			} while ((uint)num3 < unchecked ((uint)32));
+				item_brush.Dispose();
+				start_cell += item_bytes;
+				++slot;
+				slot_offset += 16;
+			} while (slot_offset < 32);
 
-			g2.Dispose();
-			pen1.Dispose();
-			pen2.Dispose();
-			brush1.Dispose();
-			brush2.Dispose();
-			font1.Dispose();
-			font2.Dispose();
-			fmt1.Dispose();
-			fmt3.Dispose();
-			fmt4.Dispose();
-			Image img1 = pkt_pb.Image;
-			pkt_pb.Image = bmp1;
-			if (img1 != null)
-				img1.Dispose();
+			g.Dispose();
+			cell_pen.Dispose();
+			selected_pen.Dispose();
+			empty_brush.Dispose();
+			text_brush.Dispose();
+			marker_font.Dispose();
+			name_font.Dispose();
+			near_fmt.Dispose();
+			centre_fmt.Dispose();
+			far_fmt.Dispose();
+			Image old_image = pkt_pb.Image;
+			pkt_pb.Image = bmp;
+			if (old_image != null)
+				old_image.Dispose();
 			raise_update_selection(this, new EventArgs());
 		}
 
