@@ -50,12 +50,9 @@ namespace tran_ctrls
 
 		public event EventHandler update_selection;
 
-		protected void raise_update_selection (object value0, System.EventArgs value1)
+		protected void raise_update_selection (object sender, System.EventArgs e)
 		{
-			EventHandler tempEventHandler1 = update_selection;
-			if (tempEventHandler1 != null) {
-				tempEventHandler1(value0, value1);
-			}
+			update_selection?.Invoke(sender, e);
 		}
 
 		/// <summary>
@@ -99,21 +96,18 @@ namespace tran_ctrls
 				lookupfreq.Add(fval);
 				if (fval != canbus_freq.RTR)
 				{
-					if ((int)fval != 0)
+					if (fval != canbus_freq.SampleRate)
 					{
-						uint val2 = (uint)fval;
-						freq_cb.Items.Add(val2.ToString());
+						freq_cb.Items.Add(((uint)fval).ToString());
 					}
 					else
 					{
-						string str1 = "Trigger from internal capture";
-						freq_cb.Items.Add(str1);
+						freq_cb.Items.Add("Trigger from internal capture");
 					}
 				}
 				else
 				{
-					string str4 = "Remote Frame Request";
-					freq_cb.Items.Add(str4);
+					freq_cb.Items.Add("Remote Frame Request");
 				}
 			}
 		}
@@ -128,27 +122,10 @@ namespace tran_ctrls
 			set
 			{
 				ch = value;
-				uint val1 = value;
-				string str2 = "CH";
-				ch_lab.Text = str2 + val1.ToString();
-				uint num3 = ch;
-				uint num1;
-				if (num3 != 0U)
-				{
-					// Wraps to the unsigned form of -ch; the int cast below turns it back into
-					// -ch.
-					num1 = (uint)-(int)num3;
-				}
-				else
-				{
-					num1 = 0U;
-				}
-
-				uint num2 = ch;
+				ch_lab.Text = "CH" + value.ToString();
 				// Each channel sits one pixel higher per step so neighbouring borders overlap,
 				// e.g. Height 90, ch 2 gives Y = 180 - 2 = 178.
-				Point point1 = new Point(0, Height * (int)num2 + (int)num1);
-				Location = point1;
+				Location = new Point(0, Height * (int)ch - (int)ch);
 			}
 		}
 
@@ -173,33 +150,31 @@ namespace tran_ctrls
 		/// </summary>
 		private void generate_bar_artifacts ()
 		{
-			float val2 = pkt_pb.Height - 2;
-			float val1 = (float)((pkt_pb.Width - 2) * 0.125);
-			rectbyte = new RectangleF[unchecked ((int)8)];
-			int num1 = 0;
+			float cell_height = pkt_pb.Height - 2;
+			float cell_width = (float)((pkt_pb.Width - 2) * 0.125);
+			rectbyte = new RectangleF[8];
+			int cell = 0;
 			do
 			{
-				RectangleF rectf1 = new RectangleF(num1 * val1 + 1, 1, val1, val2);
-				RectangleF[] rectf2 = rectbyte;
-				rectf2[num1] = rectf1;
+				rectbyte[cell] = new RectangleF(cell * cell_width + 1, 1, cell_width, cell_height);
 
 				unchecked
 				{
-					++num1;
+					++cell;
 				}
-			} while ((uint)num1 < unchecked ((uint)8));
+			} while (cell < 8);
 
-			selecteditem = new bool[unchecked ((int)2)];
-			int num3 = 0;
+			selecteditem = new bool[2];
+			int slot = 0;
 			do
 			{
-				selecteditem[num3] = false;
+				selecteditem[slot] = false;
 
 				unchecked 
 				{
-					++num3;
+					++slot;
 				}
-			} while ((uint)num3 < unchecked ((uint)2));
+			} while (slot < 2);
 		}
 
 		public static Color get_item_color (uint datatype)
@@ -235,54 +210,52 @@ namespace tran_ctrls
 		/// </summary>
 		private unsafe uint get_bytes_used ()
 		{
-			int num2 = 0;
-			uint num1 = 0U;
+			int slot_offset = 0;
+			uint bytes_used = 0U;
 			do
 			{
-				num1 = get_item_bytes(*(ushort*)(num2 + (byte*)can_ch + 12)) + num1;
-				num2 = checked (num2 + 16);
-			} while ((uint)num2 < unchecked ((uint)32));
+				bytes_used = get_item_bytes(*(ushort*)(slot_offset + (byte*)can_ch + 12)) + bytes_used;
+				slot_offset += 16;
+			} while (slot_offset < 32);
 
-			return num1;
+			return bytes_used;
 		}
 
 		private unsafe uint items_added ()
 		{
-			uint num2;
-			candat_ch_tmp_v2 * ptr3 = (candat_ch_tmp_v2 *)((byte *)can_ch + 8);
-			uint num1 = 0U;
-			num2 = 2;
+			uint slots_left;
+			byte* dataid = (byte *)can_ch + 8;
+			uint count = 0U;
+			slots_left = 2;
 			do
 			{
 				// A zero int at offset 8 marks an empty slot.
-				if (*(int*)ptr3 != 0)
+				if (*(int*)dataid != 0)
 				{
-					num1 = unchecked (num1 + 1);
+					count++;
 				}
 
-				ptr3 = (candat_ch_tmp_v2 *)((byte *)ptr3 + 16);
+				dataid += 16;
 				unchecked 
 				{
-					--num2;
+					--slots_left;
 				}
-			} while (num2 > unchecked ((uint)0));
+			} while (slots_left > 0);
 
-			return num1;
+			return count;
 		}
 
 		private void clear_selections ()
 		{
-			uint num1 = 0U;
-			bool[] selecteditem1;
+			uint slot = 0U;
 			do
 			{
-				selecteditem1 = selecteditem;
-				selecteditem1[num1] = false;
+				selecteditem[slot] = false;
 				unchecked
 				{
-					++num1;
+					++slot;
 				}
-			} while ((uint)num1 < unchecked ((uint)2));
+			} while (slot < 2);
 		}
 
 		private string gettext (uint dat)
@@ -414,28 +387,27 @@ namespace tran_ctrls
 		/// </summary>
 		private unsafe int what_message_selected (int x)
 		{
-			uint num1 = 0U;
-			uint num2 = 0U;
-			int num3 = 0;
+			uint slot = 0U;
+			uint start_cell = 0U;
+			int slot_offset = 0;
 			while (true)
 			{
-				candat_ch_tmp_v2* ptr4 = (candat_ch_tmp_v2*) ((byte*) can_ch + num3);
-				if (*(int*)((byte*)ptr4 + 8) != 0)
+				byte* slot_base = (byte*) can_ch + slot_offset;
+				if (*(int*)(slot_base + 8) != 0)
 				{
-					uint num4 = get_item_bytes(*(ushort*)(num3 + (byte*)can_ch + 12));
-					double num5 = (double)rectbyte[0].Width * (double)num2;
-					float num6 = (float)num4;
-					if ((double)x >= num5 && (double)x < (double)rectbyte[0].Width * (double)num2 + (double)rectbyte[0].Width * (double)num6)
+					uint item_bytes = get_item_bytes(*(ushort*)(slot_base + 12));
+					double item_left = (double)rectbyte[0].Width * start_cell;
+					if (x >= item_left && x < item_left + (double)rectbyte[0].Width * item_bytes)
 					{
-						return (int)num1;
+						return (int)slot;
 					}
 
-					checked { num2 += num4; }
+					start_cell += item_bytes;
 				}
 
-				checked { ++num1; }
-				checked { num3 += 16; }
-				if ((uint)num3 >= 32U)
+				++slot;
+				slot_offset += 16;
+				if (slot_offset >= 32)
 				{
 					return -1;
 				}
