@@ -416,112 +416,92 @@ namespace tran_ctrls
 
 		private void pkt_pb_MouseClick (object sender, MouseEventArgs e)
 		{
-			int num1 = what_message_selected(e.X);
-			if (num1 >= 0)
+			int slot = what_message_selected(e.X);
+			if (slot >= 0)
 			{
 				// The old state is read before clearing, so clicking the only selected item
 				// deselects it; holding Ctrl keeps the other selections.
-				bool flag1 = selecteditem[num1];
+				bool was_selected = selecteditem[slot];
 				if ((Control.ModifierKeys & Keys.Control) == 0)
 					clear_selections();
-				bool val1;
-				if (flag1)
-				{
-					val1 = false;
-				}
-				else
-				{
-					val1 = true;
-				}
-
-				selecteditem[num1] = val1;
+				selecteditem[slot] = !was_selected;
 				draw_bar(false);
 			}
 		}
 
 		private unsafe void edit_ind (uint ind)
 		{
-			bool flag1;
-			uint num2 = ind * 16;
+			bool hideascii;
+			uint slot_offset = ind * 16;
 			// Bytes this item could occupy once the others are counted: its own size plus the free
 			// space, e.g. 4 bytes of 8 used by this item alone gives 8. The flag is true when that
 			// is below eight.
-			uint num3 = get_item_bytes(*(ushort*)(num2 + (byte*)can_ch + 12)) - this.get_bytes_used() + 8;
-			if (num3 >= 8U)
-			{
-				flag1 = false;
-			}
-			else
-			{
-				flag1 = true;
-			}
+			uint room = get_item_bytes(*(ushort*)(slot_offset + (byte*)can_ch + 12)) - this.get_bytes_used() + 8;
+			hideascii = room < 8U;
 
-			canbus_data_v2_dlg dlg1 = new canbus_data_v2_dlg(flag1, (can_ch_dat_tmp_v2 *)(num2 + (byte*)can_ch + 8));
+			canbus_data_v2_dlg dlg1 = new canbus_data_v2_dlg(hideascii, (can_ch_dat_tmp_v2 *)(slot_offset + (byte*)can_ch + 8));
 			// The slot is written back only when the dialog returns OK.
 			if (dlg1.ShowDialog() == DialogResult.OK)
-				dlg1.get_txdatacfg((can_ch_dat_tmp_v2*)(num2 + (byte*)can_ch + 8));
+				dlg1.get_txdatacfg((can_ch_dat_tmp_v2*)(slot_offset + (byte*)can_ch + 8));
 			// Redrawing with clear drops all selections.
 			draw_bar(true);
 		}
 
 		private void pkt_pb_MouseDoubleClick (object sender, MouseEventArgs e)
 		{
-			int num1 = what_message_selected(e.X);
-			if (num1 >= 0)
-				edit_ind((uint)num1);
+			int slot = what_message_selected(e.X);
+			if (slot >= 0)
+				edit_ind((uint)slot);
 			else
 				add_but_Click(sender, e);
 		}
 
 		private uint selecteditems ()
 		{
-			uint num1 = 0U;
-			uint num2 = 0U;
-			bool[] selecteditem1 = selecteditem;
+			uint slot = 0U;
+			uint count = 0U;
 			do
 			{
-				if (selecteditem1[num1])
+				if (selecteditem[slot])
 				{
-					num2 = unchecked (num2 + 1);
+					count++;
 				}
 
 				unchecked 
 				{
-					++num1;
+					++slot;
 				}
-			} while ((uint)num1 < unchecked ((uint)2));
+			} while (slot < 2);
 
-			return num2;
+			return count;
 		}
 
 		private void edit_but_Click (object sender, EventArgs e)
 		{
-			uint num1 = 0U;
+			uint slot = 0U;
 			if (selecteditems() == 1U)
 			{
-				bool[] selecteditem1 = selecteditem;
-				while (num1 < 2U && !selecteditem1[num1])
+				while (slot < 2U && !selecteditem[slot])
 				{
 					unchecked 
 					{
-						++num1;
+						++slot;
 					}
 				}
 
-				if (num1 < 2U)
-					edit_ind(num1);
+				if (slot < 2U)
+					edit_ind(slot);
 			}
 			else if (items_added() == 1U)
 			{
-				uint num2 = 0U;
-				edit_ind(num2);
+				edit_ind(0U);
 			}
 		}
 
 		private unsafe void add_but_Click (object sender, EventArgs e)
 		{
-			uint num1 = get_bytes_used();
-			if (items_added() == 2U || num1 >= 8U)
+			uint bytes_used = get_bytes_used();
+			if (items_added() == 2U || bytes_used >= 8U)
 			{
 				MessageBox.Show("No room for another data item", ch_lab.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
@@ -529,10 +509,10 @@ namespace tran_ctrls
 
 			// Items are packed from slot 0, so the first empty slot follows the items added. ASCII
 			// takes all eight bytes, so it is hidden once any byte is used.
-			uint num2 = items_added() * 16;
-			canbus_data_v2_dlg dlg1 = new canbus_data_v2_dlg(num1 != 0U);
+			uint slot_offset = items_added() * 16;
+			canbus_data_v2_dlg dlg1 = new canbus_data_v2_dlg(bytes_used != 0U);
 			if (dlg1.ShowDialog() == DialogResult.OK)
-				dlg1.get_txdatacfg((can_ch_dat_tmp_v2 *)(num2 + (byte*)can_ch + 8));
+				dlg1.get_txdatacfg((can_ch_dat_tmp_v2 *)(slot_offset + (byte*)can_ch + 8));
 			draw_bar(true);
 		}
 
@@ -591,16 +571,15 @@ namespace tran_ctrls
 			{
 				// Returns -1 for text that is not a number or an ID rejected for the current ID
 				// mode; validate checks for -1.
-				if (int.TryParse(id_tb.Text, out int num2) && canbus_id_check.validate_id((uint)num2, enhanced_id_on))
-					return num2;
+				if (int.TryParse(id_tb.Text, out int id) && canbus_id_check.validate_id((uint)id, enhanced_id_on))
+					return id;
 
 				return -1;
 			}
 
 			set
 			{
-				int val1 = value;
-				id_tb.Text = val1.ToString();
+				id_tb.Text = value.ToString();
 			}
 		}
 
@@ -664,8 +643,8 @@ namespace tran_ctrls
 
 		private unsafe uint get_frequency ()
 		{
-			int num3;
-			uint num1 = 0U;
+			int slot_offset;
+			uint rate = 0U;
 			// Positive values are records per second. Zero takes the highest sample rate among
 			// used slots. Negative values give 0.
 			if ((int)freq > 0)
@@ -674,19 +653,19 @@ namespace tran_ctrls
 			}
 			else if ((int)freq == 0)
 			{
-				num3 = 0;
+				slot_offset = 0;
 				do
 				{
-					uint num2 = (uint)*(int*)(num3 + (byte*)can_ch + 8);
-					if (num2 != 0U && tran_base.transducer_sample_rates.get_rate(num2) > num1)
+					uint dataid = *(uint*)(slot_offset + (byte*)can_ch + 8);
+					if (dataid != 0U && tran_base.transducer_sample_rates.get_rate(dataid) > rate)
 					{
-						num1 = tran_base.transducer_sample_rates.get_rate((uint)*(int*)(num3 + (byte*)can_ch + 8));
+						rate = tran_base.transducer_sample_rates.get_rate(dataid);
 					}
 
-					num3 = checked (num3 + 16);
-				} while (num3 < 32);
+					slot_offset += 16;
+				} while (slot_offset < 32);
 
-				return num1;
+				return rate;
 			}
 
 			return 0U;
@@ -696,23 +675,22 @@ namespace tran_ctrls
 		{
 			if (this.get_bytes_used() != 0U)
 			{
-				int num4;
+				int overhead_bits;
 				if (enhanced_id)
 				{
 					// Frame overhead bits: 67 for extended IDs, 47 for standard ones.
-					num4 = 67;
+					overhead_bits = 67;
 				}
 				else
 				{
-					num4 = 47;
+					overhead_bits = 47;
 				}
 
-				int num1 = num4;
-				uint num2 = this.get_frequency();
-				int num5 = checked ((int)get_bytes_used() * 8 + num1);
+				uint rate = this.get_frequency();
+				int frame_bits = checked ((int)get_bytes_used() * 8 + overhead_bits);
 				// For example, a standard ID, 8 bytes at 100 per second gives 100 x (64 + 47) =
 				// 11100.
-				return num2 * (uint)num5;
+				return rate * (uint)frame_bits;
 			}
 
 			return 0U;
@@ -740,13 +718,12 @@ namespace tran_ctrls
 		/// </summary>
 		private string add_error (string str, string mess)
 		{
-			string str1 = ": ";
 			if (str != "")
 			{
 				str += Environment.NewLine;
 			}
 
-			return str + ch_lab.Text + str1 + mess;
+			return str + ch_lab.Text + ": " + mess;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
