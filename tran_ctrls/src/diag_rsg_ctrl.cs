@@ -38,15 +38,15 @@ namespace tran_ctrls
 		/// </summary>
 		public diag_rsg_ctrl()
 		{
-			bool ownIningComplete = false;
+			bool initialised = false;
 			try
 			{
 				InitializeComponent();
-				ownIningComplete = true;
+				initialised = true;
 			}
 			finally
 			{
-				if (!ownIningComplete)
+				if (!initialised)
 				{
 					base.Dispose(true);
 				}

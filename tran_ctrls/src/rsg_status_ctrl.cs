@@ -46,15 +46,15 @@ namespace tran_ctrls
 		/// </summary>
 		public rsg_status_ctrl()
 		{
-			bool ownIningComplete = false;
+			bool initialised = false;
 			try
 			{
 				InitializeComponent();
-				ownIningComplete = true;
+				initialised = true;
 			}
 			finally
 			{
-				if (!ownIningComplete)
+				if (!initialised)
 				{
 					base.Dispose(true);
 				}
@@ -266,8 +266,7 @@ namespace tran_ctrls
 
 		private void set_box(ref PictureBox pb, ushort flag)
 		{
-			Color backColor = ((flag != 0) ? Color.Green : Color.Red);
-			pb.BackColor = backColor;
+			pb.BackColor = ((flag != 0) ? Color.Green : Color.Red);
 			GC.KeepAlive(this);
 		}
 
@@ -284,30 +283,26 @@ namespace tran_ctrls
 			set_box(ref _tmpdat_pb, (ushort)(reg & 8u));
 			set_box(ref _sgpwr_pb, (ushort)(reg & 0x20u));
 			set_box(ref _sgdac_pb, (ushort)(reg & 0x400u));
-			Color backColor;
 			// Bit 9 wins as green, then bit 11 as red, otherwise orange.
 			if (((uint)reg & 0x100u) != 0)
 			{
 				if (((uint)reg & 0x200u) != 0)
 				{
-					Color color = Color.Green;
-					_sgalc_pb.BackColor = color;
+					_sgalc_pb.BackColor = Color.Green;
 				}
 				else if (((uint)reg & 0x800u) != 0)
 				{
-					Color color2 = Color.Red;
-					_sgalc_pb.BackColor = color2;
+					_sgalc_pb.BackColor = Color.Red;
 				}
 				else
 				{
-					Color color3 = Color.Orange;
-					_sgalc_pb.BackColor = color3;
+					_sgalc_pb.BackColor = Color.Orange;
 				}
 			}
 			else
 			{
 				// With bit 8 clear, the box takes the group box colour and blends in.
-				backColor = (_sgalc_pb.BackColor = _status_gb.BackColor);
+				_sgalc_pb.BackColor = _status_gb.BackColor;
 			}
 			GC.KeepAlive(this);
 		}
