@@ -180,7 +180,7 @@ namespace tran_ctrls
 			set
 			{
 				freqcmd = value;
-				if(value == true)
+				if(value)
 				{
 					outputfreq_gb.Enabled = true;
 					fixedfreq_rb.Enabled = true;
@@ -299,7 +299,7 @@ namespace tran_ctrls
 
 		private void fixedfreq_rb_CheckedChanged(object sender, System.EventArgs e)
 		{
-			if(fixedfreq_rb.Checked == true)
+			if(fixedfreq_rb.Checked)
 			{
 				freq_cb.Enabled = true; 
 			}

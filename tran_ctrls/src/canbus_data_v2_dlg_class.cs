@@ -268,9 +268,9 @@ namespace tran_ctrls
 
 		public unsafe uint get_data()
 		{
-			uint aNALOGOPTION = this.dataselect_cb.ANALOGOPTION;
+			uint dataid = this.dataselect_cb.ANALOGOPTION;
 			GC.KeepAlive(this);
-			return aNALOGOPTION;
+			return dataid;
 		}
 
 		public uint get_endy()
@@ -340,22 +340,22 @@ namespace tran_ctrls
 			// A uint data selection sits at offset 0 and a ushort of format and endianness flags
 			// at offset 4.
 			this.dataselect_cb.ANALOGOPTION = *(uint*)datptr;
-			ushort num = *(ushort*)((sbyte*)datptr + 4);
+			ushort format = *(ushort*)((sbyte*)datptr + 4);
 			// ASCII is tested first so it wins over the float and fixed bits; no format bit means
 			// integer.
-			if ((num & 4) != 0)
+			if ((format & 4) != 0)
 			{
 				this.ascii_rb.Checked = true;
 			}
 			else
 			{
-				if ((num & 1) != 0)
+				if ((format & 1) != 0)
 				{
 					this.float_rb.Checked = true;
 				}
 				else
 				{
-					if ((num & 2) != 0)
+					if ((format & 2) != 0)
 					{
 						this.fixed_rb.Checked = true;
 					}

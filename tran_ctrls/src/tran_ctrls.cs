@@ -171,10 +171,10 @@ namespace tran_ctrls
         }
 
        
-        unsafe void addtolookup(UInt32 flag) {
+        unsafe void addtolookup(UInt32 dat_id) {
             if (@ref >= 21)
                 anmodeset = (UInt32*)System.Runtime.InteropServices.Marshal.ReAllocHGlobal((IntPtr)anmodeset, (IntPtr)((@ref + 1) * 4));
-            *(int*)((UInt32*)(((UInt32*)(anmodeset)) + @ref)) = (int)flag;    // pointer tricks so we can store in lookup
+            anmodeset[@ref] = dat_id;
             @ref++;
         }
         /// <summary>
