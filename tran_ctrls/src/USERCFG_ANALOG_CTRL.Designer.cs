@@ -77,10 +77,9 @@ namespace tran_ctrls
 
 		private void DisposeComponents()
 		{
-			Container obj = components;
-			if (obj != null)
+			if (components != null)
 			{
-				((IDisposable)obj).Dispose();
+				components.Dispose();
 			}
 			GC.KeepAlive(this);
 		}
@@ -329,21 +328,19 @@ namespace tran_ctrls
 		public string angletotext(double x, [MarshalAs(UnmanagedType.U1)] bool showrot)
 		{
 			string text;
-			uint num = (uint)(x / 360.0);
-			double num2 = x - (double)(num * 360);
+			uint turns = (uint)(x / 360.0);
+			double degrees = x - (double)(turns * 360);
 			if (showrot)
 			{
-				double num3 = Math.Round(num2, 2);
-				text = num.ToString("000") + "R" + num3.ToString("000.00") + "°";
+				text = turns.ToString("000") + "R" + Math.Round(degrees, 2).ToString("000.00") + "°";
 			}
-			else if (num == 1 && num2 == 0.0)
+			else if (turns == 1 && degrees == 0.0)
 			{
 				text = "360.000°";
 			}
 			else
 			{
-				double num5 = Math.Round(num2, 3);
-				text = num5.ToString("000.000") + "°";
+				text = Math.Round(degrees, 3).ToString("000.000") + "°";
 			}
 			GC.KeepAlive(this);
 			return text;
@@ -561,38 +558,33 @@ namespace tran_ctrls
 					if (andata.getdatascaleforindex(SIND) < 10.0)
 					{
 						num = Math.Round(num, 3);
-						double num2 = num;
-						TB.Text = num2.ToString("0.000");
+						TB.Text = num.ToString("0.000");
 					}
 					else if (andata.getdatascaleforindex(SIND) < 100.0)
 					{
 						num = Math.Round(num, 2);
-						double num2 = num;
-						TB.Text = num2.ToString("0.00");
+						TB.Text = num.ToString("0.00");
 					}
 					else if (andata.getdatascaleforindex(SIND) < 1000.0)
 					{
 						num = Math.Round(num, 1);
-						double num2 = num;
-						TB.Text = num2.ToString("0.0");
+						TB.Text = num.ToString("0.0");
 					}
 					else
 					{
 						num = Math.Round(num, 0);
-						double num2 = num;
-						TB.Text = num2.ToString();
+						TB.Text = num.ToString();
 					}
 				}
 				else if ((andata.getdataidforindex(SIND) & 0xF000) != 0)
 				{
 					num = Math.Round(num, 0);
-					double num2 = num;
-					TB.Text = num2.ToString();
+					TB.Text = num.ToString();
 				}
 				else
 				{
-					bool flag = andata.getdataidforindex(SIND) == 65536;
-					TB.Text = angletotext(num, flag);
+					bool showrot = andata.getdataidforindex(SIND) == (uint)tran_base.analog_output.AM_SPEED_ROTATIONS;
+					TB.Text = angletotext(num, showrot);
 				}
 			}
 			GC.KeepAlive(this);
@@ -601,16 +593,12 @@ namespace tran_ctrls
 
 		private void DRange_From_BAR_Scroll(object sender, EventArgs e)
 		{
-			TrackBar bar = DRange_From_BAR;
-			TextBox tB = DRange_From_TB;
-			DRangeBAR(dataselect_anscb.SelectedIndex, tB, bar);
+			DRangeBAR(dataselect_anscb.SelectedIndex, DRange_From_TB, DRange_From_BAR);
 		}
 
 		private void DRange_TO_BAR_Scroll(object sender, EventArgs e)
 		{
-			TrackBar bar = DRange_TO_BAR;
-			TextBox tB = DRange_TO_TB;
-			DRangeBAR(dataselect_anscb.SelectedIndex, tB, bar);
+			DRangeBAR(dataselect_anscb.SelectedIndex, DRange_TO_TB, DRange_TO_BAR);
 		}
 
 		[HandleProcessCorruptedStateExceptions]
