@@ -55,10 +55,9 @@ namespace tran_ctrls
 
 		private void dispose_components()
 		{
-			IContainer iContainer = components;
-			if (iContainer != null)
+			if (components != null)
 			{
-				iContainer.Dispose();
+				components.Dispose();
 			}
 			GC.KeepAlive(this);
 		}
@@ -86,7 +85,7 @@ namespace tran_ctrls
 			_mainloop_lab.Size = size;
 			_mainloop_lab.TabIndex = 26;
 			_mainloop_lab.Text = "Output Value";
-			Color backColor = (_mainloop_tb.BackColor = SystemColors.Window);
+			_mainloop_tb.BackColor = SystemColors.Window;
 			_mainloop_tb.Font = new Font("Microsoft Sans Serif", 14.25f, FontStyle.Regular, GraphicsUnit.Point, 0);
 			location = new Point(133, 322);
 			_mainloop_tb.Location = location;
@@ -104,7 +103,7 @@ namespace tran_ctrls
 			_adcfilt_lab.Size = size;
 			_adcfilt_lab.TabIndex = 24;
 			_adcfilt_lab.Text = "ADC - Filter";
-			backColor = (_adcfilt_tb.BackColor = SystemColors.Window);
+			_adcfilt_tb.BackColor = SystemColors.Window;
 			location = new Point(133, 230);
 			_adcfilt_tb.Location = location;
 			_adcfilt_tb.Name = "adcfilt_tb";
@@ -121,7 +120,7 @@ namespace tran_ctrls
 			_adcraw_lab.Size = size;
 			_adcraw_lab.TabIndex = 22;
 			_adcraw_lab.Text = "ADC - Raw";
-			backColor = (_adcraw_tb.BackColor = SystemColors.Window);
+			_adcraw_tb.BackColor = SystemColors.Window;
 			location = new Point(133, 204);
 			_adcraw_tb.Location = location;
 			_adcraw_tb.Name = "adcraw_tb";
@@ -138,7 +137,7 @@ namespace tran_ctrls
 			_adctemp_lab.Size = size;
 			_adctemp_lab.TabIndex = 28;
 			_adctemp_lab.Text = "ADC - Temperature";
-			backColor = (_adctemp_tb.BackColor = SystemColors.Window);
+			_adctemp_tb.BackColor = SystemColors.Window;
 			location = new Point(133, 264);
 			_adctemp_tb.Location = location;
 			_adctemp_tb.Name = "adctemp_tb";
@@ -161,7 +160,7 @@ namespace tran_ctrls
 			_adcsgpwr_lab.Size = size;
 			_adcsgpwr_lab.TabIndex = 31;
 			_adcsgpwr_lab.Text = "ADC - SG Power";
-			backColor = (_adcsgpwr_tb.BackColor = SystemColors.Window);
+			_adcsgpwr_tb.BackColor = SystemColors.Window;
 			location = new Point(133, 290);
 			_adcsgpwr_tb.Location = location;
 			_adcsgpwr_tb.Name = "adcsgpwr_tb";
@@ -170,7 +169,7 @@ namespace tran_ctrls
 			_adcsgpwr_tb.Size = size;
 			_adcsgpwr_tb.TabIndex = 30;
 			_adcsgpwr_tb.TextAlign = HorizontalAlignment.Center;
-			SizeF autoScaleDimensions = (SizeF)(AutoScaleDimensions = new SizeF(6f, 13f));
+			AutoScaleDimensions = new SizeF(6f, 13f);
 			AutoScaleMode = AutoScaleMode.Font;
 			Label adcsgpwr_lab = _adcsgpwr_lab;
 			Controls.Add(adcsgpwr_lab);

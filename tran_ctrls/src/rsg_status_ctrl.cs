@@ -63,10 +63,9 @@ namespace tran_ctrls
 
 		private void dispose_components()
 		{
-			IContainer iContainer = components;
-			if (iContainer != null)
+			if (components != null)
 			{
-				iContainer.Dispose();
+				components.Dispose();
 			}
 			GC.KeepAlive(this);
 		}
@@ -97,7 +96,7 @@ namespace tran_ctrls
 			((ISupportInitialize)_sgalc_pb).BeginInit();
 			((ISupportInitialize)_sgdac_pb).BeginInit();
 			SuspendLayout();
-			Color backColor = (_syncword_pb.BackColor = Color.Red);
+			_syncword_pb.BackColor = Color.Red;
 			_syncword_pb.BorderStyle = BorderStyle.FixedSingle;
 			Point location = new Point(26, 25);
 			_syncword_pb.Location = location;
@@ -138,7 +137,7 @@ namespace tran_ctrls
 			_status_gb.TabIndex = 26;
 			_status_gb.TabStop = false;
 			_status_gb.Text = "RSG Status Flags";
-			backColor = (_sgpwr_pb.BackColor = Color.Red);
+			_sgpwr_pb.BackColor = Color.Red;
 			_sgpwr_pb.BorderStyle = BorderStyle.FixedSingle;
 			location = new Point(26, 113);
 			_sgpwr_pb.Location = location;
@@ -156,7 +155,7 @@ namespace tran_ctrls
 			_sgpwr_lab.Size = size;
 			_sgpwr_lab.TabIndex = 33;
 			_sgpwr_lab.Text = "SG Power Data";
-			backColor = (_tmpdat_pb.BackColor = Color.Red);
+			_tmpdat_pb.BackColor = Color.Red;
 			_tmpdat_pb.BorderStyle = BorderStyle.FixedSingle;
 			location = new Point(26, 91);
 			_tmpdat_pb.Location = location;
@@ -174,7 +173,7 @@ namespace tran_ctrls
 			_tmpdat_lab.Size = size;
 			_tmpdat_lab.TabIndex = 31;
 			_tmpdat_lab.Text = "Temperature Data";
-			backColor = (_sgdat_pb.BackColor = Color.Red);
+			_sgdat_pb.BackColor = Color.Red;
 			_sgdat_pb.BorderStyle = BorderStyle.FixedSingle;
 			location = new Point(26, 69);
 			_sgdat_pb.Location = location;
@@ -192,7 +191,7 @@ namespace tran_ctrls
 			_sgdat_lab.Size = size;
 			_sgdat_lab.TabIndex = 29;
 			_sgdat_lab.Text = "Strain Gauge Data";
-			backColor = (_checksum_pb.BackColor = Color.Red);
+			_checksum_pb.BackColor = Color.Red;
 			_checksum_pb.BorderStyle = BorderStyle.FixedSingle;
 			location = new Point(26, 47);
 			_checksum_pb.Location = location;
@@ -210,7 +209,7 @@ namespace tran_ctrls
 			_checksum_lab.Size = size;
 			_checksum_lab.TabIndex = 27;
 			_checksum_lab.Text = "Checksum";
-			backColor = (_sgalc_pb.BackColor = Color.Red);
+			_sgalc_pb.BackColor = Color.Red;
 			_sgalc_pb.BorderStyle = BorderStyle.FixedSingle;
 			location = new Point(26, 135);
 			_sgalc_pb.Location = location;
@@ -228,7 +227,7 @@ namespace tran_ctrls
 			_sgalc_lab.Size = size;
 			_sgalc_lab.TabIndex = 35;
 			_sgalc_lab.Text = "ALC";
-			backColor = (_sgdac_pb.BackColor = Color.Red);
+			_sgdac_pb.BackColor = Color.Red;
 			_sgdac_pb.BorderStyle = BorderStyle.FixedSingle;
 			location = new Point(26, 157);
 			_sgdac_pb.Location = location;
@@ -246,7 +245,7 @@ namespace tran_ctrls
 			_sgdac_lab.Size = size;
 			_sgdac_lab.TabIndex = 37;
 			_sgdac_lab.Text = "SG DAC";
-			SizeF autoScaleDimensions = (SizeF)(AutoScaleDimensions = new SizeF(6f, 13f));
+			AutoScaleDimensions = new SizeF(6f, 13f);
 			AutoScaleMode = AutoScaleMode.Font;
 			GroupBox status_gb = _status_gb;
 			Controls.Add(status_gb);
