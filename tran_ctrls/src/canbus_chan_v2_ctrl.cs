@@ -594,17 +594,17 @@ namespace tran_ctrls
 
 			set
 			{
-				int num1 = 0;
+				int index = 0;
 				if (0 < lookupfreq.Count)
 				{
-					while (lookupfreq[num1] != value)
+					while (lookupfreq[index] != value)
 					{
 						unchecked 
 						{
-							++num1;
+							++index;
 						}
 
-						if (num1 >= lookupfreq.Count)
+						if (index >= lookupfreq.Count)
 						{
 							break;
 						}
@@ -612,28 +612,28 @@ namespace tran_ctrls
 				}
 
 				// A value not in the list leaves the selection unchanged.
-				if (num1 < lookupfreq.Count)
-					freq_cb.SelectedIndex = num1;
+				if (index < lookupfreq.Count)
+					freq_cb.SelectedIndex = index;
 			}
 		}
 
 		private void freq_from_val (int freqval)
 		{
-			int num1 = 0;
+			int index = 0;
 			if (freqval > 0)
 			{
 				// Takes the first entry in list order that lies between 1 and freqval; zero or
 				// negative input selects SampleRate.
-				while (num1 < lookupfreq.Count && ((int)lookupfreq[num1] < 1 || (int)lookupfreq[num1] > freqval))
+				while (index < lookupfreq.Count && ((int)lookupfreq[index] < 1 || (int)lookupfreq[index] > freqval))
 				{
 					unchecked 
 					{
-						++num1;
+						++index;
 					}
 				}
 
-				if (num1 < lookupfreq.Count)
-					freq = lookupfreq[num1];
+				if (index < lookupfreq.Count)
+					freq = lookupfreq[index];
 			}
 			else
 			{
@@ -730,26 +730,26 @@ namespace tran_ctrls
 		public bool validate (ref string errorstr)
 		{
 			// Every check runs so all errors for this channel are reported at once.
-			bool flag1 = true;
+			bool valid = true;
 			if (mb_id == -1)
 			{
 				errorstr = add_error(errorstr, "Invalid ID");
-				flag1 = false;
+				valid = false;
 			}
 
 			if (freq == canbus_freq.errorstate)
 			{
 				errorstr = add_error(errorstr, "Invalid frequency");
-				flag1 = false;
+				valid = false;
 			}
 
 			if (this.get_bytes_used() == 0U)
 			{
 				errorstr = add_error(errorstr, "No data selected");
-				flag1 = false;
+				valid = false;
 			}
 
-			return flag1;
+			return valid;
 		}
 
 		/// <summary>
