@@ -50,12 +50,9 @@ namespace tran_ctrls
 
 		public event EventHandler update_selection;
 
-		protected void raise_update_selection (object value0, System.EventArgs value1)
+		protected void raise_update_selection (object sender, System.EventArgs e)
 		{
-			EventHandler tempEventHandler1 = update_selection;
-			if (tempEventHandler1 != null) {
-				tempEventHandler1(value0, value1);
-			}
+			update_selection?.Invoke(sender, e);
 		}
 
 		/// <summary>
@@ -99,21 +96,18 @@ namespace tran_ctrls
 				lookupfreq.Add(fval);
 				if (fval != canbus_freq.RTR)
 				{
-					if ((int)fval != 0)
+					if (fval != canbus_freq.SampleRate)
 					{
-						uint val2 = (uint)fval;
-						freq_cb.Items.Add(val2.ToString());
+						freq_cb.Items.Add(((uint)fval).ToString());
 					}
 					else
 					{
-						string str1 = "Trigger from internal capture";
-						freq_cb.Items.Add(str1);
+						freq_cb.Items.Add("Trigger from internal capture");
 					}
 				}
 				else
 				{
-					string str4 = "Remote Frame Request";
-					freq_cb.Items.Add(str4);
+					freq_cb.Items.Add("Remote Frame Request");
 				}
 			}
 		}
@@ -128,27 +122,10 @@ namespace tran_ctrls
 			set
 			{
 				ch = value;
-				uint val1 = value;
-				string str2 = "CH";
-				ch_lab.Text = str2 + val1.ToString();
-				uint num3 = ch;
-				uint num1;
-				if (num3 != 0U)
-				{
-					// Wraps to the unsigned form of -ch; the int cast below turns it back into
-					// -ch.
-					num1 = (uint)-(int)num3;
-				}
-				else
-				{
-					num1 = 0U;
-				}
-
-				uint num2 = ch;
+				ch_lab.Text = "CH" + value.ToString();
 				// Each channel sits one pixel higher per step so neighbouring borders overlap,
 				// e.g. Height 90, ch 2 gives Y = 180 - 2 = 178.
-				Point point1 = new Point(0, Height * (int)num2 + (int)num1);
-				Location = point1;
+				Location = new Point(0, Height * (int)ch - (int)ch);
 			}
 		}
 
@@ -173,33 +150,31 @@ namespace tran_ctrls
 		/// </summary>
 		private void generate_bar_artifacts ()
 		{
-			float val2 = pkt_pb.Height - 2;
-			float val1 = (float)((pkt_pb.Width - 2) * 0.125);
-			rectbyte = new RectangleF[unchecked ((int)8)];
-			int num1 = 0;
+			float cell_height = pkt_pb.Height - 2;
+			float cell_width = (float)((pkt_pb.Width - 2) * 0.125);
+			rectbyte = new RectangleF[8];
+			int cell = 0;
 			do
 			{
-				RectangleF rectf1 = new RectangleF(num1 * val1 + 1, 1, val1, val2);
-				RectangleF[] rectf2 = rectbyte;
-				rectf2[num1] = rectf1;
+				rectbyte[cell] = new RectangleF(cell * cell_width + 1, 1, cell_width, cell_height);
 
 				unchecked
 				{
-					++num1;
+					++cell;
 				}
-			} while ((uint)num1 < unchecked ((uint)8));
+			} while (cell < 8);
 
-			selecteditem = new bool[unchecked ((int)2)];
-			int num3 = 0;
+			selecteditem = new bool[2];
+			int slot = 0;
 			do
 			{
-				selecteditem[num3] = false;
+				selecteditem[slot] = false;
 
 				unchecked 
 				{
-					++num3;
+					++slot;
 				}
-			} while ((uint)num3 < unchecked ((uint)2));
+			} while (slot < 2);
 		}
 
 		public static Color get_item_color (uint datatype)
@@ -235,54 +210,52 @@ namespace tran_ctrls
 		/// </summary>
 		private unsafe uint get_bytes_used ()
 		{
-			int num2 = 0;
-			uint num1 = 0U;
+			int slot_offset = 0;
+			uint bytes_used = 0U;
 			do
 			{
-				num1 = get_item_bytes(*(ushort*)(num2 + (byte*)can_ch + 12)) + num1;
-				num2 = checked (num2 + 16);
-			} while ((uint)num2 < unchecked ((uint)32));
+				bytes_used = get_item_bytes(*(ushort*)(slot_offset + (byte*)can_ch + 12)) + bytes_used;
+				slot_offset += 16;
+			} while (slot_offset < 32);
 
-			return num1;
+			return bytes_used;
 		}
 
 		private unsafe uint items_added ()
 		{
-			uint num2;
-			candat_ch_tmp_v2 * ptr3 = (candat_ch_tmp_v2 *)((byte *)can_ch + 8);
-			uint num1 = 0U;
-			num2 = 2;
+			uint slots_left;
+			byte* dataid = (byte *)can_ch + 8;
+			uint count = 0U;
+			slots_left = 2;
 			do
 			{
 				// A zero int at offset 8 marks an empty slot.
-				if (*(int*)ptr3 != 0)
+				if (*(int*)dataid != 0)
 				{
-					num1 = unchecked (num1 + 1);
+					count++;
 				}
 
-				ptr3 = (candat_ch_tmp_v2 *)((byte *)ptr3 + 16);
+				dataid += 16;
 				unchecked 
 				{
-					--num2;
+					--slots_left;
 				}
-			} while (num2 > unchecked ((uint)0));
+			} while (slots_left > 0);
 
-			return num1;
+			return count;
 		}
 
 		private void clear_selections ()
 		{
-			uint num1 = 0U;
-			bool[] selecteditem1;
+			uint slot = 0U;
 			do
 			{
-				selecteditem1 = selecteditem;
-				selecteditem1[num1] = false;
+				selecteditem[slot] = false;
 				unchecked
 				{
-					++num1;
+					++slot;
 				}
-			} while ((uint)num1 < unchecked ((uint)2));
+			} while (slot < 2);
 		}
 
 		private string gettext (uint dat)
@@ -292,123 +265,114 @@ namespace tran_ctrls
 
 		private unsafe void draw_bar ([MarshalAs(UnmanagedType.U1)] bool clear)
 		{
-			Bitmap bmp1 = new Bitmap(pkt_pb.Width, pkt_pb.Height);
-			Graphics g2 = Graphics.FromImage(bmp1);
-			Pen pen1 = new Pen(Color.Black, 1f);
-			Pen pen2 = new Pen(Color.Black, 2f);
-			Brush brush1 = new SolidBrush(Color.DarkGray);
-			Font font1 = new Font("Arial", 8f, FontStyle.Bold);
-			Font font2 = new Font("Arial", 10f, FontStyle.Bold);
-			Brush brush2 = new SolidBrush(Color.Black);
-			StringFormat fmt3 = new StringFormat();
-			StringFormat fmt1 = new StringFormat();
-			StringFormat fmt4 = new StringFormat();			
-			SizeF size1 = new SizeF();
+			Bitmap bmp = new Bitmap(pkt_pb.Width, pkt_pb.Height);
+			Graphics g = Graphics.FromImage(bmp);
+			Pen cell_pen = new Pen(Color.Black, 1f);
+			Pen selected_pen = new Pen(Color.Black, 2f);
+			Brush empty_brush = new SolidBrush(Color.DarkGray);
+			Font marker_font = new Font("Arial", 8f, FontStyle.Bold);
+			Font name_font = new Font("Arial", 10f, FontStyle.Bold);
+			Brush text_brush = new SolidBrush(Color.Black);
+			StringFormat centre_fmt = new StringFormat();
+			StringFormat near_fmt = new StringFormat();
+			StringFormat far_fmt = new StringFormat();			
+			SizeF text_size = new SizeF();
 
-			fmt3.LineAlignment = StringAlignment.Center;
-			fmt1.Alignment = StringAlignment.Near;
-			fmt1.LineAlignment = StringAlignment.Center;
-			fmt4.Alignment = StringAlignment.Far;
-			fmt4.LineAlignment = StringAlignment.Center;
-			fmt3.Alignment = StringAlignment.Center;
+			centre_fmt.LineAlignment = StringAlignment.Center;
+			near_fmt.Alignment = StringAlignment.Near;
+			near_fmt.LineAlignment = StringAlignment.Center;
+			far_fmt.Alignment = StringAlignment.Far;
+			far_fmt.LineAlignment = StringAlignment.Center;
+			centre_fmt.Alignment = StringAlignment.Center;
 			if (clear)
 				clear_selections();
-			g2.FillRectangles(brush1, rectbyte);
-			g2.DrawRectangles(pen1, rectbyte);
-			uint num1 = 0U;
-			uint num7 = 0U;
-			int num3 = 0;
+			g.FillRectangles(empty_brush, rectbyte);
+			g.DrawRectangles(cell_pen, rectbyte);
+			uint start_cell = 0U;
+			uint slot = 0U;
+			int slot_offset = 0;
 			do
 			{
-				candat_ch_tmp_v2 * ptr2 = (candat_ch_tmp_v2 *)(num3 + (byte *)can_ch);
+				byte* slot_base = slot_offset + (byte *)can_ch;
 				// Stops at the first empty slot, so items are packed from byte 0 and a filled
 				// second slot after an empty first one is not drawn. The byte total must not
 				// exceed eight, the size of rectbyte.
-				if (*(int*)((byte*)ptr2 + 8) == 0)
+				if (*(int*)(slot_base + 8) == 0)
 				{
 					break;
 				}
 
-				Brush brush3 = new SolidBrush(get_item_color(*(ushort*)((byte*)ptr2 + 12)));
-				uint num2 = get_item_bytes(*(ushort*)(num3 + (byte*)can_ch + 12));
-				uint num4 = num1;
-				while (num4 < num2 + num1)
+				Brush item_brush = new SolidBrush(get_item_color(*(ushort*)(slot_base + 12)));
+				uint item_bytes = get_item_bytes(*(ushort*)(slot_base + 12));
+				uint cell = start_cell;
+				while (cell < item_bytes + start_cell)
 				{
-					g2.FillRectangle(brush3, rectbyte[(int)num4]);
-					Rectangle rect2 = Rectangle.Round(rectbyte[(int)num4]);
-					g2.DrawRectangle(pen1, rect2);
-					num4 = checked ((uint)unchecked ((int)num4 + 1));
+					g.FillRectangle(item_brush, rectbyte[cell]);
+					Rectangle cell_rect = Rectangle.Round(rectbyte[cell]);
+					g.DrawRectangle(cell_pen, cell_rect);
+					++cell;
 				}
 
-				size1 = g2.MeasureString("MSB--LSB--", font1);
-				float width1 = (float)unchecked (num2);
-				double num5 = rectbyte[0].Width * width1;
+				text_size = g.MeasureString("MSB--LSB--", marker_font);
+				float item_cells = item_bytes;
+				double item_width = rectbyte[0].Width * item_cells;
 				// Leaves room for the MSB and LSB markers so the name label does not cover them.
-				float num6 = (float)unchecked (num5 - size1.Width);
-				string str2 = gettext((uint)*(int*)(num3 + (byte*)can_ch + 8));
-				size1 = g2.MeasureString(str2, font2);
-				if (size1.Width > (double)num6)
+				float name_room = (float)(item_width - text_size.Width);
+				string name = gettext(*(uint*)(slot_base + 8));
+				text_size = g.MeasureString(name, name_font);
+				if (text_size.Width > name_room)
 				{
-					size1.Width = unchecked (num6);
+					text_size.Width = name_room;
 				}
 
-				size1.Height = unchecked (size1.Height + 4);
-				double num8 = rectbyte[0].Height;
-				float top1 = (float)((num8 - size1.Height) * 0.5);
-				double num10 = rectbyte[0].Width * width1;
-				double num11 = (num10 - size1.Width) * 0.5;
-				float left1 = unchecked (rectbyte[(int)num1].X + (float)num11);
-				RectangleF rectf1 = new RectangleF(left1, top1, size1.Width, size1.Height);
-				g2.FillRectangle(brush3, rectf1);
-				g2.DrawString(str2, font2, brush2, rectf1, fmt3);
-				if (selecteditem[num7])
+				text_size.Height += 4;
+				double cell_height = rectbyte[0].Height;
+				float top = (float)((cell_height - text_size.Height) * 0.5);
+				double name_inset = (item_width - text_size.Width) * 0.5;
+				float left = rectbyte[start_cell].X + (float)name_inset;
+				RectangleF name_rect = new RectangleF(left, top, text_size.Width, text_size.Height);
+				g.FillRectangle(item_brush, name_rect);
+				g.DrawString(name, name_font, text_brush, name_rect, centre_fmt);
+				if (selecteditem[slot])
 				{
-					RectangleF[] rectf2 = rectbyte;
-					ref RectangleF ref2 = ref rectf2[0];
-					float width2 = unchecked ((float)(rectbyte[0].Width * width1));
-					rectf2 = rectbyte;
-					RectangleF[] rectf3 = rectbyte;
-					g2.DrawRectangle(pen2, rectf3[(int)num1].X, rectf2[0].Y, width2, ref2.Height);
+					g.DrawRectangle(selected_pen, rectbyte[start_cell].X, rectbyte[0].Y, rectbyte[0].Width * item_cells, rectbyte[0].Height);
 				}
 
-				if (num2 > 1)
+				if (item_bytes > 1)
 				{
 					// Flag 32 puts MSB in the first cell; otherwise LSB comes first.
-					if ((ushort)(*(ushort*)(num3 + (byte*)can_ch + 12) & 32) != 0)
+					if ((*(ushort*)(slot_base + 12) & 32) != 0)
 					{
-						g2.DrawString("MSB", font1, brush2, rectbyte[(int)num1], fmt1);
-						g2.DrawString("LSB", font1, brush2, rectbyte[(int)num1 + (int)num2 - 1], fmt4);
+						g.DrawString("MSB", marker_font, text_brush, rectbyte[start_cell], near_fmt);
+						g.DrawString("LSB", marker_font, text_brush, rectbyte[start_cell + item_bytes - 1], far_fmt);
 					}
 					else
 					{
-						g2.DrawString("LSB", font1, brush2, rectbyte[(int)num1], fmt1);
-						g2.DrawString("MSB", font1, brush2, rectbyte[(int)num1 + (int)num2 - 1], fmt4);
+						g.DrawString("LSB", marker_font, text_brush, rectbyte[start_cell], near_fmt);
+						g.DrawString("MSB", marker_font, text_brush, rectbyte[start_cell + item_bytes - 1], far_fmt);
 					}
 				}
 
-				brush3.Dispose();
-				num1 = checked (num1 + num2);
-				unchecked 
-				{
-					++num7;
-					num3 += 16;
-				}
-			} while ((uint)num3 < unchecked ((uint)32));
+				item_brush.Dispose();
+				start_cell += item_bytes;
+				++slot;
+				slot_offset += 16;
+			} while (slot_offset < 32);
 
-			g2.Dispose();
-			pen1.Dispose();
-			pen2.Dispose();
-			brush1.Dispose();
-			brush2.Dispose();
-			font1.Dispose();
-			font2.Dispose();
-			fmt1.Dispose();
-			fmt3.Dispose();
-			fmt4.Dispose();
-			Image img1 = pkt_pb.Image;
-			pkt_pb.Image = bmp1;
-			if (img1 != null)
-				img1.Dispose();
+			g.Dispose();
+			cell_pen.Dispose();
+			selected_pen.Dispose();
+			empty_brush.Dispose();
+			text_brush.Dispose();
+			marker_font.Dispose();
+			name_font.Dispose();
+			near_fmt.Dispose();
+			centre_fmt.Dispose();
+			far_fmt.Dispose();
+			Image old_image = pkt_pb.Image;
+			pkt_pb.Image = bmp;
+			if (old_image != null)
+				old_image.Dispose();
 			raise_update_selection(this, new EventArgs());
 		}
 
@@ -423,28 +387,27 @@ namespace tran_ctrls
 		/// </summary>
 		private unsafe int what_message_selected (int x)
 		{
-			uint num1 = 0U;
-			uint num2 = 0U;
-			int num3 = 0;
+			uint slot = 0U;
+			uint start_cell = 0U;
+			int slot_offset = 0;
 			while (true)
 			{
-				candat_ch_tmp_v2* ptr4 = (candat_ch_tmp_v2*) ((byte*) can_ch + num3);
-				if (*(int*)((byte*)ptr4 + 8) != 0)
+				byte* slot_base = (byte*) can_ch + slot_offset;
+				if (*(int*)(slot_base + 8) != 0)
 				{
-					uint num4 = get_item_bytes(*(ushort*)(num3 + (byte*)can_ch + 12));
-					double num5 = (double)rectbyte[0].Width * (double)num2;
-					float num6 = (float)num4;
-					if ((double)x >= num5 && (double)x < (double)rectbyte[0].Width * (double)num2 + (double)rectbyte[0].Width * (double)num6)
+					uint item_bytes = get_item_bytes(*(ushort*)(slot_base + 12));
+					double item_left = (double)rectbyte[0].Width * start_cell;
+					if (x >= item_left && x < item_left + (double)rectbyte[0].Width * item_bytes)
 					{
-						return (int)num1;
+						return (int)slot;
 					}
 
-					checked { num2 += num4; }
+					start_cell += item_bytes;
 				}
 
-				checked { ++num1; }
-				checked { num3 += 16; }
-				if ((uint)num3 >= 32U)
+				++slot;
+				slot_offset += 16;
+				if (slot_offset >= 32)
 				{
 					return -1;
 				}
@@ -453,112 +416,92 @@ namespace tran_ctrls
 
 		private void pkt_pb_MouseClick (object sender, MouseEventArgs e)
 		{
-			int num1 = what_message_selected(e.X);
-			if (num1 >= 0)
+			int slot = what_message_selected(e.X);
+			if (slot >= 0)
 			{
 				// The old state is read before clearing, so clicking the only selected item
 				// deselects it; holding Ctrl keeps the other selections.
-				bool flag1 = selecteditem[num1];
+				bool was_selected = selecteditem[slot];
 				if ((Control.ModifierKeys & Keys.Control) == 0)
 					clear_selections();
-				bool val1;
-				if (flag1)
-				{
-					val1 = false;
-				}
-				else
-				{
-					val1 = true;
-				}
-
-				selecteditem[num1] = val1;
+				selecteditem[slot] = !was_selected;
 				draw_bar(false);
 			}
 		}
 
 		private unsafe void edit_ind (uint ind)
 		{
-			bool flag1;
-			uint num2 = ind * 16;
+			bool hideascii;
+			uint slot_offset = ind * 16;
 			// Bytes this item could occupy once the others are counted: its own size plus the free
 			// space, e.g. 4 bytes of 8 used by this item alone gives 8. The flag is true when that
 			// is below eight.
-			uint num3 = get_item_bytes(*(ushort*)(num2 + (byte*)can_ch + 12)) - this.get_bytes_used() + 8;
-			if (num3 >= 8U)
-			{
-				flag1 = false;
-			}
-			else
-			{
-				flag1 = true;
-			}
+			uint room = get_item_bytes(*(ushort*)(slot_offset + (byte*)can_ch + 12)) - this.get_bytes_used() + 8;
+			hideascii = room < 8U;
 
-			canbus_data_v2_dlg dlg1 = new canbus_data_v2_dlg(flag1, (can_ch_dat_tmp_v2 *)(num2 + (byte*)can_ch + 8));
+			canbus_data_v2_dlg dlg1 = new canbus_data_v2_dlg(hideascii, (can_ch_dat_tmp_v2 *)(slot_offset + (byte*)can_ch + 8));
 			// The slot is written back only when the dialog returns OK.
 			if (dlg1.ShowDialog() == DialogResult.OK)
-				dlg1.get_txdatacfg((can_ch_dat_tmp_v2*)(num2 + (byte*)can_ch + 8));
+				dlg1.get_txdatacfg((can_ch_dat_tmp_v2*)(slot_offset + (byte*)can_ch + 8));
 			// Redrawing with clear drops all selections.
 			draw_bar(true);
 		}
 
 		private void pkt_pb_MouseDoubleClick (object sender, MouseEventArgs e)
 		{
-			int num1 = what_message_selected(e.X);
-			if (num1 >= 0)
-				edit_ind((uint)num1);
+			int slot = what_message_selected(e.X);
+			if (slot >= 0)
+				edit_ind((uint)slot);
 			else
 				add_but_Click(sender, e);
 		}
 
 		private uint selecteditems ()
 		{
-			uint num1 = 0U;
-			uint num2 = 0U;
-			bool[] selecteditem1 = selecteditem;
+			uint slot = 0U;
+			uint count = 0U;
 			do
 			{
-				if (selecteditem1[num1])
+				if (selecteditem[slot])
 				{
-					num2 = unchecked (num2 + 1);
+					count++;
 				}
 
 				unchecked 
 				{
-					++num1;
+					++slot;
 				}
-			} while ((uint)num1 < unchecked ((uint)2));
+			} while (slot < 2);
 
-			return num2;
+			return count;
 		}
 
 		private void edit_but_Click (object sender, EventArgs e)
 		{
-			uint num1 = 0U;
+			uint slot = 0U;
 			if (selecteditems() == 1U)
 			{
-				bool[] selecteditem1 = selecteditem;
-				while (num1 < 2U && !selecteditem1[num1])
+				while (slot < 2U && !selecteditem[slot])
 				{
 					unchecked 
 					{
-						++num1;
+						++slot;
 					}
 				}
 
-				if (num1 < 2U)
-					edit_ind(num1);
+				if (slot < 2U)
+					edit_ind(slot);
 			}
 			else if (items_added() == 1U)
 			{
-				uint num2 = 0U;
-				edit_ind(num2);
+				edit_ind(0U);
 			}
 		}
 
 		private unsafe void add_but_Click (object sender, EventArgs e)
 		{
-			uint num1 = get_bytes_used();
-			if (items_added() == 2U || num1 >= 8U)
+			uint bytes_used = get_bytes_used();
+			if (items_added() == 2U || bytes_used >= 8U)
 			{
 				MessageBox.Show("No room for another data item", ch_lab.Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
@@ -566,10 +509,10 @@ namespace tran_ctrls
 
 			// Items are packed from slot 0, so the first empty slot follows the items added. ASCII
 			// takes all eight bytes, so it is hidden once any byte is used.
-			uint num2 = items_added() * 16;
-			canbus_data_v2_dlg dlg1 = new canbus_data_v2_dlg(num1 != 0U);
+			uint slot_offset = items_added() * 16;
+			canbus_data_v2_dlg dlg1 = new canbus_data_v2_dlg(bytes_used != 0U);
 			if (dlg1.ShowDialog() == DialogResult.OK)
-				dlg1.get_txdatacfg((can_ch_dat_tmp_v2 *)(num2 + (byte*)can_ch + 8));
+				dlg1.get_txdatacfg((can_ch_dat_tmp_v2 *)(slot_offset + (byte*)can_ch + 8));
 			draw_bar(true);
 		}
 
@@ -628,16 +571,15 @@ namespace tran_ctrls
 			{
 				// Returns -1 for text that is not a number or an ID rejected for the current ID
 				// mode; validate checks for -1.
-				if (int.TryParse(id_tb.Text, out int num2) && canbus_id_check.validate_id((uint)num2, enhanced_id_on))
-					return num2;
+				if (int.TryParse(id_tb.Text, out int id) && canbus_id_check.validate_id((uint)id, enhanced_id_on))
+					return id;
 
 				return -1;
 			}
 
 			set
 			{
-				int val1 = value;
-				id_tb.Text = val1.ToString();
+				id_tb.Text = value.ToString();
 			}
 		}
 
@@ -652,17 +594,17 @@ namespace tran_ctrls
 
 			set
 			{
-				int num1 = 0;
+				int index = 0;
 				if (0 < lookupfreq.Count)
 				{
-					while (lookupfreq[num1] != value)
+					while (lookupfreq[index] != value)
 					{
 						unchecked 
 						{
-							++num1;
+							++index;
 						}
 
-						if (num1 >= lookupfreq.Count)
+						if (index >= lookupfreq.Count)
 						{
 							break;
 						}
@@ -670,28 +612,28 @@ namespace tran_ctrls
 				}
 
 				// A value not in the list leaves the selection unchanged.
-				if (num1 < lookupfreq.Count)
-					freq_cb.SelectedIndex = num1;
+				if (index < lookupfreq.Count)
+					freq_cb.SelectedIndex = index;
 			}
 		}
 
 		private void freq_from_val (int freqval)
 		{
-			int num1 = 0;
+			int index = 0;
 			if (freqval > 0)
 			{
 				// Takes the first entry in list order that lies between 1 and freqval; zero or
 				// negative input selects SampleRate.
-				while (num1 < lookupfreq.Count && ((int)lookupfreq[num1] < 1 || (int)lookupfreq[num1] > freqval))
+				while (index < lookupfreq.Count && ((int)lookupfreq[index] < 1 || (int)lookupfreq[index] > freqval))
 				{
 					unchecked 
 					{
-						++num1;
+						++index;
 					}
 				}
 
-				if (num1 < lookupfreq.Count)
-					freq = lookupfreq[num1];
+				if (index < lookupfreq.Count)
+					freq = lookupfreq[index];
 			}
 			else
 			{
@@ -701,8 +643,8 @@ namespace tran_ctrls
 
 		private unsafe uint get_frequency ()
 		{
-			int num3;
-			uint num1 = 0U;
+			int slot_offset;
+			uint rate = 0U;
 			// Positive values are records per second. Zero takes the highest sample rate among
 			// used slots. Negative values give 0.
 			if ((int)freq > 0)
@@ -711,19 +653,19 @@ namespace tran_ctrls
 			}
 			else if ((int)freq == 0)
 			{
-				num3 = 0;
+				slot_offset = 0;
 				do
 				{
-					uint num2 = (uint)*(int*)(num3 + (byte*)can_ch + 8);
-					if (num2 != 0U && tran_base.transducer_sample_rates.get_rate(num2) > num1)
+					uint dataid = *(uint*)(slot_offset + (byte*)can_ch + 8);
+					if (dataid != 0U && tran_base.transducer_sample_rates.get_rate(dataid) > rate)
 					{
-						num1 = tran_base.transducer_sample_rates.get_rate((uint)*(int*)(num3 + (byte*)can_ch + 8));
+						rate = tran_base.transducer_sample_rates.get_rate(dataid);
 					}
 
-					num3 = checked (num3 + 16);
-				} while (num3 < 32);
+					slot_offset += 16;
+				} while (slot_offset < 32);
 
-				return num1;
+				return rate;
 			}
 
 			return 0U;
@@ -733,23 +675,22 @@ namespace tran_ctrls
 		{
 			if (this.get_bytes_used() != 0U)
 			{
-				int num4;
+				int overhead_bits;
 				if (enhanced_id)
 				{
 					// Frame overhead bits: 67 for extended IDs, 47 for standard ones.
-					num4 = 67;
+					overhead_bits = 67;
 				}
 				else
 				{
-					num4 = 47;
+					overhead_bits = 47;
 				}
 
-				int num1 = num4;
-				uint num2 = this.get_frequency();
-				int num5 = checked ((int)get_bytes_used() * 8 + num1);
+				uint rate = this.get_frequency();
+				int frame_bits = checked ((int)get_bytes_used() * 8 + overhead_bits);
 				// For example, a standard ID, 8 bytes at 100 per second gives 100 x (64 + 47) =
 				// 11100.
-				return num2 * (uint)num5;
+				return rate * (uint)frame_bits;
 			}
 
 			return 0U;
@@ -777,39 +718,38 @@ namespace tran_ctrls
 		/// </summary>
 		private string add_error (string str, string mess)
 		{
-			string str1 = ": ";
 			if (str != "")
 			{
 				str += Environment.NewLine;
 			}
 
-			return str + ch_lab.Text + str1 + mess;
+			return str + ch_lab.Text + ": " + mess;
 		}
 
 		[return: MarshalAs(UnmanagedType.U1)]
 		public bool validate (ref string errorstr)
 		{
 			// Every check runs so all errors for this channel are reported at once.
-			bool flag1 = true;
+			bool valid = true;
 			if (mb_id == -1)
 			{
 				errorstr = add_error(errorstr, "Invalid ID");
-				flag1 = false;
+				valid = false;
 			}
 
 			if (freq == canbus_freq.errorstate)
 			{
 				errorstr = add_error(errorstr, "Invalid frequency");
-				flag1 = false;
+				valid = false;
 			}
 
 			if (this.get_bytes_used() == 0U)
 			{
 				errorstr = add_error(errorstr, "No data selected");
-				flag1 = false;
+				valid = false;
 			}
 
-			return flag1;
+			return valid;
 		}
 
 		/// <summary>

@@ -46,15 +46,15 @@ namespace tran_ctrls
 		/// </summary>
 		public rsg_status_ctrl()
 		{
-			bool ownIningComplete = false;
+			bool initialised = false;
 			try
 			{
 				InitializeComponent();
-				ownIningComplete = true;
+				initialised = true;
 			}
 			finally
 			{
-				if (!ownIningComplete)
+				if (!initialised)
 				{
 					base.Dispose(true);
 				}
@@ -63,10 +63,9 @@ namespace tran_ctrls
 
 		private void dispose_components()
 		{
-			IContainer iContainer = components;
-			if (iContainer != null)
+			if (components != null)
 			{
-				iContainer.Dispose();
+				components.Dispose();
 			}
 			GC.KeepAlive(this);
 		}
@@ -97,7 +96,7 @@ namespace tran_ctrls
 			((ISupportInitialize)_sgalc_pb).BeginInit();
 			((ISupportInitialize)_sgdac_pb).BeginInit();
 			SuspendLayout();
-			Color backColor = (_syncword_pb.BackColor = Color.Red);
+			_syncword_pb.BackColor = Color.Red;
 			_syncword_pb.BorderStyle = BorderStyle.FixedSingle;
 			Point location = new Point(26, 25);
 			_syncword_pb.Location = location;
@@ -138,7 +137,7 @@ namespace tran_ctrls
 			_status_gb.TabIndex = 26;
 			_status_gb.TabStop = false;
 			_status_gb.Text = "RSG Status Flags";
-			backColor = (_sgpwr_pb.BackColor = Color.Red);
+			_sgpwr_pb.BackColor = Color.Red;
 			_sgpwr_pb.BorderStyle = BorderStyle.FixedSingle;
 			location = new Point(26, 113);
 			_sgpwr_pb.Location = location;
@@ -156,7 +155,7 @@ namespace tran_ctrls
 			_sgpwr_lab.Size = size;
 			_sgpwr_lab.TabIndex = 33;
 			_sgpwr_lab.Text = "SG Power Data";
-			backColor = (_tmpdat_pb.BackColor = Color.Red);
+			_tmpdat_pb.BackColor = Color.Red;
 			_tmpdat_pb.BorderStyle = BorderStyle.FixedSingle;
 			location = new Point(26, 91);
 			_tmpdat_pb.Location = location;
@@ -174,7 +173,7 @@ namespace tran_ctrls
 			_tmpdat_lab.Size = size;
 			_tmpdat_lab.TabIndex = 31;
 			_tmpdat_lab.Text = "Temperature Data";
-			backColor = (_sgdat_pb.BackColor = Color.Red);
+			_sgdat_pb.BackColor = Color.Red;
 			_sgdat_pb.BorderStyle = BorderStyle.FixedSingle;
 			location = new Point(26, 69);
 			_sgdat_pb.Location = location;
@@ -192,7 +191,7 @@ namespace tran_ctrls
 			_sgdat_lab.Size = size;
 			_sgdat_lab.TabIndex = 29;
 			_sgdat_lab.Text = "Strain Gauge Data";
-			backColor = (_checksum_pb.BackColor = Color.Red);
+			_checksum_pb.BackColor = Color.Red;
 			_checksum_pb.BorderStyle = BorderStyle.FixedSingle;
 			location = new Point(26, 47);
 			_checksum_pb.Location = location;
@@ -210,7 +209,7 @@ namespace tran_ctrls
 			_checksum_lab.Size = size;
 			_checksum_lab.TabIndex = 27;
 			_checksum_lab.Text = "Checksum";
-			backColor = (_sgalc_pb.BackColor = Color.Red);
+			_sgalc_pb.BackColor = Color.Red;
 			_sgalc_pb.BorderStyle = BorderStyle.FixedSingle;
 			location = new Point(26, 135);
 			_sgalc_pb.Location = location;
@@ -228,7 +227,7 @@ namespace tran_ctrls
 			_sgalc_lab.Size = size;
 			_sgalc_lab.TabIndex = 35;
 			_sgalc_lab.Text = "ALC";
-			backColor = (_sgdac_pb.BackColor = Color.Red);
+			_sgdac_pb.BackColor = Color.Red;
 			_sgdac_pb.BorderStyle = BorderStyle.FixedSingle;
 			location = new Point(26, 157);
 			_sgdac_pb.Location = location;
@@ -246,7 +245,7 @@ namespace tran_ctrls
 			_sgdac_lab.Size = size;
 			_sgdac_lab.TabIndex = 37;
 			_sgdac_lab.Text = "SG DAC";
-			SizeF autoScaleDimensions = (SizeF)(AutoScaleDimensions = new SizeF(6f, 13f));
+			AutoScaleDimensions = new SizeF(6f, 13f);
 			AutoScaleMode = AutoScaleMode.Font;
 			GroupBox status_gb = _status_gb;
 			Controls.Add(status_gb);
@@ -266,8 +265,7 @@ namespace tran_ctrls
 
 		private void set_box(ref PictureBox pb, ushort flag)
 		{
-			Color backColor = ((flag != 0) ? Color.Green : Color.Red);
-			pb.BackColor = backColor;
+			pb.BackColor = ((flag != 0) ? Color.Green : Color.Red);
 			GC.KeepAlive(this);
 		}
 
@@ -284,30 +282,26 @@ namespace tran_ctrls
 			set_box(ref _tmpdat_pb, (ushort)(reg & 8u));
 			set_box(ref _sgpwr_pb, (ushort)(reg & 0x20u));
 			set_box(ref _sgdac_pb, (ushort)(reg & 0x400u));
-			Color backColor;
 			// Bit 9 wins as green, then bit 11 as red, otherwise orange.
 			if (((uint)reg & 0x100u) != 0)
 			{
 				if (((uint)reg & 0x200u) != 0)
 				{
-					Color color = Color.Green;
-					_sgalc_pb.BackColor = color;
+					_sgalc_pb.BackColor = Color.Green;
 				}
 				else if (((uint)reg & 0x800u) != 0)
 				{
-					Color color2 = Color.Red;
-					_sgalc_pb.BackColor = color2;
+					_sgalc_pb.BackColor = Color.Red;
 				}
 				else
 				{
-					Color color3 = Color.Orange;
-					_sgalc_pb.BackColor = color3;
+					_sgalc_pb.BackColor = Color.Orange;
 				}
 			}
 			else
 			{
 				// With bit 8 clear, the box takes the group box colour and blends in.
-				backColor = (_sgalc_pb.BackColor = _status_gb.BackColor);
+				_sgalc_pb.BackColor = _status_gb.BackColor;
 			}
 			GC.KeepAlive(this);
 		}
