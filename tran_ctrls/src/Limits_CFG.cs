@@ -369,57 +369,56 @@ namespace tran_ctrls
         /// </summary>
         public int workoutpercent(uint flags, float val)
         {
-            int num;
+            int percent;
             if ((flags & 0x100) != 0)
             {
-                num = (int) this.torquefsd;
+                percent = (int) this.torquefsd;
             }
             else
             {
-                num = (int) this.speedfsd;
+                percent = (int) this.speedfsd;
             }
-            num = (int) Math.Round((double) (Math.Abs(val) * (((double) 100) / ((double) num))), 0);
+            percent = (int) Math.Round((double) (Math.Abs(val) * (((double) 100) / ((double) percent))), 0);
             if (val < 0f)
             {
-                num = -num;
+                percent = -percent;
             }
-            return num;
+            return percent;
         }
 
         public bool validatedata(ref string str)
         {
-            bool flag = true;
-            bool flag2 = false;
+            bool valid = false;
             // Disabled limits always validate. str is written only when validation fails.
-            if (this.Limit_Enable_CHB.Checked == flag)
+            if (this.Limit_Enable_CHB.Checked)
             {
-                if ((this.Limit_High_CHB.Checked == flag) && (this.Limit_Low_CHB.Checked == flag))
+                if (this.Limit_High_CHB.Checked && this.Limit_Low_CHB.Checked)
                 {
                     // Requires the high bar to be at least 10 points above low. Low 20 and high 30
                     // pass, while low 21 and high 30 fail.
                     if ((this.Limit_Low_TBAR.Value + 10) <= this.Limit_High_TBAR.Value)
                     {
-                        flag2 = true;
+                        valid = true;
                     }
                     else
                     {
                         str = "Low to High difference must be greater than 10% of FSD";
                     }
                 }
-                else if ((this.Limit_High_CHB.Checked != flag) && (this.Limit_Low_CHB.Checked != flag))
+                else if (!this.Limit_High_CHB.Checked && !this.Limit_Low_CHB.Checked)
                 {
                     str = "No Limit Selected";
                 }
                 else
                 {
-                    flag2 = true;
+                    valid = true;
                 }
             }
             else
             {
-                flag2 = true;
+                valid = true;
             }
-            return flag2;
+            return valid;
         }
 
         /// <summary>
@@ -428,22 +427,21 @@ namespace tran_ctrls
         /// </summary>
         private string calcvalue(int percent)
         {
-            uint num;
+            uint fsd;
             if (this.TRB.Checked)
             {
-                num = this.torquefsd;
+                fsd = this.torquefsd;
             }
             else
             {
-                num = this.speedfsd;
+                fsd = this.speedfsd;
             }
-            float num2 = (float) (((float) num) / 100.0 * ((float) percent));
+            float value = (float) (((float) fsd) / 100.0 * ((float) percent));
             if (!this.TRB.Checked)
             {
-                num2 = (float) Math.Round((double) num2);
+                value = (float) Math.Round((double) value);
             }
-            float num3 = num2;
-            return num3.ToString();
+            return value.ToString();
         }
 
         /// <summary>
@@ -455,17 +453,16 @@ namespace tran_ctrls
         /// </summary>
         public unsafe Limits_TMP* get_setget_limit(Limits_TMP* limwrite)
         {
-            bool flag = true;
             *((short*) limwrite) = 0;
-            if (this.Limit_Enable_CHB.Enabled == flag)
+            if (this.Limit_Enable_CHB.Enabled)
             {
-                if ((this.Limit_High_CHB.Checked == flag) || (this.Limit_Low_CHB.Checked == flag))
+                if (this.Limit_High_CHB.Checked || this.Limit_Low_CHB.Checked)
                 {
-                    if (this.TRB.Checked == flag)
+                    if (this.TRB.Checked)
                     {
                         *((short*) limwrite) = (short) (*((ushort*) limwrite) | 0x100);
                     }
-                    else if (this.SFRB.Checked == flag)
+                    else if (this.SFRB.Checked)
                     {
                         *((short*) limwrite) = (short) (*((ushort*) limwrite) | 0x200);
                     }
@@ -479,17 +476,17 @@ namespace tran_ctrls
                     // The stored limits are the engineering values shown in the text boxes, not
                     // bar percentages. Parsing uses the current culture, the same one
                     // float.ToString used to produce them.
-                    if (this.Limit_High_CHB.Checked == flag)
+                    if (this.Limit_High_CHB.Checked)
                     {
                         *((short*) limwrite) = (short) (*((ushort*) limwrite) | 2);
                         *((float*) ((byte*) limwrite + 4)) = Convert.ToSingle(this.Limit_High_TB.Text);
                     }
-                    if (this.Limit_Low_CHB.Checked == flag)
+                    if (this.Limit_Low_CHB.Checked)
                     {
                         *((short*) limwrite) = (short) (*((ushort*) limwrite) | 4);
                         *((float*) ((byte*) limwrite + 8)) = Convert.ToSingle(this.Limit_Low_TB.Text);
                     }
-                    if (this.ACTIVEH_RB.Checked == flag)
+                    if (this.ACTIVEH_RB.Checked)
                     {
                         *((short*) limwrite) = (short) (*((ushort*) limwrite) | 8);
                     }
@@ -498,10 +495,10 @@ namespace tran_ctrls
                         *((short*) limwrite) = (short) (*((ushort*) limwrite) | 0x10);
                     }
                     *((short*) ((byte*) limwrite + 2)) = (short) (this.LimitDelay_TBAR.Value * 10);
-                    if ((tran_base.ST_TRANSDUCER.FimwareCompatible(0x370) != 0) && (this.areset_cb.Checked == flag))
+                    if ((tran_base.ST_TRANSDUCER.FimwareCompatible(0x370) != 0) && this.areset_cb.Checked)
                     {
                         *((short*) limwrite) = (short) (*((ushort*) limwrite) | 0x20);
-                        if (this.timeout_cb.Checked == flag)
+                        if (this.timeout_cb.Checked)
                         {
                             *((short*) limwrite) = (short) (*((ushort*) limwrite) | 0x40);
                             *((short*) ((byte*) limwrite + 12)) = (short) this.timeout_bar.Value;
@@ -519,42 +516,41 @@ namespace tran_ctrls
         /// </summary>
         public unsafe void set_limit(Limits_TMP* limread)
         {
-            bool flag = true;
             uint flags = *((ushort*) limread);
             if (flags != 0)
             {
-                this.Limit_Enable_CHB.Checked = flag;
+                this.Limit_Enable_CHB.Checked = true;
                 if ((flags & 0x200) != 0)
                 {
-                    this.SFRB.Checked = flag;
+                    this.SFRB.Checked = true;
                 }
                 else if ((flags & 0x400) != 0)
                 {
-                    this.SSRB.Checked = flag;
+                    this.SSRB.Checked = true;
                 }
                 else
                 {
-                    this.TRB.Checked = flag;
+                    this.TRB.Checked = true;
                 }
                 this.Limit_High_CHB.Checked = (flags & 2) != 0;
                 this.Limit_Low_CHB.Checked = (flags & 4) != 0;
-                if (this.Limit_High_CHB.Checked == flag)
+                if (this.Limit_High_CHB.Checked)
                 {
                     this.trackbarsortout(this.workoutpercent(flags, *((float*) ((byte*) limread + 4))), this.Limit_High_TBAR);
                     this.Limit_High_TBAR_Scroll(this, new EventArgs());
                 }
-                if (this.Limit_Low_CHB.Checked == flag)
+                if (this.Limit_Low_CHB.Checked)
                 {
                     this.trackbarsortout(this.workoutpercent(flags, *((float*) ((byte*) limread + 8))), this.Limit_Low_TBAR);
                     this.Limit_Low_TBAR_Scroll(this, new EventArgs());
                 }
                 if ((flags & 0x10) != 0)
                 {
-                    this.ACTIVEL_RB.Checked = flag;
+                    this.ACTIVEL_RB.Checked = true;
                 }
                 else
                 {
-                    this.ACTIVEH_RB.Checked = flag;
+                    this.ACTIVEH_RB.Checked = true;
                 }
                 this.trackbarsortout(*((ushort*) ((byte*) limread + 2)) / 10, this.LimitDelay_TBAR);
                 this.LimitDelay_TBAR_Scroll(this, new EventArgs());
@@ -562,7 +558,7 @@ namespace tran_ctrls
                 {
                     this.areset_cb.Checked = (flags & 0x20) != 0;
                     this.timeout_cb.Checked = (flags & 0x40) != 0;
-                    if (this.timeout_cb.Checked == flag)
+                    if (this.timeout_cb.Checked)
                     {
                         this.trackbarsortout(*((ushort*) ((byte*) limread + 12)), this.timeout_bar);
                     }
@@ -572,45 +568,44 @@ namespace tran_ctrls
 
         private void Limit_Enable_CHB_CheckedChanged(object sender, EventArgs e)
         {
-            bool flag = true;
-            if (this.Limit_Enable_CHB.Checked == flag)
+            if (this.Limit_Enable_CHB.Checked)
             {
                 // Forces the ranges to match the channel every time limits are switched on.
                 this.GENYupdate(1);
-                this.Limit_Low_CHB.Enabled = flag;
-                this.Limit_High_CHB.Enabled = flag;
-                this.chanselect_GB.Enabled = flag;
-                this.Output_GB.Enabled = flag;
-                this.LimitDelay_TBAR.Enabled = flag;
+                this.Limit_Low_CHB.Enabled = true;
+                this.Limit_High_CHB.Enabled = true;
+                this.chanselect_GB.Enabled = true;
+                this.Output_GB.Enabled = true;
+                this.LimitDelay_TBAR.Enabled = true;
                 this.LimitDelay_TB.Text = "0";
-                this.LimitDelay_TB.Enabled = flag;
-                this.LimitDelay_LAB.Enabled = flag;
+                this.LimitDelay_TB.Enabled = true;
+                this.LimitDelay_LAB.Enabled = true;
                 int index = 0;
                 if (0 < this.Output_GB.Controls.Count)
                 {
                     do
                     {
-                        this.Output_GB.Controls[index].Enabled = flag;
+                        this.Output_GB.Controls[index].Enabled = true;
                         index++;
                     }
                     while (index < this.Output_GB.Controls.Count);
                 }
-                this.TRB.Enabled = flag;
+                this.TRB.Enabled = true;
                 // Fast speed needs speed enabled. Slow speed also needs firmware 0x360.
-                if (this.speedenable == flag)
+                if (this.speedenable)
                 {
-                    this.SFRB.Enabled = flag;
+                    this.SFRB.Enabled = true;
                     if (tran_base.ST_TRANSDUCER.FimwareCompatible(0x360) != 0)
                     {
-                        this.SSRB.Enabled = flag;
+                        this.SSRB.Enabled = true;
                     }
                 }
                 // Auto reset is offered only on firmware 0x370. get_setget_limit applies the same
                 // test.
                 if (tran_base.ST_TRANSDUCER.FimwareCompatible(0x370) != 0)
                 {
-                    this.areset_gb.Enabled = flag;
-                    this.areset_cb.Enabled = flag;
+                    this.areset_gb.Enabled = true;
+                    this.areset_cb.Enabled = true;
                 }
             }
             else
@@ -619,46 +614,46 @@ namespace tran_ctrls
                 // text. Setting TRB raises GENY_CheckedChanged.
                 this.Limit_Low_CHB.Checked = false;
                 this.Limit_High_CHB.Checked = false;
-                this.TRB.Checked = flag;
-                this.ACTIVEH_RB.Checked = flag;
+                this.TRB.Checked = true;
+                this.ACTIVEH_RB.Checked = true;
                 this.LimitDelay_TBAR.Value = 0;
                 this.LimitDelay_TB.Text = "";
                 this.Limit_Low_TB.Text = "";
                 this.Limit_High_TB.Text = "";
-                int num5 = 0;
+                int index = 0;
                 if (0 < this.Limits_GB.Controls.Count)
                 {
                     do
                     {
                         // Matches the enable checkbox by its Name string, so renaming that control
                         // would disable it too.
-                        if (this.Limits_GB.Controls[num5].Name != "Limit_Enable_CHB")
+                        if (this.Limits_GB.Controls[index].Name != "Limit_Enable_CHB")
                         {
-                            this.Limits_GB.Controls[num5].Enabled = false;
+                            this.Limits_GB.Controls[index].Enabled = false;
                         }
-                        num5++;
+                        index++;
                     }
-                    while (num5 < this.Limits_GB.Controls.Count);
+                    while (index < this.Limits_GB.Controls.Count);
                 }
-                int num6 = 0;
+                index = 0;
                 if (0 < this.chanselect_GB.Controls.Count)
                 {
                     do
                     {
-                        this.chanselect_GB.Controls[num6].Enabled = false;
-                        num6++;
+                        this.chanselect_GB.Controls[index].Enabled = false;
+                        index++;
                     }
-                    while (num6 < this.chanselect_GB.Controls.Count);
+                    while (index < this.chanselect_GB.Controls.Count);
                 }
-                int num = 0;
+                index = 0;
                 if (0 < this.Output_GB.Controls.Count)
                 {
                     do
                     {
-                        this.Output_GB.Controls[num].Enabled = false;
-                        num++;
+                        this.Output_GB.Controls[index].Enabled = false;
+                        index++;
                     }
-                    while (num < this.Output_GB.Controls.Count);
+                    while (index < this.Output_GB.Controls.Count);
                 }
                 this.areset_gb.Enabled = false;
                 this.areset_cb.Enabled = false;
@@ -671,11 +666,10 @@ namespace tran_ctrls
 
         private void Limit_Low_CHB_CheckedChanged(object sender, EventArgs e)
         {
-            bool flag = true;
-            if (this.Limit_Low_CHB.Checked == flag)
+            if (this.Limit_Low_CHB.Checked)
             {
-                this.Limit_Low_TBAR.Enabled = flag;
-                this.Limit_Low_TB.Enabled = flag;
+                this.Limit_Low_TBAR.Enabled = true;
+                this.Limit_Low_TB.Enabled = true;
                 // Setting Value in code raises no Scroll event, so the text is refreshed
                 // explicitly. The bar starts at the widest limit.
                 this.Limit_Low_TBAR.Value = this.Limit_Low_TBAR.Minimum;
@@ -692,11 +686,10 @@ namespace tran_ctrls
 
         private void Limit_High_CHB_CheckedChanged(object sender, EventArgs e)
         {
-            bool flag = true;
-            if (this.Limit_High_CHB.Checked == flag)
+            if (this.Limit_High_CHB.Checked)
             {
-                this.Limit_High_TBAR.Enabled = flag;
-                this.Limit_High_TB.Enabled = flag;
+                this.Limit_High_TBAR.Enabled = true;
+                this.Limit_High_TB.Enabled = true;
                 this.Limit_High_TBAR.Value = this.Limit_High_TBAR.Maximum;
                 this.Limit_High_TBAR_Scroll(sender, e);
             }
@@ -721,8 +714,7 @@ namespace tran_ctrls
 
         private void GENYupdate(int force)
         {
-            bool flag = true;
-            if (this.TRB.Checked == flag)
+            if (this.TRB.Checked)
             {
                 // lastmode 0 means torque and 1 means speed. Ranges are reset only on a channel
                 // change or when force is nonzero, so a repeated call keeps the user's bar
@@ -770,7 +762,7 @@ namespace tran_ctrls
                 this.Limit_Low_TBAR.Value = 0;
                 this.Limit_High_TBAR.Value = 100;
             }
-            if (this.Limit_Low_CHB.Checked == flag)
+            if (this.Limit_Low_CHB.Checked)
             {
                 this.Limit_Low_TB.Text = this.calcvalue(this.Limit_Low_TBAR.Value);
             }
@@ -778,7 +770,7 @@ namespace tran_ctrls
             {
                 this.Limit_Low_TB.Text = "";
             }
-            if (this.Limit_High_CHB.Checked == flag)
+            if (this.Limit_High_CHB.Checked)
             {
                 this.Limit_High_TB.Text = this.calcvalue(this.Limit_High_TBAR.Value);
             }
@@ -795,8 +787,7 @@ namespace tran_ctrls
 
         private void LimitDelay_TBAR_Scroll(object sender, EventArgs e)
         {
-            int num = this.LimitDelay_TBAR.Value * 10;
-            this.LimitDelay_TB.Text = num.ToString();
+            this.LimitDelay_TB.Text = (this.LimitDelay_TBAR.Value * 10).ToString();
         }
 
         private void timeout_bar_Scroll(object sender, EventArgs e)
@@ -806,11 +797,10 @@ namespace tran_ctrls
 
         private void timeout_cb_CheckedChanged(object sender, EventArgs e)
         {
-            bool flag = true;
-            if (this.timeout_cb.Checked == flag)
+            if (this.timeout_cb.Checked)
             {
-                this.timeout_bar.Enabled = flag;
-                this.timeout_tb.Enabled = flag;
+                this.timeout_bar.Enabled = true;
+                this.timeout_tb.Enabled = true;
                 this.timeout_bar_Scroll(this, new EventArgs());
             }
             else
@@ -826,10 +816,9 @@ namespace tran_ctrls
 
         private void areset_cb_CheckedChanged(object sender, EventArgs e)
         {
-            bool flag = true;
-            if (this.areset_cb.Checked == flag)
+            if (this.areset_cb.Checked)
             {
-                this.timeout_cb.Enabled = flag;
+                this.timeout_cb.Enabled = true;
                 this.timeout_cb_CheckedChanged(this, new EventArgs());
             }
             else
