@@ -451,32 +451,28 @@ namespace tran_ctrls
 				DRange_TO_BAR.Maximum = (int)andata.getdatatickmax(dataselect_anscb.SelectedIndex);
 				if ((andata.getdataidforindex(dataselect_anscb.SelectedIndex) & 0x7F000) == 0)
 				{
-					uint num = (uint)Math.Round((double)andata.getdatatickmax(dataselect_anscb.SelectedIndex) * 0.8, 0);
-					DRange_From_BAR.Maximum = (int)num;
-					uint num2 = (uint)Math.Round((double)andata.getdatatickmax(dataselect_anscb.SelectedIndex) * 0.2, 0);
-					DRange_TO_BAR.Minimum = (int)num2;
+					DRange_From_BAR.Maximum = (int)Math.Round(andata.getdatatickmax(dataselect_anscb.SelectedIndex) * 0.8, 0);
+					DRange_TO_BAR.Minimum = (int)Math.Round(andata.getdatatickmax(dataselect_anscb.SelectedIndex) * 0.2, 0);
 				}
 				else if ((andata.getdataidforindex(dataselect_anscb.SelectedIndex) & 0xF000) != 0)
 				{
-					int num3 = DRange_TO_BAR.Maximum - 10;
-					DRange_From_BAR.Maximum = num3;
+					DRange_From_BAR.Maximum = DRange_TO_BAR.Maximum - 10;
 					DRange_TO_BAR.Minimum = 10;
 				}
 				else
 				{
-					int num4 = DRange_TO_BAR.Maximum - 60;
-					DRange_From_BAR.Maximum = num4;
+					DRange_From_BAR.Maximum = DRange_TO_BAR.Maximum - 60;
 					DRange_TO_BAR.Minimum = 60;
 				}
-				double num5 = (double)(DRange_TO_BAR.Maximum - DRange_TO_BAR.Minimum) / 10.0;
-				if (num5 <= 1.0)
+				double ticks = (DRange_TO_BAR.Maximum - DRange_TO_BAR.Minimum) / 10.0;
+				if (ticks <= 1.0)
 				{
 					DRange_From_BAR.TickFrequency = 1;
 					DRange_TO_BAR.TickFrequency = 1;
 				}
 				else
 				{
-					int tickFrequency = (int)num5;
+					int tickFrequency = (int)ticks;
 					DRange_From_BAR.TickFrequency = tickFrequency;
 					DRange_TO_BAR.TickFrequency = tickFrequency;
 				}
@@ -493,13 +489,11 @@ namespace tran_ctrls
 		{
 			if (Voltage_Scale_Select_CB.SelectedIndex < 8)
 			{
-				double num = (double)VSwing_BAR.Value / 10.0;
-				VSwing_TB.Text = num.ToString();
+				VSwing_TB.Text = (VSwing_BAR.Value / 10.0).ToString();
 			}
 			else
 			{
-				int value = VSwing_BAR.Value;
-				VSwing_TB.Text = value.ToString();
+				VSwing_TB.Text = VSwing_BAR.Value.ToString();
 			}
 			GC.KeepAlive(this);
 		}
@@ -508,8 +502,7 @@ namespace tran_ctrls
 		{
 			if (Voltage_Scale_Select_CB.SelectedIndex < 8)
 			{
-				double num = (double)ZOffset_BAR.Value / 10.0;
-				ZOffset_TB.Text = num.ToString();
+				ZOffset_TB.Text = (ZOffset_BAR.Value / 10.0).ToString();
 				int value = 100 - ZOffset_BAR.Value;
 				if (VSwing_BAR.Value > value)
 				{
@@ -548,47 +541,47 @@ namespace tran_ctrls
 
 		private double DRangeBAR(int SIND, TextBox TB, TrackBar BAR)
 		{
-			double num = 0.0;
+			double value = 0.0;
 			if (SIND >= 0)
 			{
 				double datatickamount = andata.getdatatickamount(SIND);
-				num = (double)BAR.Value * datatickamount;
+				value = (double)BAR.Value * datatickamount;
 				if ((andata.getdataidforindex(SIND) & 0x7F000) == 0)
 				{
 					if (andata.getdatascaleforindex(SIND) < 10.0)
 					{
-						num = Math.Round(num, 3);
-						TB.Text = num.ToString("0.000");
+						value = Math.Round(value, 3);
+						TB.Text = value.ToString("0.000");
 					}
 					else if (andata.getdatascaleforindex(SIND) < 100.0)
 					{
-						num = Math.Round(num, 2);
-						TB.Text = num.ToString("0.00");
+						value = Math.Round(value, 2);
+						TB.Text = value.ToString("0.00");
 					}
 					else if (andata.getdatascaleforindex(SIND) < 1000.0)
 					{
-						num = Math.Round(num, 1);
-						TB.Text = num.ToString("0.0");
+						value = Math.Round(value, 1);
+						TB.Text = value.ToString("0.0");
 					}
 					else
 					{
-						num = Math.Round(num, 0);
-						TB.Text = num.ToString();
+						value = Math.Round(value, 0);
+						TB.Text = value.ToString();
 					}
 				}
 				else if ((andata.getdataidforindex(SIND) & 0xF000) != 0)
 				{
-					num = Math.Round(num, 0);
-					TB.Text = num.ToString();
+					value = Math.Round(value, 0);
+					TB.Text = value.ToString();
 				}
 				else
 				{
 					bool showrot = andata.getdataidforindex(SIND) == (uint)tran_base.analog_output.AM_SPEED_ROTATIONS;
-					TB.Text = angletotext(num, showrot);
+					TB.Text = angletotext(value, showrot);
 				}
 			}
 			GC.KeepAlive(this);
-			return num;
+			return value;
 		}
 
 		private void DRange_From_BAR_Scroll(object sender, EventArgs e)
