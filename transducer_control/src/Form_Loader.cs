@@ -68,11 +68,10 @@ namespace transducer_control
         public static void frmclosed(uint id)
         {
             // Single-user windows give the device lock back before their bit is cleared.
-            bool flag = frm_is_single_user(id);
-            if (flag)
+            if (frm_is_single_user(id))
             {
-                uint num = ST_Single_User_Release((uint)ST_TRANSDUCER.devid);
-                if (num != 0u && num != 11u)
+                uint releaseResult = ST_Single_User_Release((uint)ST_TRANSDUCER.devid);
+                if (releaseResult != 0u && releaseResult != 11u)
                 {
                     MessageBox.Show("Failed to release user lock", "Multiple Users", MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
                     // If the release fails, the bit stays set, so the window still counts as open
@@ -104,7 +103,7 @@ namespace transducer_control
         {
             if (frmopen(1u, 0u))
             {
-                var monitorTokenFRM = new OutputMonitor_FRM(MyParent);
+                new OutputMonitor_FRM(MyParent);
             }
         }
 
@@ -114,14 +113,14 @@ namespace transducer_control
             // them can be open; status codes and zero offset likewise.
             if (frmopen(2u, 4096u))
             {
-                var uSERCONFIG_FRM = new USERCONFIG_FRM(MyParent);
+                new USERCONFIG_FRM(MyParent);
             }
         }
         public static void StatusCode_Load(Form MyParent)
         {
             if (frmopen(4096u, 32770u))
             {
-                var statusCodeFRM = new statuscode_FRM(MyParent);
+                new statuscode_FRM(MyParent);
             }
         }
 
@@ -129,7 +128,7 @@ namespace transducer_control
         {
             if (frmopen(32768u, 4096u))
             {
-                var zeroOffsetFRM = new zerooffset_frm(MyParent);
+                new zerooffset_frm(MyParent);
             }
         }
 
@@ -139,7 +138,7 @@ namespace transducer_control
             // tracked window is open. This is checked only at opening.
             if (frmopen(1048576u, 4293918719u))
             {
-                var hscapFRM = new hs_capture_frm(MyParent);
+                new hs_capture_frm(MyParent);
             }
         }
 
@@ -147,7 +146,7 @@ namespace transducer_control
         {
             if (frmopen(4194304u, 4290772991u))
             {
-                var ethFRM = new ethernet_frm(MyParent);
+                new ethernet_frm(MyParent);
             }
         }
 
@@ -157,17 +156,17 @@ namespace transducer_control
             // clear it again.
             if (frmopen(33554432u, 4261412863u))
             {
-                ST_TRANSDUCER sT_TRANSDUCER = new ST_TRANSDUCER();
-                if (sT_TRANSDUCER.Transducer_Main_Valid() == 0u && (sT_TRANSDUCER.V3INTERNALS->subtype & 0x10) != 0)
+                ST_TRANSDUCER transducer = new ST_TRANSDUCER();
+                if (transducer.Transducer_Main_Valid() == 0u && (transducer.V3INTERNALS->subtype & 0x10) != 0)
                 {
                         // A nonzero result from the 1600 firmware check selects the v2 form.
-                        if (ST_TRANSDUCER.FimwareCompatible(unchecked((ushort)1600)) != 0)
+                        if (ST_TRANSDUCER.FimwareCompatible(1600) != 0)
                         {
-                         var canV2FRM = new canbuscfgv2_frm(MyParent);
+                         new canbuscfgv2_frm(MyParent);
                         }
                     else
                     {
-                        var canCfgFRM = new canbuscfgv1_frm(MyParent);
+                        new canbuscfgv1_frm(MyParent);
                     }
                 }
                 else
@@ -181,11 +180,11 @@ namespace transducer_control
         public static void modbus_Load(Form MyParent)
         {
             // Firmware is checked before frmopen, so a rejection never sets the window bit.
-            if (ST_TRANSDUCER.FimwareCompatible(unchecked((ushort)1616)) != 0)
+            if (ST_TRANSDUCER.FimwareCompatible(1616) != 0)
             {
                 if (frmopen(67108864u, 4227858431u))
                 {
-                    var modbusFRM = new modbus_frm(MyParent);
+                    new modbus_frm(MyParent);
                 }
                 return;
             }
@@ -197,16 +196,16 @@ namespace transducer_control
         {
             if (frmopen(16777216u, 0u))
             {
-                var rsgcfgFRM = new rsgcfg_frm(MyParent);
+                new rsgcfg_frm(MyParent);
             }
         }
-        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected virtual void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
         }
 
         public void Dispose()
         {
-            Dispose(A_0: true);
+            Dispose(disposing: true);
             GC.SuppressFinalize(this);
         }
     }
