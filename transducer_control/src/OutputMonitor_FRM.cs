@@ -109,14 +109,14 @@ namespace transducer_control
         /// base.Dispose is still reached.
         /// </summary>
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions()]
-        protected override void Dispose(bool A_0)
+        protected override void Dispose(bool disposing)
         {
             // The finally makes base.Dispose run whatever Exit_Form throws.
             try
             {
                 // Only explicit disposal releases the container and notifies Form_Loader; the
                 // finalizer path skips both.
-                if (A_0)
+                if (disposing)
                 {
                     Exit_Form();
                 }
@@ -124,7 +124,7 @@ namespace transducer_control
 
             finally
             {
-                base.Dispose(A_0);
+                base.Dispose(disposing);
             }
         }
 

@@ -195,9 +195,9 @@ namespace transducer_control
         /// <summary>
         /// The finally block makes sure base.Dispose runs even if modbus_frm_dispose throws.
         /// </summary>
-        protected override void Dispose(bool A_0)
+        protected override void Dispose(bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 try
                 {

@@ -248,11 +248,11 @@ namespace transducer_control
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             try
             {
-                if (A_0)
+                if (disposing)
                 {
                     ReleaseComponents();
                 }
@@ -260,7 +260,7 @@ namespace transducer_control
             finally
             {
                 // In finally, so the base form is still disposed if releasing components throws.
-                base.Dispose(A_0);
+                base.Dispose(disposing);
             }
         }
     }
