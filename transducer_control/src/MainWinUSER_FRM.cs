@@ -78,10 +78,9 @@ public class MainWinUSER_FRM : global::System.Windows.Forms.Form
     }
 	private void ReleaseComponents()
 	{
-		global::System.ComponentModel.IContainer iContainer = this.components;
-		if (iContainer != null)
+		if (this.components != null)
 		{
-			iContainer.Dispose();
+			this.components.Dispose();
 		}
 		global::System.GC.KeepAlive(this);
 	}

@@ -133,14 +133,13 @@ namespace transducer_control
         /// </summary>
         private void Exit_Form()
         {
-            IContainer container = this.components;
             // components is only assigned in InitializeComponent, so it stays null if that never
             // ran.
-            if (container is object)
+            if (this.components is object)
             {
                 // The container owns Get_DAT, so disposing it stops the 50 ms ticks before the
                 // form goes away.
-                container.Dispose();
+                this.components.Dispose();
             }
 
             Form_Loader.frmclosed(1U);

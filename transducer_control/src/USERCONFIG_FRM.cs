@@ -52,10 +52,9 @@ namespace transducer_control
 
         private void ReleaseComponents()
         {
-            IContainer container = components;
-            if (container != null)
+            if (components != null)
             {
-                container.Dispose();
+                components.Dispose();
             }
             Form_Loader.frmclosed(2u);
             GC.KeepAlive(this);

@@ -35,10 +35,9 @@ namespace transducer_control
             }
         }
 
-        private void oi()
+        private void ReleaseComponents()
         {
-            var container = components;
-            container?.Dispose();
+            components?.Dispose();
             GC.KeepAlive(this);
         }
 
@@ -115,7 +114,7 @@ namespace transducer_control
                 {
                     // Components are released first. The finally block still runs base disposal if
                     // that throws.
-                    oi();
+                    ReleaseComponents();
                 }
                 finally
                 {

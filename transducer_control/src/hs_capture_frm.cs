@@ -73,7 +73,7 @@ namespace transducer_control
         try
         {
           // Stops and joins the capture thread before the controls are disposed.
-          this.ov();
+          this.ReleaseComponents();
         }
         finally
         {
@@ -86,15 +86,14 @@ namespace transducer_control
       }
     }
 
-    private void ov()
+    private void ReleaseComponents()
     {
       // Kill the thread if required
       stopthread();
       Form_Loader.frmclosed(1048576u);
-      IContainer container = this.components;
-      if (container != null)
+      if (this.components != null)
       {
-        container.Dispose();
+        this.components.Dispose();
       }
       GC.KeepAlive(this);
     }

@@ -216,10 +216,9 @@ namespace transducer_control
         }
         private void modbus_frm_dispose()
         {
-            System.ComponentModel.Container container1 = components;
-            if (container1 != null)
+            if (components != null)
             {
-                container1.Dispose();
+                components.Dispose();
             }
             // This runs only on the disposing path and reports the closure with modbus_menu_cmd.
             Form_Loader.frmclosed(modbus_menu_cmd);

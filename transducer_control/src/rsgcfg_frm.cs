@@ -108,10 +108,9 @@ public partial class rsgcfg_frm : global::System.Windows.Forms.Form
     }
 	private void ReleaseComponents()
 	{
-		global::System.ComponentModel.IContainer iContainer = this.components;
-		if (iContainer != null)
+		if (this.components != null)
 		{
-			((global::System.IDisposable)iContainer).Dispose();
+			this.components.Dispose();
 		}
 		// Tells Form_Loader this form has closed. It is sent on every disposing path.
 		Form_Loader.frmclosed(16777216u);

@@ -82,10 +82,9 @@ namespace transducer_control
 
         private void ReleaseComponents()
         {
-            IContainer container = components;
-            if (container != null)
+            if (components != null)
             {
-                container.Dispose();
+                components.Dispose();
             }
             // Runs only on the Dispose(true) path, after the child components are released.
             Form_Loader.frmclosed(4096u);

@@ -64,10 +64,9 @@ namespace transducer_control
     }
 	private void ReleaseComponents()
 	{
-		global::System.ComponentModel.IContainer iContainer = this.components;
-		if (iContainer != null)
+		if (this.components != null)
 		{
-			iContainer.Dispose();
+			this.components.Dispose();
 			// The close notice sits inside the null check, so it is sent only if
 			// InitializeComponent got far enough to create the container.
 			Form_Loader.frmclosed(8388608U);

@@ -107,10 +107,9 @@ namespace transducer_control
 		private void cleanup_components()
 		{
 			Form_Loader.frmclosed(4194304u);
-			IContainer obj = components;
-			if (obj != null)
+			if (components != null)
 			{
-				obj.Dispose();
+				components.Dispose();
 			}
 			GC.KeepAlive(this);
 		}
@@ -651,10 +650,9 @@ namespace transducer_control
 
 		private void cleanup_components()
 		{
-			IContainer container = components;
-			if (container != null)
+			if (components != null)
 			{
-				container.Dispose();
+				components.Dispose();
 			}
 			GC.KeepAlive(this);
 		}

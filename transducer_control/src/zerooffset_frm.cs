@@ -49,10 +49,9 @@ namespace transducer_control
 
         private void ReleaseComponents()
         {
-            IContainer container = components;
-            if (container != null)
+            if (components != null)
             {
-                container.Dispose();
+                components.Dispose();
             }
             Form_Loader.frmclosed(32768u);
             GC.KeepAlive(this);
