@@ -13,7 +13,7 @@ namespace transducer_control
         {
             // The flag stays false if any setup step throws, so the finally block disposes the
             // half-built form.
-            var flag = false;
+            var constructed = false;
             try
             {
                 InitializeComponent();
@@ -24,11 +24,11 @@ namespace transducer_control
                 // Stays 0 if the dialog closes without a button press. Callers get 0 from
                 // get_selection in that case.
                 retval = 0u;
-                flag = true;
+                constructed = true;
             }
             finally
             {
-                if (!flag)
+                if (!constructed)
                 {
                     base.Dispose(true);
                 }

@@ -608,7 +608,7 @@ namespace transducer_control
 		/// </summary>
 		public modbus_addip_dlg(modbus_ip mbip)
 		{
-			bool flag = false;
+			bool constructed = false;
 			try
 			{
 				InitializeComponent();
@@ -616,12 +616,12 @@ namespace transducer_control
 				ipadd_tb.Text = mbip.ip_address;
 				pripool_cb.Checked = mbip.priority_pool;
 				GC.KeepAlive(this);
-				flag = true;
+				constructed = true;
 			}
 			finally
 			{
 				// A failed construction disposes the partly built form.
-				if (!flag)
+				if (!constructed)
 				{
 					base.Dispose(true);
 				}
@@ -630,18 +630,18 @@ namespace transducer_control
 
 		public modbus_addip_dlg()
 		{
-			bool flag = false;
+			bool constructed = false;
 			try
 			{
 				InitializeComponent();
 				// Stays invalid until OK passes the address check, so get_ip_data throws after
 				// Cancel.
 				datavalid = false;
-				flag = true;
+				constructed = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!constructed)
 				{
 					base.Dispose(true);
 				}
