@@ -240,7 +240,7 @@ public class MainWinUSER_FRM : global::System.Windows.Forms.Form
         {
 		// The connection poll starts only after FindDevices_Load reports success; on any other
 		// result the application exits without polling.
-		if(Form_Loader.FindDevices_Load()==true) 
+		if(Form_Loader.FindDevices_Load()) 
 		{
 			this.check_conn_tmr.Enabled=true;
 		}
@@ -298,7 +298,7 @@ public class MainWinUSER_FRM : global::System.Windows.Forms.Form
         // Runs every 10 s once the load step enables it. The timer is stopped before the message
         // box because MessageBox.Show keeps pumping messages; a live timer would keep ticking and
         // stack further boxes behind this one.
-        if(tran_base.ST_TRANSDUCER.Connection_Active()==false)
+        if(!tran_base.ST_TRANSDUCER.Connection_Active())
         {
         	check_conn_tmr.Enabled = false;
             // With IsMdiContainer set, the MdiClient control is the backdrop behind the child

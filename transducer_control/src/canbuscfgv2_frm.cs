@@ -699,7 +699,7 @@ namespace transducer_control
             if (status_enabled_rb.Checked || status_onerr_rb.Checked)
             {
                 // try and add in the status messages
-                estimated_use = estimated_use + 32 + (extframe_cb.Checked == false ? 47u : 67u);
+                estimated_use = estimated_use + 32 + (!extframe_cb.Checked ? 47u : 67u);
             }
 
             if (baudrate_ctrl.get_baudrate_bps() != 0)
@@ -1109,7 +1109,7 @@ namespace transducer_control
         private unsafe bool get_id(ref TextBox tb, UInt32* id)
         {
             UInt32 temp;
-            if (UInt32.TryParse(tb.Text, out temp) == true)
+            if (UInt32.TryParse(tb.Text, out temp))
             {
                 if (canbus_id_check.validate_id(temp, extframe_cb.Checked))
                 {

@@ -682,7 +682,7 @@ namespace transducer_control
 
         private  void modbus_rtu_cb_CheckedChanged(object sender, EventArgs e)
         {
-            if (true == modbus_rtu_chb.Checked)
+            if (modbus_rtu_chb.Checked)
                 {
                     mbrtuadd_tb.Enabled = true;
                     mbrtuadd_lab.Enabled = true;
@@ -704,7 +704,7 @@ namespace transducer_control
         private void adderror(ref bool errorfound, ref string str, string errstring)
 {
 
-if(true== errorfound){str += Environment.NewLine;}
+if(errorfound){str += Environment.NewLine;}
 str += errstring;
 errorfound = true;
 GC.KeepAlive(this);
@@ -899,7 +899,7 @@ GC.KeepAlive(this);
 
         private void port_cb_CheckedChanged(object sender, EventArgs e)
         {
-            if (true == port_cb.Checked)
+            if (port_cb.Checked)
             {
                 port_tb.Enabled = true;
             }
@@ -912,7 +912,7 @@ GC.KeepAlive(this);
 
         private void ipaccess_cb_CheckedChanged(object sender, EventArgs e)
         {
-            if (true == ipaccess_cb.Checked)
+            if (ipaccess_cb.Checked)
             {
                 mbiplist_dv.Enabled = true;
                 add_but.Enabled = true;
@@ -935,7 +935,7 @@ GC.KeepAlive(this);
 
         private void modbustcp_chb_CheckedChanged(object sender, EventArgs e)
         {
-            if (true == modbustcp_chb.Checked)
+            if (modbustcp_chb.Checked)
             {
                 mbtcp_gb.Enabled = true;
             }

@@ -293,7 +293,7 @@ public partial class rsgcfg_frm : global::System.Windows.Forms.Form
         float temperature = 0;
         ushort flags;
 
-        if(this.mcutemp_rb.Checked==true)
+        if(this.mcutemp_rb.Checked)
         {
             if(!short.TryParse(this.adcoff_tb.Text, out adcoffset))
             {
@@ -311,15 +311,15 @@ public partial class rsgcfg_frm : global::System.Windows.Forms.Form
         else
         {
             flags = (ushort)(STTMP.V3INTERNALS->Flags.RSGFLAGS & ~0x16);
-            if(this.invertuart_cb.Checked==true)
+            if(this.invertuart_cb.Checked)
                 flags |= 0x02;
-            if(this.mcutemp_rb.Checked==true)
+            if(this.mcutemp_rb.Checked)
             {
                 flags |= 0x04;
                 STTMP.V3INTERNALS->MCURSG.ADCOFFSET=adcoffset;
                 STTMP.V3INTERNALS->MCURSG.CALERROR=(short)Math.Round(temperature*100.0);
             }
-            if(this.manc_bias_chb.Checked==true)
+            if(this.manc_bias_chb.Checked)
                 flags |= 0x10;
             STTMP.V3INTERNALS->Flags.RSGFLAGS=flags;
             ST_TRANSDUCER.st_status_cfgupload_message(STTMP.SET_rsgcfg(), 1, "RSG Configuration", "RSG Configuration");
@@ -329,7 +329,7 @@ public partial class rsgcfg_frm : global::System.Windows.Forms.Form
 
         private void mcutemp_rb_CheckedChanged(object sender, EventArgs e)
         {
-        if(this.mcutemp_rb.Checked==true)
+        if(this.mcutemp_rb.Checked)
         {
             this.tempint_gb.Enabled=true;
         }
