@@ -556,13 +556,12 @@ namespace transducer_control
         //
         private void gen_ch_plus_prompt()
         {
-            Panel p = ch_pan;
             Bitmap map;
             int h;
             RectangleF rf;
             Graphics g;
 
-            map = new Bitmap(ch_pan.Width, p.Height);
+            map = new Bitmap(ch_pan.Width, ch_pan.Height);
             g = Graphics.FromImage(map);
             h = ch_pan.Height;
             rf = new RectangleF(0, 0, ch_pan.Width, h);
@@ -730,18 +729,14 @@ namespace transducer_control
                 Bitmap map;
                 int h;
 
-                RectangleF rf1;
                 Graphics g;
                 Brush b;
-                string txt;
 
-                PictureBox pb = bw_pb;
-                map = new Bitmap(bw_pb.Width, pb.Height);
+                map = new Bitmap(bw_pb.Width, bw_pb.Height);
                 g = Graphics.FromImage(map);
 
                 double bwx = Math.Round(bw, 1);
-                txt = "%";
-                bw_tb.Text = bwx.ToString("0.0") + txt;
+                bw_tb.Text = bwx.ToString("0.0") + "%";
 
                 // At or below 90% the bar is green, and between 90% and 100% it is orange. At 100%
                 // or more it is red and clamped to the full width.
@@ -758,15 +753,13 @@ namespace transducer_control
                     h = bw_pb.Height;
                     // The fill width is the percentage of the box width. For example, 45% of 727
                     // px is about 327 px.
-                    rf1 = new RectangleF(0, 0, (float)(bw_pb.Width / 100.0 * bw), h);
-                    rf = rf1;
+                    rf = new RectangleF(0, 0, (float)(bw_pb.Width / 100.0 * bw), h);
                 }
                 else
                 {
                     b = new SolidBrush(Color.Red);
                     h = bw_pb.Height;
-                    rf1 = new RectangleF(0, 0, bw_pb.Width, h);
-                    rf = rf1;
+                    rf = new RectangleF(0, 0, bw_pb.Width, h);
                 }
 
                 g.FillRectangle(b, rf);
@@ -815,8 +808,7 @@ namespace transducer_control
             string txt;
             RectangleF rf;
             Graphics g;
-            PictureBox p = pb;
-            map = new Bitmap(pb.Width, p.Height);
+            map = new Bitmap(pb.Width, pb.Height);
             g = Graphics.FromImage(map);
             rf = new RectangleF();
 
@@ -831,8 +823,7 @@ namespace transducer_control
             // for channel items.
             Brush b = new SolidBrush (canbus_chan_v2_ctrl.get_item_color(datatype));
             float h = pb.Height - 1;
-            RectangleF rf1 = new RectangleF(0, 0, pb.Width - 1, h);
-            rf = rf1;
+            rf = new RectangleF(0, 0, pb.Width - 1, h);
 
             // The label follows the first set bit in the order float, fixed point, ASCII. Any
             // other value, including 0, is shown as Integer.
@@ -865,7 +856,7 @@ namespace transducer_control
         private unsafe void loadindata()
         {
             int i;
-            byte status_flags;
+            byte extframe_bit;
 
             ST_TRANSDUCER xdcr = new ST_TRANSDUCER();
             // A return of 0 selects the v2 configuration block. Any other value falls back to the
@@ -878,22 +869,19 @@ namespace transducer_control
                 canbus_cfg_v2_tmp* cbsv2;
 
                 // base info
-                cbsv2 = (canbus_cfg_v2_tmp*)&xdcr.V3INTERNALS->v2cfg;
+                cbsv2 = &xdcr.V3INTERNALS->v2cfg;
                 baudrate_ctrl.baud_rate_index = cbsv2->baud_rate_index;
                 // Bit 5 (0x0020) of the flags holds the extended-frame setting. No named constant
                 // exists for it, unlike the other flag bits.
-                status_flags = (byte)((cbsv2->flags >> 5) & 1);
-                extframe_cb.Checked = status_flags != 0 ? true : false;
+                extframe_bit = (byte)((cbsv2->flags >> 5) & 1);
+                extframe_cb.Checked = extframe_bit != 0;
 
                 // see if the transductions protocol is enabled
                 if ((cbsv2->flags & CAN_CFG_V2_FLAG_XdcrMode) != 0)
                 {
-                    UInt32 tempid;
                     tranproten_cb.Checked = true;
-                    tempid = (UInt32)cbsv2->xdcr_txid;
-                    trantxid_tb.Text = tempid.ToString();
-                    tempid = (UInt32)cbsv2->xdcr_rxid;
-                    tranrxid_tb.Text = tempid.ToString();
+                    trantxid_tb.Text = cbsv2->xdcr_txid.ToString();
+                    tranrxid_tb.Text = cbsv2->xdcr_rxid.ToString();
                 }
 
                 // see if control is enabled
@@ -901,8 +889,7 @@ namespace transducer_control
                 {
                     // The control ID is only shown when the control flag is set.
                     ctrliden_cb.Checked = true;
-                    UInt32 tempid = (UInt32)cbsv2->ctrl_id;
-                    ctrlid_tb.Text = tempid.ToString();
+                    ctrlid_tb.Text = cbsv2->ctrl_id.ToString();
                 }
 
                 // status id
@@ -923,8 +910,7 @@ namespace transducer_control
 
                     // The status ID is only loaded when a status mode is set. Otherwise the box
                     // stays empty and disabled.
-                    UInt32 tempid = (UInt32)cbsv2->status_id;
-                    statusid_tb.Text = tempid.ToString();
+                    statusid_tb.Text = cbsv2->status_id.ToString();
                 }
                 else
                 {
@@ -953,11 +939,11 @@ namespace transducer_control
                 // layout.
                 if (xdcr.User_Valid() == 0)
                 {
-                    ut = (User_Template_V2*)&xdcr.V3INTERNALS->V2User;
+                    ut = &xdcr.V3INTERNALS->V2User;
                 }
                 else
                 {
-                    ut = (User_Template_V2*)&xdcr.V3INTERNALS->V1User;
+                    ut = &xdcr.V3INTERNALS->V1User;
                 }
 
                 // Legacy data is only applied when its CAN flag is set. Otherwise the form keeps
@@ -969,8 +955,7 @@ namespace transducer_control
 
                     // set enable data from control control id...
                     ctrliden_cb.Checked = true;
-                    UInt16 tempid = ut->CAN_Ctrl_ID;
-                    ctrlid_tb.Text = tempid.ToString();
+                    ctrlid_tb.Text = ut->CAN_Ctrl_ID.ToString();
 
                     // load in data from first set
                     add_legacychannel(ut->DispCanID1, ut->DispScale1Qx, ut->DispQx, DATA_ITEM_FIXPOINT);
@@ -1182,14 +1167,12 @@ namespace transducer_control
 
         private void update_valid_ids()
         {
-            string valid_ids = "Valid IDs: ";
-            validid_lab.Text = valid_ids + canbus_id_check.txtrange(extframe_cb.Checked);
+            validid_lab.Text = "Valid IDs: " + canbus_id_check.txtrange(extframe_cb.Checked);
             GC.KeepAlive(this);
         }
 
         private void extframe_cb_CheckedChanged(object sender, EventArgs e)
         {
-            CheckBox cb = extframe_cb;
             int i;
 
             // The range text shown depends on the extended-frame state.
@@ -1199,7 +1182,7 @@ namespace transducer_control
             {
                 // A frame mode change is pushed to every channel so their ID handling follows the
                 // form setting.
-                ch_list[i].enhanced_id = cb.Checked;
+                ch_list[i].enhanced_id = extframe_cb.Checked;
             }
 
             // Frame size changes the status overhead and channel rates, so the bar is recomputed.
