@@ -62,14 +62,14 @@ namespace transducer_control
         {
             modbus_cfg_tmp* mbp;
             ushort control;
-            ST_TRANSDUCER mythis = new ST_TRANSDUCER();
+            ST_TRANSDUCER xdcr = new ST_TRANSDUCER();
             iplist = new List<modbus_ip>();
             iplist_bind = new BindingSource();
             InitializeComponent();
             iplist_bind.DataSource = iplist;
             mbiplist_dv.DataSource = iplist_bind;
 // main valid
-            if (mythis.Transducer_Main_Valid() != 0)
+            if (xdcr.Transducer_Main_Valid() != 0)
             {
                 // A nonzero result means the transducer is not valid. In that case the form is
                 // closed without being parented or shown.
@@ -80,7 +80,7 @@ namespace transducer_control
                 // This capability bit is in a different word (offset 686) from the control word at
                 // mbp + 2. Its value 64 matches modbus_word_swap only by coincidence; the two
                 // flags are unrelated.
-                if (0 != (*(ushort*) (((IntPtr) mythis.V3INTERNALS) + 686) & daq_cr1_modbus))
+                if (0 != (*(ushort*) (((IntPtr) xdcr.V3INTERNALS) + 686) & daq_cr1_modbus))
                 {
                     modbustcp_chb.Enabled = true;
                 }
@@ -88,15 +88,15 @@ namespace transducer_control
                 {
                     modbustcp_chb.Enabled = false;
                 }
-                if (mythis.modbuscfg_Valid() == 0)
+                if (xdcr.modbuscfg_Valid() == 0)
                 {
-                    mbp = (modbus_cfg_tmp*) (((IntPtr) mythis.V3INTERNALS) + 2070);
+                    mbp = (modbus_cfg_tmp*) (((IntPtr) xdcr.V3INTERNALS) + 2070);
                     if (0 != (*(ushort*) (((IntPtr) mbp) + 2) & modbus_rtu_en))
                     {
                         modbus_rtu_chb.Checked = true;
                         // 2074 is 2070 + 4, so the RTU address is the word at offset 4 of the same
                         // block that mbp points to.
-                        mbrtuadd_tb.Text = ((*(ushort*) (((IntPtr) mythis.V3INTERNALS) + 2074)).ToString());
+                        mbrtuadd_tb.Text = ((*(ushort*) (((IntPtr) xdcr.V3INTERNALS) + 2074)).ToString());
                     }
                     else
                     {
@@ -126,7 +126,7 @@ namespace transducer_control
                                     }
 // load ips from config, order shouldn't matter, but we do a sort anyway
                                     int i;
-                                    modbus_cfg_tmp* mbplarge_ptr;
+                                    modbus_cfg_tmp* ipentry_ptr;
 
                                     i = 0;
                                     if (0U < *(ushort*) (((IntPtr) mbp) + 20))
@@ -134,12 +134,12 @@ namespace transducer_control
                                         // Address entries start at offset 24 and are 20 bytes
                                         // apart, so the third entry is at mbp + 24 + 2 * 20 = mbp
                                         // + 64. The entry count is the word at offset 20.
-                                        mbplarge_ptr = (modbus_cfg_tmp*)(((IntPtr)mbp) + 24);
+                                        ipentry_ptr = (modbus_cfg_tmp*)(((IntPtr)mbp) + 24);
                                         // A do-while runs at least once, so the count must be
                                         // checked above before this loop is entered.
                                         do {
-                                            iplist.Add(new modbus_ip((modbus_ip_item*)mbplarge_ptr));
-                                            i++; mbplarge_ptr = (modbus_cfg_tmp*)(((IntPtr)mbplarge_ptr) + 20);
+                                            iplist.Add(new modbus_ip((modbus_ip_item*)ipentry_ptr));
+                                            i++; ipentry_ptr = (modbus_cfg_tmp*)(((IntPtr)ipentry_ptr) + 20);
                                         } while (i < *(ushort*)(((IntPtr)mbp) + 20));
                                     }
                                     iplist_sortreset();
@@ -212,7 +212,6 @@ namespace transducer_control
             {
                 base.Dispose(false);
             }
-            return;
         }
         private void modbus_frm_dispose()
         {
@@ -743,9 +742,9 @@ GC.KeepAlive(this);
             bool errorfound = false;
             string errorstr = "";
             int i;
-            ST_TRANSDUCER mythis = new ST_TRANSDUCER();
+            ST_TRANSDUCER xdcr = new ST_TRANSDUCER();
 
-            cfg = *(modbus_cfg_tmp*) (((IntPtr) mythis.V3INTERNALS) + 2070);
+            cfg = *(modbus_cfg_tmp*) (((IntPtr) xdcr.V3INTERNALS) + 2070);
             cfg.tcp_port2 = 0;
             cfg.ipcount = 0;
             if (modbus_rtu_chb.Checked)
@@ -806,7 +805,7 @@ GC.KeepAlive(this);
             }
             else
             {
-                ST_TRANSDUCER.st_status_cfgupload_message(mythis.SET_modbuscfg(&cfg), 1, Text, "Modbus Configuration");
+                ST_TRANSDUCER.st_status_cfgupload_message(xdcr.SET_modbuscfg(&cfg), 1, Text, "Modbus Configuration");
             }
             GC.KeepAlive(this);
         }
@@ -834,17 +833,17 @@ GC.KeepAlive(this);
 
         private void add_but_Click(object sender, EventArgs e)
         {
-            modbus_addip_dlg addd;
+            modbus_addip_dlg dlg;
             modbus_ip tmp;
             int idx;
 
             // The limit of 10 here must match max_ips in the message below.
             if (iplist_bind.Count < 10)
             {
-                addd = new modbus_addip_dlg();
-                if (addd.ShowDialog() == DialogResult.OK)
+                dlg = new modbus_addip_dlg();
+                if (dlg.ShowDialog() == DialogResult.OK)
                 {
-                    tmp = addd.get_ip_data();
+                    tmp = dlg.get_ip_data();
                     // Matching uses modbus_ip equality. An equal entry is replaced, so the same
                     // address is never added twice.
                     idx = iplist.IndexOf(tmp);
@@ -858,14 +857,13 @@ GC.KeepAlive(this);
                     }
                     iplist_sortreset();
                 }
-                addd.Dispose();
+                dlg.Dispose();
             }
             else
             {
                 const int max_ips = 10;
                 const string caption = "IP Address Add";
-                string errst = " IP addresses can be specified";
-                System.Windows.Forms.MessageBox.Show("Only " + max_ips.ToString() + errst,
+                System.Windows.Forms.MessageBox.Show("Only " + max_ips.ToString() + " IP addresses can be specified",
                                                      caption,
                                                      MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
@@ -951,12 +949,10 @@ GC.KeepAlive(this);
         {
             modbus_addip_dlg edit;
             modbus_ip tmp;
-            int iplistcount;
             // A RowIndex of -1 is the header row.
             if (0 <= e.RowIndex)
             {
-                iplistcount = iplist.Count;
-                if (e.RowIndex < iplistcount)
+                if (e.RowIndex < iplist.Count)
                 {
                     edit = new modbus_addip_dlg(iplist[e.RowIndex]);
                     if (DialogResult.OK == edit.ShowDialog())
