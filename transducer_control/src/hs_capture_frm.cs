@@ -420,9 +420,8 @@ namespace transducer_control
         {
           if (this.cap_tbar.Value > 0)
           {
-            String tmp = "";
             // An empty name means no file was chosen, and Start does nothing.
-            if (this.file_tb.Text != tmp)
+            if (this.file_tb.Text != "")
             {
               // Clears the stop signal left by the previous run; otherwise the new thread would
               // see it set and stop at once.
@@ -481,11 +480,9 @@ namespace transducer_control
     private void dump_date(ref System.IO.StreamWriter strwr, String prefix)
     {
       // Get the date/time and write the header
-      DateTime mydatetime = DateTime.Now;
       // Date and time become separate CSV fields, with milliseconds on the time.
-      string mystr = "yyyy-MM-dd,HH:mm:ss.fff";
-      string datestr = " Date/Time,";
-      strwr.WriteLine(prefix + datestr + mydatetime.ToString(mystr));
+      string format = "yyyy-MM-dd,HH:mm:ss.fff";
+      strwr.WriteLine(prefix + " Date/Time," + DateTime.Now.ToString(format));
       GC.KeepAlive(this);
     }
 
@@ -516,20 +513,17 @@ namespace transducer_control
             {
               case HS_TH_Status.runerr:
                 { 
-                  String txt = "Capture mode returned an error";
-                  this.show_me_the_error(txt);
+                  this.show_me_the_error("Capture mode returned an error");
                 }
                 break;
               case HS_TH_Status.IO_err:
                 { 
-                  String txt = "A file error occured, check the file isn't open or write locked";
-                  this.show_me_the_error(txt);
+                  this.show_me_the_error("A file error occured, check the file isn't open or write locked");
                 }
                 break;
               case HS_TH_Status.baderr:
                 { 
-                  String txt = "An unknown error occured";
-                  this.show_me_the_error(txt);
+                  this.show_me_the_error("An unknown error occured");
                 }
                 break;
             }
@@ -550,8 +544,7 @@ namespace transducer_control
 
     private void cap_tbar_Scroll(object sender, EventArgs e)
     {
-      int vl = cap_tbar.Value;
-      cap_tb.Text = vl.ToString();
+      cap_tb.Text = cap_tbar.Value.ToString();
     }
   }
 }
