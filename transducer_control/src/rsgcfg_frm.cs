@@ -65,16 +65,11 @@ public partial class rsgcfg_frm : global::System.Windows.Forms.Form
 			// defaults stand, with the shaft sensor selected.
 			if(STTMP.rsgcfg_Valid()==0)
 			{
-				bool tvar;
-				bool cbvar;
-				
 				// RSGFLAGS bits: bit 1 is invert UART, bit 2 (0x04) is the MCU sensor and bit 4 is
 				// the Manchester bias clone. For example, 0x16 sets all three.
-				tvar = (((STTMP.V3INTERNALS->Flags.RSGFLAGS >> 1) & 0x01) == 1) ? true : false;
-				this.invertuart_cb.Checked=tvar;
+				this.invertuart_cb.Checked=((STTMP.V3INTERNALS->Flags.RSGFLAGS >> 1) & 0x01) == 1;
 				
-				cbvar = (((STTMP.V3INTERNALS->Flags.RSGFLAGS >> 4) & 0x01) == 1) ? true : false;
-				this.manc_bias_chb.Checked=cbvar;
+				this.manc_bias_chb.Checked=((STTMP.V3INTERNALS->Flags.RSGFLAGS >> 4) & 0x01) == 1;
 				
 				if((STTMP.V3INTERNALS->Flags.RSGFLAGS & 0x04)!=0)
 				{
@@ -258,14 +253,11 @@ public partial class rsgcfg_frm : global::System.Windows.Forms.Form
         /// </summary>
         private string errstr_add(string errstrin, string newstr)
         {
-        string retstr;
-
         if(errstrin != "" ) 
         {
             errstrin = errstrin + System.Environment.NewLine;
         }
-        retstr = (errstrin + newstr);
-        return (retstr);
+        return errstrin + newstr;
         }
 
 
