@@ -269,7 +269,7 @@ public class MainWinUSER_FRM : global::System.Windows.Forms.Form
 		about_tc.ShowDialog();
 		if (about_tc != null)
 		{
-			((global::System.IDisposable)about_tc).Dispose();
+			about_tc.Dispose();
 		}
 		global::System.GC.KeepAlive(this);
 	}

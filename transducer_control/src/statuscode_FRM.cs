@@ -235,15 +235,15 @@ namespace transducer_control
         private int tempchange(int tin)
         {
             // Distance from 25 with the sign dropped, so 31 and 19 both give 6.
-            int num = Math.Abs(tin - 25);
+            int distance = Math.Abs(tin - 25);
             GC.KeepAlive(this);
-            return num;
+            return distance;
         }
 
         private float tempcalc(int tin)
         {
             // Float division keeps the hundredths: a raw 2537 gives 25.37.
-            return (float)tin / 100f;
+            return tin / 100f;
         }
 
         [HandleProcessCorruptedStateExceptions]

@@ -77,9 +77,8 @@ namespace transducer_control
 
 	private void InitializeComponent()
 	{
-		global::System.ComponentModel.Container container = new global::System.ComponentModel.Container();
-		this.components = container;
-		this.timer1 = new global::System.Windows.Forms.Timer(container);
+		this.components = new global::System.ComponentModel.Container();
+		this.timer1 = new global::System.Windows.Forms.Timer(this.components);
 		base.SuspendLayout();
 		this.AutoScaleDimensions = new global::System.Drawing.SizeF(6f, 13f);
 		this.AutoScaleMode = global::System.Windows.Forms.AutoScaleMode.Font;

@@ -376,10 +376,10 @@ namespace transducer_control
 
 		public unsafe static string convertiptostring(rwt_eth_ipv4* ip)
 		{
-			uint num = (uint)(*(int*)ip);
-			if (num != 0)
+			uint address = *(uint*)ip;
+			if (address != 0)
 			{
-				return new IPAddress((long)num).ToString();
+				return new IPAddress(address).ToString();
 			}
 			return "";
 		}
@@ -729,8 +729,7 @@ namespace transducer_control
 			}
 			else
 			{
-				string caption = "IP Address";
-				MessageBox.Show(ethernet_frm.ip_address_fmterror(), caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show(ethernet_frm.ip_address_fmterror(), "IP Address", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 			GC.KeepAlive(this);
 		}
@@ -739,7 +738,6 @@ namespace transducer_control
 		{
 			if (datavalid)
 			{
-				CheckBox pripool_cb = this.pripool_cb;
 				modbus_ip result = new modbus_ip(ipadd_tb.Text, pripool_cb.Checked);
 				GC.KeepAlive(this);
 				return result;

@@ -37,7 +37,7 @@ namespace transducer_control
         {
             InitializeComponent();
             STTMP = new ST_TRANSDUCER();
-            fact = (float*)global::Module1.@new((uint)sizeof(float));
+            fact = (float*)global::Module1.@new(sizeof(float));
             ST_TRANSDUCER.GET_TorqueFactor(fact);
             if (STTMP.Calibration_Valid() == 0)
             {
