@@ -23,7 +23,7 @@ namespace transducer_control
                 enet_but.Font = SystemFonts.MessageBoxFont;
                 // Stays 0 if the dialog closes without a button press. Callers get 0 from
                 // get_selection in that case.
-                retval = 0u;
+                selection = 0u;
                 constructed = true;
             }
             finally
@@ -89,13 +89,13 @@ namespace transducer_control
         private void internal_but_Click(object sender, EventArgs e)
         {
             // Internal is 64 and Ethernet Box is 128.
-            retval = 64u;
+            selection = 64u;
             DialogResult = DialogResult.OK;
         }
 
         private void enet_but_Click(object sender, EventArgs e)
         {
-            retval = 128u;
+            selection = 128u;
             DialogResult = DialogResult.OK;
         }
 
@@ -103,7 +103,7 @@ namespace transducer_control
 
         public uint get_selection()
         {
-            return retval;
+            return selection;
         }
 
         [HandleProcessCorruptedStateExceptions]
@@ -124,7 +124,7 @@ namespace transducer_control
                 base.Dispose(false);
         }
 
-        private uint retval;
+        private uint selection;
         private Label text_lab;
         private Button internal_but;
         private Button enet_but;
