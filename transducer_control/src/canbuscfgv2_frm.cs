@@ -1135,11 +1135,11 @@ namespace transducer_control
             // and at most four channel IDs are gathered.
             for (i = 0; i < 4; i++)
             {
-                UInt32 temp = cancfg->ch[i].Canid;
+                UInt32 canid = cancfg->ch[i].Canid;
 
-                if (temp != 0)
+                if (canid != 0)
                 {
-                    id_list.Add(temp);
+                    id_list.Add(canid);
                 }
                 else
                     break;

@@ -834,7 +834,7 @@ GC.KeepAlive(this);
         private void add_but_Click(object sender, EventArgs e)
         {
             modbus_addip_dlg dlg;
-            modbus_ip tmp;
+            modbus_ip entry;
             int idx;
 
             // The limit of 10 here must match max_ips in the message below.
@@ -843,17 +843,17 @@ GC.KeepAlive(this);
                 dlg = new modbus_addip_dlg();
                 if (dlg.ShowDialog() == DialogResult.OK)
                 {
-                    tmp = dlg.get_ip_data();
+                    entry = dlg.get_ip_data();
                     // Matching uses modbus_ip equality. An equal entry is replaced, so the same
                     // address is never added twice.
-                    idx = iplist.IndexOf(tmp);
+                    idx = iplist.IndexOf(entry);
                     if (0 <= idx)
                     {
-                        iplist[idx] = tmp;
+                        iplist[idx] = entry;
                     }
                     else
                     {
-                        iplist.Add(tmp);
+                        iplist.Add(entry);
                     }
                     iplist_sortreset();
                 }
@@ -948,7 +948,7 @@ GC.KeepAlive(this);
         private void mbiplist_dv_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
             modbus_addip_dlg edit;
-            modbus_ip tmp;
+            modbus_ip entry;
             // A RowIndex of -1 is the header row.
             if (0 <= e.RowIndex)
             {
@@ -960,9 +960,9 @@ GC.KeepAlive(this);
                         // The edited entry is taken out and put back, replacing an equal one, so
                         // an address already listed in another row is not listed twice.
                         iplist.RemoveAt(e.RowIndex);
-                        tmp = edit.get_ip_data();
-                        iplist.Remove(tmp);
-                        iplist.Add(tmp);
+                        entry = edit.get_ip_data();
+                        iplist.Remove(entry);
+                        iplist.Add(entry);
                     }
                     edit.Dispose();
                     iplist_sortreset();
