@@ -109,14 +109,14 @@ namespace transducer_control
         /// base.Dispose is still reached.
         /// </summary>
         [System.Runtime.ExceptionServices.HandleProcessCorruptedStateExceptions()]
-        protected override void Dispose(bool A_0)
+        protected override void Dispose(bool disposing)
         {
             // The finally makes base.Dispose run whatever Exit_Form throws.
             try
             {
                 // Only explicit disposal releases the container and notifies Form_Loader; the
                 // finalizer path skips both.
-                if (A_0)
+                if (disposing)
                 {
                     Exit_Form();
                 }
@@ -124,7 +124,7 @@ namespace transducer_control
 
             finally
             {
-                base.Dispose(A_0);
+                base.Dispose(disposing);
             }
         }
 
@@ -133,14 +133,13 @@ namespace transducer_control
         /// </summary>
         private void Exit_Form()
         {
-            IContainer container = this.components;
             // components is only assigned in InitializeComponent, so it stays null if that never
             // ran.
-            if (container is object)
+            if (this.components is object)
             {
                 // The container owns Get_DAT, so disposing it stops the 50 ms ticks before the
                 // form goes away.
-                container.Dispose();
+                this.components.Dispose();
             }
 
             Form_Loader.frmclosed(1U);

@@ -52,10 +52,9 @@ namespace transducer_control
 
         private void ReleaseComponents()
         {
-            IContainer container = components;
-            if (container != null)
+            if (components != null)
             {
-                container.Dispose();
+                components.Dispose();
             }
             Form_Loader.frmclosed(2u);
             GC.KeepAlive(this);
@@ -153,18 +152,18 @@ namespace transducer_control
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             try
             {
-                if (A_0)
+                if (disposing)
                 {
                     ReleaseComponents();
                 }
             }
             finally
             {
-                base.Dispose(A_0);
+                base.Dispose(disposing);
             }
         }
     }

@@ -13,7 +13,7 @@ namespace transducer_control
         {
             // The flag stays false if any setup step throws, so the finally block disposes the
             // half-built form.
-            var flag = false;
+            var constructed = false;
             try
             {
                 InitializeComponent();
@@ -23,22 +23,21 @@ namespace transducer_control
                 enet_but.Font = SystemFonts.MessageBoxFont;
                 // Stays 0 if the dialog closes without a button press. Callers get 0 from
                 // get_selection in that case.
-                retval = 0u;
-                flag = true;
+                selection = 0u;
+                constructed = true;
             }
             finally
             {
-                if (!flag)
+                if (!constructed)
                 {
                     base.Dispose(true);
                 }
             }
         }
 
-        private void oi()
+        private void ReleaseComponents()
         {
-            var container = components;
-            container?.Dispose();
+            components?.Dispose();
             GC.KeepAlive(this);
         }
 
@@ -90,13 +89,13 @@ namespace transducer_control
         private void internal_but_Click(object sender, EventArgs e)
         {
             // Internal is 64 and Ethernet Box is 128.
-            retval = 64u;
+            selection = 64u;
             DialogResult = DialogResult.OK;
         }
 
         private void enet_but_Click(object sender, EventArgs e)
         {
-            retval = 128u;
+            selection = 128u;
             DialogResult = DialogResult.OK;
         }
 
@@ -104,18 +103,18 @@ namespace transducer_control
 
         public uint get_selection()
         {
-            return retval;
+            return selection;
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
-            if (A_0)
+            if (disposing)
                 try
                 {
                     // Components are released first. The finally block still runs base disposal if
                     // that throws.
-                    oi();
+                    ReleaseComponents();
                 }
                 finally
                 {
@@ -125,7 +124,7 @@ namespace transducer_control
                 base.Dispose(false);
         }
 
-        private uint retval;
+        private uint selection;
         private Label text_lab;
         private Button internal_but;
         private Button enet_but;

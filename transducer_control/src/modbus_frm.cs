@@ -62,14 +62,14 @@ namespace transducer_control
         {
             modbus_cfg_tmp* mbp;
             ushort control;
-            ST_TRANSDUCER mythis = new ST_TRANSDUCER();
+            ST_TRANSDUCER xdcr = new ST_TRANSDUCER();
             iplist = new List<modbus_ip>();
             iplist_bind = new BindingSource();
             InitializeComponent();
             iplist_bind.DataSource = iplist;
             mbiplist_dv.DataSource = iplist_bind;
 // main valid
-            if (mythis.Transducer_Main_Valid() != 0)
+            if (xdcr.Transducer_Main_Valid() != 0)
             {
                 // A nonzero result means the transducer is not valid. In that case the form is
                 // closed without being parented or shown.
@@ -80,7 +80,7 @@ namespace transducer_control
                 // This capability bit is in a different word (offset 686) from the control word at
                 // mbp + 2. Its value 64 matches modbus_word_swap only by coincidence; the two
                 // flags are unrelated.
-                if (0 != (*(ushort*) (((IntPtr) mythis.V3INTERNALS) + 686) & daq_cr1_modbus))
+                if (0 != (*(ushort*) (((IntPtr) xdcr.V3INTERNALS) + 686) & daq_cr1_modbus))
                 {
                     modbustcp_chb.Enabled = true;
                 }
@@ -88,15 +88,15 @@ namespace transducer_control
                 {
                     modbustcp_chb.Enabled = false;
                 }
-                if (mythis.modbuscfg_Valid() == 0)
+                if (xdcr.modbuscfg_Valid() == 0)
                 {
-                    mbp = (modbus_cfg_tmp*) (((IntPtr) mythis.V3INTERNALS) + 2070);
+                    mbp = (modbus_cfg_tmp*) (((IntPtr) xdcr.V3INTERNALS) + 2070);
                     if (0 != (*(ushort*) (((IntPtr) mbp) + 2) & modbus_rtu_en))
                     {
                         modbus_rtu_chb.Checked = true;
                         // 2074 is 2070 + 4, so the RTU address is the word at offset 4 of the same
                         // block that mbp points to.
-                        mbrtuadd_tb.Text = ((*(ushort*) (((IntPtr) mythis.V3INTERNALS) + 2074)).ToString());
+                        mbrtuadd_tb.Text = ((*(ushort*) (((IntPtr) xdcr.V3INTERNALS) + 2074)).ToString());
                     }
                     else
                     {
@@ -126,7 +126,7 @@ namespace transducer_control
                                     }
 // load ips from config, order shouldn't matter, but we do a sort anyway
                                     int i;
-                                    modbus_cfg_tmp* mbplarge_ptr;
+                                    modbus_cfg_tmp* ipentry_ptr;
 
                                     i = 0;
                                     if (0U < *(ushort*) (((IntPtr) mbp) + 20))
@@ -134,12 +134,12 @@ namespace transducer_control
                                         // Address entries start at offset 24 and are 20 bytes
                                         // apart, so the third entry is at mbp + 24 + 2 * 20 = mbp
                                         // + 64. The entry count is the word at offset 20.
-                                        mbplarge_ptr = (modbus_cfg_tmp*)(((IntPtr)mbp) + 24);
+                                        ipentry_ptr = (modbus_cfg_tmp*)(((IntPtr)mbp) + 24);
                                         // A do-while runs at least once, so the count must be
                                         // checked above before this loop is entered.
                                         do {
-                                            iplist.Add(new modbus_ip((modbus_ip_item*)mbplarge_ptr));
-                                            i++; mbplarge_ptr = (modbus_cfg_tmp*)(((IntPtr)mbplarge_ptr) + 20);
+                                            iplist.Add(new modbus_ip((modbus_ip_item*)ipentry_ptr));
+                                            i++; ipentry_ptr = (modbus_cfg_tmp*)(((IntPtr)ipentry_ptr) + 20);
                                         } while (i < *(ushort*)(((IntPtr)mbp) + 20));
                                     }
                                     iplist_sortreset();
@@ -195,9 +195,9 @@ namespace transducer_control
         /// <summary>
         /// The finally block makes sure base.Dispose runs even if modbus_frm_dispose throws.
         /// </summary>
-        protected override void Dispose(bool A_0)
+        protected override void Dispose(bool disposing)
         {
-            if (A_0)
+            if (disposing)
             {
                 try
                 {
@@ -212,14 +212,12 @@ namespace transducer_control
             {
                 base.Dispose(false);
             }
-            return;
         }
         private void modbus_frm_dispose()
         {
-            System.ComponentModel.Container container1 = components;
-            if (container1 != null)
+            if (components != null)
             {
-                container1.Dispose();
+                components.Dispose();
             }
             // This runs only on the disposing path and reports the closure with modbus_menu_cmd.
             Form_Loader.frmclosed(modbus_menu_cmd);
@@ -683,7 +681,7 @@ namespace transducer_control
 
         private  void modbus_rtu_cb_CheckedChanged(object sender, EventArgs e)
         {
-            if (true == modbus_rtu_chb.Checked)
+            if (modbus_rtu_chb.Checked)
                 {
                     mbrtuadd_tb.Enabled = true;
                     mbrtuadd_lab.Enabled = true;
@@ -705,7 +703,7 @@ namespace transducer_control
         private void adderror(ref bool errorfound, ref string str, string errstring)
 {
 
-if(true== errorfound){str += Environment.NewLine;}
+if(errorfound){str += Environment.NewLine;}
 str += errstring;
 errorfound = true;
 GC.KeepAlive(this);
@@ -744,9 +742,9 @@ GC.KeepAlive(this);
             bool errorfound = false;
             string errorstr = "";
             int i;
-            ST_TRANSDUCER mythis = new ST_TRANSDUCER();
+            ST_TRANSDUCER xdcr = new ST_TRANSDUCER();
 
-            cfg = *(modbus_cfg_tmp*) (((IntPtr) mythis.V3INTERNALS) + 2070);
+            cfg = *(modbus_cfg_tmp*) (((IntPtr) xdcr.V3INTERNALS) + 2070);
             cfg.tcp_port2 = 0;
             cfg.ipcount = 0;
             if (modbus_rtu_chb.Checked)
@@ -807,7 +805,7 @@ GC.KeepAlive(this);
             }
             else
             {
-                ST_TRANSDUCER.st_status_cfgupload_message(mythis.SET_modbuscfg(&cfg), 1, Text, "Modbus Configuration");
+                ST_TRANSDUCER.st_status_cfgupload_message(xdcr.SET_modbuscfg(&cfg), 1, Text, "Modbus Configuration");
             }
             GC.KeepAlive(this);
         }
@@ -835,38 +833,37 @@ GC.KeepAlive(this);
 
         private void add_but_Click(object sender, EventArgs e)
         {
-            modbus_addip_dlg addd;
-            modbus_ip tmp;
+            modbus_addip_dlg dlg;
+            modbus_ip entry;
             int idx;
 
             // The limit of 10 here must match max_ips in the message below.
             if (iplist_bind.Count < 10)
             {
-                addd = new modbus_addip_dlg();
-                if (addd.ShowDialog() == DialogResult.OK)
+                dlg = new modbus_addip_dlg();
+                if (dlg.ShowDialog() == DialogResult.OK)
                 {
-                    tmp = addd.get_ip_data();
+                    entry = dlg.get_ip_data();
                     // Matching uses modbus_ip equality. An equal entry is replaced, so the same
                     // address is never added twice.
-                    idx = iplist.IndexOf(tmp);
+                    idx = iplist.IndexOf(entry);
                     if (0 <= idx)
                     {
-                        iplist[idx] = tmp;
+                        iplist[idx] = entry;
                     }
                     else
                     {
-                        iplist.Add(tmp);
+                        iplist.Add(entry);
                     }
                     iplist_sortreset();
                 }
-                addd.Dispose();
+                dlg.Dispose();
             }
             else
             {
                 const int max_ips = 10;
                 const string caption = "IP Address Add";
-                string errst = " IP addresses can be specified";
-                System.Windows.Forms.MessageBox.Show("Only " + max_ips.ToString() + errst,
+                System.Windows.Forms.MessageBox.Show("Only " + max_ips.ToString() + " IP addresses can be specified",
                                                      caption,
                                                      MessageBoxButtons.OK, MessageBoxIcon.Exclamation);
             }
@@ -900,7 +897,7 @@ GC.KeepAlive(this);
 
         private void port_cb_CheckedChanged(object sender, EventArgs e)
         {
-            if (true == port_cb.Checked)
+            if (port_cb.Checked)
             {
                 port_tb.Enabled = true;
             }
@@ -913,7 +910,7 @@ GC.KeepAlive(this);
 
         private void ipaccess_cb_CheckedChanged(object sender, EventArgs e)
         {
-            if (true == ipaccess_cb.Checked)
+            if (ipaccess_cb.Checked)
             {
                 mbiplist_dv.Enabled = true;
                 add_but.Enabled = true;
@@ -936,7 +933,7 @@ GC.KeepAlive(this);
 
         private void modbustcp_chb_CheckedChanged(object sender, EventArgs e)
         {
-            if (true == modbustcp_chb.Checked)
+            if (modbustcp_chb.Checked)
             {
                 mbtcp_gb.Enabled = true;
             }
@@ -951,13 +948,11 @@ GC.KeepAlive(this);
         private void mbiplist_dv_CellContentDoubleClick(object sender, DataGridViewCellEventArgs e)
         {
             modbus_addip_dlg edit;
-            modbus_ip tmp;
-            int iplistcount;
+            modbus_ip entry;
             // A RowIndex of -1 is the header row.
             if (0 <= e.RowIndex)
             {
-                iplistcount = iplist.Count;
-                if (e.RowIndex < iplistcount)
+                if (e.RowIndex < iplist.Count)
                 {
                     edit = new modbus_addip_dlg(iplist[e.RowIndex]);
                     if (DialogResult.OK == edit.ShowDialog())
@@ -965,9 +960,9 @@ GC.KeepAlive(this);
                         // The edited entry is taken out and put back, replacing an equal one, so
                         // an address already listed in another row is not listed twice.
                         iplist.RemoveAt(e.RowIndex);
-                        tmp = edit.get_ip_data();
-                        iplist.Remove(tmp);
-                        iplist.Add(tmp);
+                        entry = edit.get_ip_data();
+                        iplist.Remove(entry);
+                        iplist.Add(entry);
                     }
                     edit.Dispose();
                     iplist_sortreset();

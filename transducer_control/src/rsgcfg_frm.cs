@@ -65,16 +65,11 @@ public partial class rsgcfg_frm : global::System.Windows.Forms.Form
 			// defaults stand, with the shaft sensor selected.
 			if(STTMP.rsgcfg_Valid()==0)
 			{
-				bool tvar;
-				bool cbvar;
-				
 				// RSGFLAGS bits: bit 1 is invert UART, bit 2 (0x04) is the MCU sensor and bit 4 is
 				// the Manchester bias clone. For example, 0x16 sets all three.
-				tvar = (((STTMP.V3INTERNALS->Flags.RSGFLAGS >> 1) & 0x01) == 1) ? true : false;
-				this.invertuart_cb.Checked=tvar;
+				this.invertuart_cb.Checked=((STTMP.V3INTERNALS->Flags.RSGFLAGS >> 1) & 0x01) == 1;
 				
-				cbvar = (((STTMP.V3INTERNALS->Flags.RSGFLAGS >> 4) & 0x01) == 1) ? true : false;
-				this.manc_bias_chb.Checked=cbvar;
+				this.manc_bias_chb.Checked=((STTMP.V3INTERNALS->Flags.RSGFLAGS >> 4) & 0x01) == 1;
 				
 				if((STTMP.V3INTERNALS->Flags.RSGFLAGS & 0x04)!=0)
 				{
@@ -108,10 +103,9 @@ public partial class rsgcfg_frm : global::System.Windows.Forms.Form
     }
 	private void ReleaseComponents()
 	{
-		global::System.ComponentModel.IContainer iContainer = this.components;
-		if (iContainer != null)
+		if (this.components != null)
 		{
-			((global::System.IDisposable)iContainer).Dispose();
+			this.components.Dispose();
 		}
 		// Tells Form_Loader this form has closed. It is sent on every disposing path.
 		Form_Loader.frmclosed(16777216u);
@@ -259,14 +253,11 @@ public partial class rsgcfg_frm : global::System.Windows.Forms.Form
         /// </summary>
         private string errstr_add(string errstrin, string newstr)
         {
-        string retstr;
-
         if(errstrin != "" ) 
         {
             errstrin = errstrin + System.Environment.NewLine;
         }
-        retstr = (errstrin + newstr);
-        return (retstr);
+        return errstrin + newstr;
         }
 
 
@@ -294,7 +285,7 @@ public partial class rsgcfg_frm : global::System.Windows.Forms.Form
         float temperature = 0;
         ushort flags;
 
-        if(this.mcutemp_rb.Checked==true)
+        if(this.mcutemp_rb.Checked)
         {
             if(!short.TryParse(this.adcoff_tb.Text, out adcoffset))
             {
@@ -312,15 +303,15 @@ public partial class rsgcfg_frm : global::System.Windows.Forms.Form
         else
         {
             flags = (ushort)(STTMP.V3INTERNALS->Flags.RSGFLAGS & ~0x16);
-            if(this.invertuart_cb.Checked==true)
+            if(this.invertuart_cb.Checked)
                 flags |= 0x02;
-            if(this.mcutemp_rb.Checked==true)
+            if(this.mcutemp_rb.Checked)
             {
                 flags |= 0x04;
                 STTMP.V3INTERNALS->MCURSG.ADCOFFSET=adcoffset;
                 STTMP.V3INTERNALS->MCURSG.CALERROR=(short)Math.Round(temperature*100.0);
             }
-            if(this.manc_bias_chb.Checked==true)
+            if(this.manc_bias_chb.Checked)
                 flags |= 0x10;
             STTMP.V3INTERNALS->Flags.RSGFLAGS=flags;
             ST_TRANSDUCER.st_status_cfgupload_message(STTMP.SET_rsgcfg(), 1, "RSG Configuration", "RSG Configuration");
@@ -330,7 +321,7 @@ public partial class rsgcfg_frm : global::System.Windows.Forms.Form
 
         private void mcutemp_rb_CheckedChanged(object sender, EventArgs e)
         {
-        if(this.mcutemp_rb.Checked==true)
+        if(this.mcutemp_rb.Checked)
         {
             this.tempint_gb.Enabled=true;
         }

@@ -82,10 +82,9 @@ namespace transducer_control
 
         private void ReleaseComponents()
         {
-            IContainer container = components;
-            if (container != null)
+            if (components != null)
             {
-                container.Dispose();
+                components.Dispose();
             }
             // Runs only on the Dispose(true) path, after the child components are released.
             Form_Loader.frmclosed(4096u);
@@ -236,23 +235,23 @@ namespace transducer_control
         private int tempchange(int tin)
         {
             // Distance from 25 with the sign dropped, so 31 and 19 both give 6.
-            int num = Math.Abs(tin - 25);
+            int distance = Math.Abs(tin - 25);
             GC.KeepAlive(this);
-            return num;
+            return distance;
         }
 
         private float tempcalc(int tin)
         {
             // Float division keeps the hundredths: a raw 2537 gives 25.37.
-            return (float)tin / 100f;
+            return tin / 100f;
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             try
             {
-                if (A_0)
+                if (disposing)
                 {
                     ReleaseComponents();
                 }
@@ -260,7 +259,7 @@ namespace transducer_control
             finally
             {
                 // In finally, so the base form is still disposed if releasing components throws.
-                base.Dispose(A_0);
+                base.Dispose(disposing);
             }
         }
     }

@@ -64,10 +64,9 @@ namespace transducer_control
     }
 	private void ReleaseComponents()
 	{
-		global::System.ComponentModel.IContainer iContainer = this.components;
-		if (iContainer != null)
+		if (this.components != null)
 		{
-			iContainer.Dispose();
+			this.components.Dispose();
 			// The close notice sits inside the null check, so it is sent only if
 			// InitializeComponent got far enough to create the container.
 			Form_Loader.frmclosed(8388608U);
@@ -78,9 +77,8 @@ namespace transducer_control
 
 	private void InitializeComponent()
 	{
-		global::System.ComponentModel.Container container = new global::System.ComponentModel.Container();
-		this.components = container;
-		this.timer1 = new global::System.Windows.Forms.Timer(container);
+		this.components = new global::System.ComponentModel.Container();
+		this.timer1 = new global::System.Windows.Forms.Timer(this.components);
 		base.SuspendLayout();
 		this.AutoScaleDimensions = new global::System.Drawing.SizeF(6f, 13f);
 		this.AutoScaleMode = global::System.Windows.Forms.AutoScaleMode.Font;

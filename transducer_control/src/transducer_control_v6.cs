@@ -107,10 +107,9 @@ namespace transducer_control
 		private void cleanup_components()
 		{
 			Form_Loader.frmclosed(4194304u);
-			IContainer obj = components;
-			if (obj != null)
+			if (components != null)
 			{
-				obj.Dispose();
+				components.Dispose();
 			}
 			GC.KeepAlive(this);
 		}
@@ -377,10 +376,10 @@ namespace transducer_control
 
 		public unsafe static string convertiptostring(rwt_eth_ipv4* ip)
 		{
-			uint num = (uint)(*(int*)ip);
-			if (num != 0)
+			uint address = *(uint*)ip;
+			if (address != 0)
 			{
-				return new IPAddress((long)num).ToString();
+				return new IPAddress(address).ToString();
 			}
 			return "";
 		}
@@ -609,7 +608,7 @@ namespace transducer_control
 		/// </summary>
 		public modbus_addip_dlg(modbus_ip mbip)
 		{
-			bool flag = false;
+			bool constructed = false;
 			try
 			{
 				InitializeComponent();
@@ -617,12 +616,12 @@ namespace transducer_control
 				ipadd_tb.Text = mbip.ip_address;
 				pripool_cb.Checked = mbip.priority_pool;
 				GC.KeepAlive(this);
-				flag = true;
+				constructed = true;
 			}
 			finally
 			{
 				// A failed construction disposes the partly built form.
-				if (!flag)
+				if (!constructed)
 				{
 					base.Dispose(true);
 				}
@@ -631,18 +630,18 @@ namespace transducer_control
 
 		public modbus_addip_dlg()
 		{
-			bool flag = false;
+			bool constructed = false;
 			try
 			{
 				InitializeComponent();
 				// Stays invalid until OK passes the address check, so get_ip_data throws after
 				// Cancel.
 				datavalid = false;
-				flag = true;
+				constructed = true;
 			}
 			finally
 			{
-				if (!flag)
+				if (!constructed)
 				{
 					base.Dispose(true);
 				}
@@ -651,10 +650,9 @@ namespace transducer_control
 
 		private void cleanup_components()
 		{
-			IContainer container = components;
-			if (container != null)
+			if (components != null)
 			{
-				container.Dispose();
+				components.Dispose();
 			}
 			GC.KeepAlive(this);
 		}
@@ -731,8 +729,7 @@ namespace transducer_control
 			}
 			else
 			{
-				string caption = "IP Address";
-				MessageBox.Show(ethernet_frm.ip_address_fmterror(), caption, MessageBoxButtons.OK, MessageBoxIcon.Hand);
+				MessageBox.Show(ethernet_frm.ip_address_fmterror(), "IP Address", MessageBoxButtons.OK, MessageBoxIcon.Hand);
 			}
 			GC.KeepAlive(this);
 		}
@@ -741,7 +738,6 @@ namespace transducer_control
 		{
 			if (datavalid)
 			{
-				CheckBox pripool_cb = this.pripool_cb;
 				modbus_ip result = new modbus_ip(ipadd_tb.Text, pripool_cb.Checked);
 				GC.KeepAlive(this);
 				return result;

@@ -37,7 +37,7 @@ namespace transducer_control
         {
             InitializeComponent();
             STTMP = new ST_TRANSDUCER();
-            fact = (float*)global::Module1.@new((uint)sizeof(float));
+            fact = (float*)global::Module1.@new(sizeof(float));
             ST_TRANSDUCER.GET_TorqueFactor(fact);
             if (STTMP.Calibration_Valid() == 0)
             {
@@ -49,10 +49,9 @@ namespace transducer_control
 
         private void ReleaseComponents()
         {
-            IContainer container = components;
-            if (container != null)
+            if (components != null)
             {
-                container.Dispose();
+                components.Dispose();
             }
             Form_Loader.frmclosed(32768u);
             GC.KeepAlive(this);
@@ -183,18 +182,18 @@ namespace transducer_control
         }
 
         [HandleProcessCorruptedStateExceptions]
-        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool A_0)
+        protected override void Dispose([MarshalAs(UnmanagedType.U1)] bool disposing)
         {
             try
             {
-                if (A_0)
+                if (disposing)
                 {
                     ReleaseComponents();
                 }
             }
             finally
             {
-                base.Dispose(A_0);
+                base.Dispose(disposing);
             }
         }
     }
