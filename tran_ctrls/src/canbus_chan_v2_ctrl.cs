@@ -158,10 +158,7 @@ namespace tran_ctrls
 			{
 				rectbyte[cell] = new RectangleF(cell * cell_width + 1, 1, cell_width, cell_height);
 
-				unchecked
-				{
-					++cell;
-				}
+				++cell;
 			} while (cell < 8);
 
 			selecteditem = new bool[2];
@@ -170,10 +167,7 @@ namespace tran_ctrls
 			{
 				selecteditem[slot] = false;
 
-				unchecked 
-				{
-					++slot;
-				}
+				++slot;
 			} while (slot < 2);
 		}
 
@@ -236,10 +230,7 @@ namespace tran_ctrls
 				}
 
 				dataid += 16;
-				unchecked 
-				{
-					--slots_left;
-				}
+				--slots_left;
 			} while (slots_left > 0);
 
 			return count;
@@ -251,10 +242,7 @@ namespace tran_ctrls
 			do
 			{
 				selecteditem[slot] = false;
-				unchecked
-				{
-					++slot;
-				}
+				++slot;
 			} while (slot < 2);
 		}
 
@@ -467,10 +455,7 @@ namespace tran_ctrls
 					count++;
 				}
 
-				unchecked 
-				{
-					++slot;
-				}
+				++slot;
 			} while (slot < 2);
 
 			return count;
@@ -483,10 +468,7 @@ namespace tran_ctrls
 			{
 				while (slot < 2U && !selecteditem[slot])
 				{
-					unchecked 
-					{
-						++slot;
-					}
+					++slot;
 				}
 
 				if (slot < 2U)
@@ -599,10 +581,7 @@ namespace tran_ctrls
 				{
 					while (lookupfreq[index] != value)
 					{
-						unchecked 
-						{
-							++index;
-						}
+						++index;
 
 						if (index >= lookupfreq.Count)
 						{
@@ -626,10 +605,7 @@ namespace tran_ctrls
 				// negative input selects SampleRate.
 				while (index < lookupfreq.Count && ((int)lookupfreq[index] < 1 || (int)lookupfreq[index] > freqval))
 				{
-					unchecked 
-					{
-						++index;
-					}
+					++index;
 				}
 
 				if (index < lookupfreq.Count)
