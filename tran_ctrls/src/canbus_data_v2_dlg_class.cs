@@ -224,28 +224,28 @@ namespace tran_ctrls
 
 		public uint get_format()
 		{
-			uint num;
+			uint format;
 			if (this.float_rb.Checked)
 			{
-				num = 1u;
+				format = 1u;
 			}
 			else
 			{
 				if (this.fixed_rb.Checked)
 				{
-					num = 2u;
+					format = 2u;
 				}
 				else
 				{
 					if (this.ascii_rb.Checked)
 					{
-						num = 4u;
+						format = 4u;
 					}
 					else
 					{
 						if (this.int_rb.Checked)
 						{
-							num = 8u;
+							format = 8u;
 						}
 						else
 						{
@@ -256,16 +256,16 @@ namespace tran_ctrls
 			}
 			// Format bit ORed with endianness bit, e.g. fixed point little endian gives 2 | 16 =
 			// 18; a missing choice gives 0.
-			uint num2 = this.get_endy();
-			if (num2 != 0)
+			uint endy = this.get_endy();
+			if (endy != 0)
 			{
-				num |= num2;
+				format |= endy;
 			}
 			else
 			{
-				num = 0u;
+				format = 0u;
 			}
-			return num;
+			return format;
 		}
 
 		private unsafe void set_txdatacfg(can_ch_dat_tmp_v2 *datptr)

@@ -22,15 +22,15 @@ namespace tran_ctrls
 			// Keep in step with validate_id.
 			if (extended)
 			{
-				int num = 0;
-				int num2 = 536870911;
-				result = num.ToString() + " - " + num2.ToString();
+				int lowest = 0;
+				int highest = 536870911;
+				result = lowest.ToString() + " - " + highest.ToString();
 			}
 			else
 			{
-				int num = 0;
-				int num2 = 2047;
-				result = num.ToString() + " - " + num2.ToString();
+				int lowest = 0;
+				int highest = 2047;
+				result = lowest.ToString() + " - " + highest.ToString();
 			}
 			return result;
 		}
