@@ -38,15 +38,15 @@ namespace tran_ctrls
 		/// </summary>
 		public diag_rsg_ctrl()
 		{
-			bool initialised = false;
+			bool constructed = false;
 			try
 			{
 				InitializeComponent();
-				initialised = true;
+				constructed = true;
 			}
 			finally
 			{
-				if (!initialised)
+				if (!constructed)
 				{
 					base.Dispose(true);
 				}

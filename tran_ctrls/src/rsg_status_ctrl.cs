@@ -46,15 +46,15 @@ namespace tran_ctrls
 		/// </summary>
 		public rsg_status_ctrl()
 		{
-			bool initialised = false;
+			bool constructed = false;
 			try
 			{
 				InitializeComponent();
-				initialised = true;
+				constructed = true;
 			}
 			finally
 			{
-				if (!initialised)
+				if (!constructed)
 				{
 					base.Dispose(true);
 				}
